@@ -1,0 +1,10 @@
+namespace DRATEREX.Starter2.Core
+{
+	/// <summary>
+	/// Separate from the Town IInitializeable, although both declare Initialize().
+	/// </summary>
+	public interface IDPStarterInitializable
+	{
+		void Initialize ();
+	}
+}
