@@ -3,7 +3,6 @@ using DRATEREX.Base.Sound;
 using DRATEREX.CrossPromotion.Data;
 using DRATEREX.Helper;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using DPCommon;
 using System;
 using System.Collections.Generic;
-using Unity.Profiling;
 using UnityEngine;
 
 namespace DRATEREX.Town.Core {

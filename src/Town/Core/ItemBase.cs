@@ -1,5 +1,4 @@
 using DPCommon;
-using Sirenix.Serialization;
 using System;
 using UnityEngine;
 using EasyEditor;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using System.Runtime.Remoting;
 using DG.Tweening;
 using DPCommon;
 using DPCommon.ScreenUtils;

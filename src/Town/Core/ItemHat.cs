@@ -1,7 +1,6 @@
 using DPCommon;
 using UnityEngine;
 using SVGImporter;
-using Lean.Touch;
 
 namespace DRATEREX.Town.Core
 {

@@ -1,5 +1,4 @@
 using DPCommon;
-using FSG.Common;
 using UnityEngine;
 
 namespace DRATEREX.Town.Core

@@ -1,4 +1,3 @@
-using DataType;
 using DG.Tweening;
 using DRATEREX.Town.Core;
 using DPCommon.Net;

@@ -124,15 +124,4 @@ namespace DRATEREX.Town.Mall
             this.Position = baseData.Position;
         }
     }
-
-    public class PhotoboothData : SaveData
-    {
-        public int index;
-
-        public PhotoboothData(SaveData baseData)
-        {
-            this.UniqueId = baseData.UniqueId;
-            this.DefaultLocationId = baseData.DefaultLocationId;
-        }
-    }
 }

@@ -1,0 +1,75 @@
+// Engine stand-in (Unity): events with runtime listeners and the persistent calls that a scene
+// wires (the host adds those as the scene would hold them).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.Events {
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    internal sealed class PersistentCall {
+        public Object target;
+        public string methodName;
+    }
+
+    [Serializable]
+    public abstract class UnityEventBase {
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
+
+        /// <summary>A call that the scene holds: the method of that name on target, run on every Invoke.</summary>
+        public void AddPersistentListener(Object target, string methodName) =>
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+
+        protected void InvokePersistent(params object[] args) {
+            foreach (PersistentCall call in m_PersistentCalls.ToList()) {
+                if (call.target == null) continue;
+                MethodInfo method = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(m => m.Name == call.methodName && m.GetParameters().Length <= args.Length)
+                    .OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
+                method?.Invoke(call.target, args.Take(method.GetParameters().Length).ToArray());
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase {
+        [NonSerialized] private readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+
+        public void Invoke() {
+            InvokePersistent();
+            foreach (UnityAction listener in listeners.ToList()) listener();
+        }
+    }
+
+    [Serializable]
+    public abstract class UnityEvent<T0> : UnityEventBase {
+        [NonSerialized] private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+
+        public void Invoke(T0 arg0) {
+            InvokePersistent(arg0);
+            foreach (UnityAction<T0> listener in listeners.ToList()) listener(arg0);
+        }
+    }
+}
+
+namespace UnityEngine.Serialization {
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute {
+        public string oldName { get; }
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+    }
+}

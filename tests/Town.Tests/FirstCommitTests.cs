@@ -1,0 +1,81 @@
+using System.Linq;
+using DRATEREX.Town.Core;
+using DRATEREX.Town.Mall;
+using UnityEngine;
+using Xunit;
+
+namespace Town.Tests {
+    public class SaveMigrationTests {
+        [Fact]
+        public void OldSaveTextGetsNamespacedTypes() {
+            string old = "{\"ItemData\": [{\"$type\": \"AnimalSaveData\"}, {\"$type\": \"BookSavaData\"}, {\"$type\": \"DRATEREX.Town.Core.DockData\"}]}";
+
+            string migrated = SaveDataParseManager.TryParseSaveData(old);
+
+            Assert.Contains("\"$type\": \"DRATEREX.Town.Core.AnimalSaveData\"", migrated);
+            Assert.Contains("\"$type\": \"DRATEREX.Town.Core.BookSaveData\"", migrated);
+            Assert.Contains("\"$type\": \"DRATEREX.Town.Core.DockData\"", migrated);
+            Assert.DoesNotContain("Core.DRATEREX", migrated);
+        }
+    }
+
+    public class ToyStoreTests : EngineTest {
+        [Fact]
+        public void TrainVehicleAcceleratesThenBrakesToRestAndTurnsItsTyres() {
+            MallVehicleTyre tyre = new GameObject("tyre").AddComponent<MallVehicleTyre>();
+            tyre.gameObject.AddComponent<SpriteRenderer>().sprite = BlankSprite(1, 1);
+            MallVehicle train = new GameObject("train").AddComponent<MallVehicle>();
+            Set(train, "maxSpeed", 2f);
+            Set(train, "acceleration", 4f);
+            Set(train, "tyres", new[] { tyre });
+
+            train.StartDrive(false);
+            EngineHost.Run(1f);
+            float afterDriving = train.transform.position.x;
+            train.StopDrive();
+            float stopping = train.StoppingDistance();
+            EngineHost.Run(1f);
+
+            Assert.InRange(afterDriving, 1.4f, 1.6f);
+            Assert.Equal(0.5f, stopping, 2);
+            Assert.InRange(train.transform.position.x, afterDriving + 0.45f, afterDriving + 0.55f);
+            Assert.True(tyre.transform.localEulerAngles.z > 180f, "the tyre turns clockwise when travelling right");
+
+            float rest = train.transform.position.x;
+            EngineHost.Run(0.5f);
+            Assert.Equal(rest, train.transform.position.x);
+
+            train.StartDrive(true);
+            EngineHost.Run(0.5f);
+            Assert.True(train.transform.position.x < rest);
+        }
+
+        [Fact]
+        public void StageBackgroundChangeShowsExactlyOneNewBackground() {
+            GameObject[] backgrounds = Enumerable.Range(0, 3).Select(i => new GameObject("bg" + i)).ToArray();
+            ToyStoreStageBGSwitchHelper stage = new GameObject("stage").AddComponent<ToyStoreStageBGSwitchHelper>();
+            Set(stage, "backgrounds", backgrounds);
+
+            for (int i = 0; i < 10; i++) {
+                int before = stage.CurrentIndex;
+                stage.ChangeBackground();
+                Assert.NotEqual(before, stage.CurrentIndex);
+                Assert.Equal(new[] { stage.CurrentIndex }, Enumerable.Range(0, 3).Where(b => backgrounds[b].activeSelf));
+            }
+        }
+
+        [Fact]
+        public void RocketFlyAreaHoldsPointsInsideItsColliderOnly() {
+            ToyStoreRocketFlyArea area = new GameObject("fly area").AddComponent<ToyStoreRocketFlyArea>();
+            area.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 2);
+            area.transform.position = new Vector3(10, 0, 0);
+
+            Assert.True(area.IsInFlyArea(new Vector3(11.5f, 0.5f, 0)));
+            Assert.False(area.IsInFlyArea(new Vector3(12.5f, 0, 0)));
+        }
+
+        internal static void Set(object target, string field, object value) =>
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .SetValue(target, value);
+    }
+}
