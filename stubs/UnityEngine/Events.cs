@@ -64,6 +64,19 @@ namespace UnityEngine.Events {
             foreach (UnityAction<T0> listener in listeners.ToList()) listener(arg0);
         }
     }
+
+    [Serializable]
+    public abstract class UnityEvent<T0, T1> : UnityEventBase {
+        [NonSerialized] private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
+
+        public void AddListener(UnityAction<T0, T1> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0, T1> call) => listeners.Remove(call);
+
+        public void Invoke(T0 arg0, T1 arg1) {
+            InvokePersistent(arg0, arg1);
+            foreach (UnityAction<T0, T1> listener in listeners.ToList()) listener(arg0, arg1);
+        }
+    }
 }
 
 namespace UnityEngine.Serialization {

@@ -1,5 +1,5 @@
 using System;
-using DRATEREX.Base.FullSerializer;
+using FullSerializer;
 
 namespace DRATEREX.CrossPromotion.Data
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using DRATEREX.Base;
-using DRATEREX.Base.FullSerializer;
+using FullSerializer;
 
 namespace DRATEREX.Base.Caching.Services
 {
