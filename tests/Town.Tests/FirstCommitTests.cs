@@ -73,9 +73,5 @@ namespace Town.Tests {
             Assert.True(area.IsInFlyArea(new Vector3(11.5f, 0.5f, 0)));
             Assert.False(area.IsInFlyArea(new Vector3(12.5f, 0, 0)));
         }
-
-        internal static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                .SetValue(target, value);
     }
 }

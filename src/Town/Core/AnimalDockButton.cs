@@ -1,5 +1,5 @@
 namespace DRATEREX.Town.Core {
-	using DRATEREX.Town.Core.SVGImporter;
+	using SVGImporter;
 	using DPCommon;
 	using DG.Tweening;
 	using System;
