@@ -1,5 +1,4 @@
 using DRATEREX.Base;
-using DRATEREX.Base.Sound;
 using DRATEREX.CrossPromotion.Data;
 using DRATEREX.Helper;
 using UnityEngine;

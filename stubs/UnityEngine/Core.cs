@@ -99,8 +99,24 @@ namespace UnityEngine {
 
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+
+    public enum SystemLanguage {
+        Chinese = 6, Danish = 8, Dutch = 9, English = 10, French = 14, German = 15, Indonesian = 20, Italian = 21,
+        Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Swedish = 35, Turkish = 37,
+        ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
+    }
+
     public static class Application {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>The device's language, platform and the link the app was opened with, as the host sets them.</summary>
+        public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
+        public static RuntimePlatform platform => EngineHost.Platform;
+        public static string absoluteURL => EngineHost.AbsoluteURL;
+
+        /// <summary>Whether an app on the device handles the link's scheme (the operating system's answer).</summary>
+        public static bool CanOpenURL(string url) => EngineHost.InstalledApps.Any(scheme => url != null && url.StartsWith(scheme));
 
         public static event LogCallback logMessageReceived;
 
@@ -244,10 +260,37 @@ namespace UnityEngine {
         void OnAfterDeserialize();
     }
 
+    public static class SystemInfo {
+        public static int systemMemorySize => EngineHost.SystemMemorySize;
+    }
+
+    public class TextAsset : Object {
+        public string text { get; }
+
+        public TextAsset(string text) { this.text = text; }
+    }
+
     /// <summary>What the host (the program that plays the game) does in the engine's place.</summary>
     public static class EngineHost {
         public static TextWriter Log { get; set; } = Console.Out;
         public static List<string> OpenedUrls { get; } = new List<string>();
+
+        // The device.
+        public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
+        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
+        public static string AbsoluteURL { get; set; } = string.Empty;
+        public static int SystemMemorySize { get; set; } = 4096;
+        public static HashSet<string> InstalledApps { get; } = new HashSet<string>();
+        public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
+
+        /// <summary>Every file under a Resources folder, as a text asset at its path without extension.</summary>
+        public static void RegisterResourceFolder(string folder) {
+            if (!Directory.Exists(folder)) return;
+            foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories)) {
+                string path = Path.ChangeExtension(Path.GetRelativePath(folder, file), null).Replace('\\', '/');
+                RegisterResource(path, () => new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) });
+            }
+        }
 
         /// <summary>Drops every object, scene, resource and preference kept in memory and starts a new session.</summary>
         public static void Reset(string persistentDataPath, int screenWidth = 1024, int screenHeight = 768) {
@@ -257,6 +300,11 @@ namespace UnityEngine {
             Input.Feed(null, null);
             PlayerPrefs.Unload();
             OpenedUrls.Clear();
+            InstalledApps.Clear();
+            GrantedPermissions.Clear();
+            Android.Permission.asked.Clear();
+            AbsoluteURL = string.Empty;
+            RemoteSettings.values.Clear();
             SortingLayer.SetLayers("Default");
             Application.persistentDataPath = persistentDataPath;
             Screen.width = screenWidth;

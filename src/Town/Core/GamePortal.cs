@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using DPCommon;
-using DRATEREX.Town.Themes;
 
 /// Namespace
 namespace DRATEREX.Town.Core

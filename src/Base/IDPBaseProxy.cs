@@ -1,0 +1,9 @@
+namespace DRATEREX.Base
+{
+    /// <summary>
+    /// A module of the framework that DPBase hands on to the services it needs.
+    /// </summary>
+    public interface IDPBaseProxy
+    {
+    }
+}
