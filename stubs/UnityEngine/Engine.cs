@@ -410,6 +410,7 @@ namespace UnityEngine {
                 clone = RuntimeCopy(value);
             }
             CopyFields(value, clone, map, depth + 1);
+            if (clone is ISerializationCallbackReceiver receiver) receiver.OnAfterDeserialize();
             return clone;
         }
 
@@ -482,6 +483,23 @@ namespace UnityEngine {
             coroutines.Add(coroutine);
             Advance(coroutine);
             return coroutine;
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, string methodName) {
+            MethodInfo method = FindMethod(owner.GetType(), methodName, 0);
+            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType)) {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            Coroutine coroutine = StartCoroutine(owner, (IEnumerator)method.Invoke(owner, null));
+            if (coroutine != null) coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        internal static void StopCoroutine(MonoBehaviour owner, string methodName) {
+            foreach (Coroutine c in coroutines) {
+                if (c.owner == owner && c.methodName == methodName) c.done = true;
+            }
         }
 
         private static void Advance(Coroutine c) {
@@ -716,6 +734,7 @@ namespace UnityEngine {
         internal float resumeTime;
         internal Coroutine waitingFor;
         internal AsyncOperation waitingOperation;
+        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) {
             this.owner = owner;

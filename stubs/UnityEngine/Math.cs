@@ -323,5 +323,15 @@ namespace UnityEngine {
         public static int Range(int min, int max) => max > min ? generator.Next(min, max) : min;
 
         public static float value => (float)generator.NextDouble();
+
+        public static Vector3 insideUnitSphere {
+            get {
+                Vector3 point;
+                do {
+                    point = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                } while (point.sqrMagnitude > 1f);
+                return point;
+            }
+        }
     }
 }

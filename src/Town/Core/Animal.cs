@@ -142,7 +142,7 @@ namespace DRATEREX.Town.Core
 
         void  ToggleAttachAreas(bool enabled)
         {
-            ObjectState state = enabled ? ObjectState.ENABLED : ObjectState.DISABLED;
+            ObjectState state = enabled ? ObjectState.Active : ObjectState.InActive;
             foreach (ActionArea item in ownedAreas)
             {
                 item.ToggleArea(state);

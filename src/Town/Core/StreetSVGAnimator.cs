@@ -32,7 +32,7 @@ namespace DRATEREX.Town.Core {
         private float fps = 1f;
 
         public const float standardFPS = 18f;
-        public WrapMode wrapMode;
+        public Core.WrapMode wrapMode;
         public bool playOnAwake = true;
         public float timeScale = 1;
         public bool direction = true;
@@ -204,15 +204,15 @@ namespace DRATEREX.Town.Core {
             }
 
             switch (wrapMode) {
-                case WrapMode.ONCE:
+                case Core.WrapMode.ONCE:
                     progress = Mathf.Clamp(progress, 0, Duration);
                     break;
-                case WrapMode.LOOP:
+                case Core.WrapMode.LOOP:
                     // Repeat carries the overshoot into the next pass. ONCE and PING_PONG clamp to
                     // 0..Duration instead.
                     progress = Mathf.Repeat(progress, Duration);
                     break;
-                case WrapMode.PING_PONG:
+                case Core.WrapMode.PING_PONG:
                     progress = Mathf.Clamp(progress, 0, Duration);
                     break;
             }
@@ -243,7 +243,7 @@ namespace DRATEREX.Town.Core {
         /// </summary>
         private void AnimationEnded() {
             switch (wrapMode) {
-                case WrapMode.ONCE:
+                case Core.WrapMode.ONCE:
                     if (rewind) {
                         Stop();
                     }
@@ -253,7 +253,7 @@ namespace DRATEREX.Town.Core {
                     }
                     m_onComplete.Invoke(this);
                     break;
-                case WrapMode.LOOP:
+                case Core.WrapMode.LOOP:
                     if (loops >= 0 && currentLoop >= loops) {
                         if (rewind) {
                             Stop();
@@ -269,7 +269,7 @@ namespace DRATEREX.Town.Core {
                         currentLoop++;
                     }
                     break;
-                case WrapMode.PING_PONG:
+                case Core.WrapMode.PING_PONG:
                     if (loops >= 0 && currentLoop >= loops) {
                         if (rewind) {
                             Stop();

@@ -69,7 +69,7 @@ namespace DRATEREX.Town.Mall
 			{
 				// Every state except InActiveAndHiding is replaced: InActive when the door is open
 				// or the slot is empty, otherwise Idle.
-				state = door.IsOpen() || PossessedObjects.Count == 0 ? ObjectState.InActive : ObjectState.Idle;
+				state = door.IsOpen() || PossessedObjects.Count == 0 ? ObjectState.InActive : ObjectState.Active;
 			}
 			
 			base.ToggleArea(state, withChildren);

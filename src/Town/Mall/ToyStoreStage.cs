@@ -84,7 +84,7 @@ namespace DRATEREX.Town.Mall
 		private void OnCurtainToggle(bool open)
 		{
 			// If curtain is opened, disable the stand area.
-			standArea.ToggleArea(open ? ObjectState.Deactivate : ObjectState.Activate, true);
+			standArea.ToggleArea(open ? ObjectState.InActive : ObjectState.Active, true);
 
 			// Only allow speaker touching & sound playing while curtain is opened.
 			speaker.ToggleTouch(open);

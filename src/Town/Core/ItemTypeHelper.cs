@@ -1,0 +1,13 @@
+namespace DRATEREX.Town.Core
+{
+    /// <summary>
+    /// Tells which game a location id belongs to.
+    /// </summary>
+    public static class ItemTypeHelper
+    {
+        public static string GetGameName(int locationId)
+        {
+            return ((Games)(locationId / 10000 * 10000)).ToString();
+        }
+    }
+}
