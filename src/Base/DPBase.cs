@@ -1,14 +1,19 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using CrossPromotionBackend;
 using DPCommon;
+using DRATEREX.Base.EventAggregator;
 using DRATEREX.Base.Language;
+using DRATEREX.CrossPromotion;
 using UnityEngine;
 
 namespace DRATEREX.Base
 {
     /// <summary>
     /// The framework's root. It lives on its own object across scene loads, starts language,
-    /// settings, analytics and its modules once, and tells whether one of its overlays is on screen.
+    /// settings, analytics and its modules once, hands the cross-promotion backend's answer on to
+    /// them, and tells whether one of its overlays is on screen.
     /// </summary>
     public class DPBase : MonoBehaviour
     {
@@ -55,15 +60,44 @@ namespace DRATEREX.Base
             if (!IsInitialized) {
                 DPLogger.Log(typeof(DPBase).Name, " Language: " + DPBaseLanguageManager.Instance.Language);
                 DPAnalytics.Initialize();
+
+                // Until the game's framework initializer registers the modules, the cross promotion
+                // is registered here.
+                if (!modules.Exists(module => module is CPLoader)) {
+                    RegisterModule(new CPLoader());
+                }
+
+                List<DPBaseTask> tasksBefore = DPBaseTask.RunningTasks;
                 foreach (IDPBaseModuleProxy module in modules) {
                     module.LoadAndInitializeModule();
                 }
+                List<DPBaseTask> loadingTasks = DPBaseTask.RunningTasks.FindAll(task => !tasksBefore.Contains(task));
+                StartCoroutine(PublishCrossPromotionData(loadingTasks));
                 IsInitialized = true;
             }
 
             if (onInitialized != null) {
                 onInitialized();
             }
+        }
+
+        /// <summary>
+        /// Asks the backend once the modules' loading tasks are done (their scenes load at the end
+        /// of a frame, and their listeners subscribe as they load), and publishes its answer.
+        /// </summary>
+        private IEnumerator PublishCrossPromotionData(List<DPBaseTask> loadingTasks)
+        {
+            while (loadingTasks.Exists(task => task.Running)) {
+                yield return null;
+            }
+
+            CrossPromotionServer.Request(payload => {
+                if (payload == null) {
+                    DPLogger.Log(typeof(DPBase).Name, " No answer from the cross-promotion backend");
+                    return;
+                }
+                DPBaseEventAggregator.GetEvent<OnCPReceiveDataEvent>().Publish(payload);
+            });
         }
     }
 }

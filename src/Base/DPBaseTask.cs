@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 
 namespace DRATEREX.Base
 {
@@ -8,10 +9,19 @@ namespace DRATEREX.Base
     /// </summary>
     public class DPBaseTask
     {
+        private static readonly List<DPBaseTask> running = new List<DPBaseTask>();
+
         private readonly IEnumerator routine;
         private bool stopped;
 
         public bool Running { get; private set; }
+
+        /// <summary>
+        /// The tasks started and not yet ended or stopped, oldest first.
+        /// </summary>
+        public static List<DPBaseTask> RunningTasks {
+            get { return new List<DPBaseTask>(running); }
+        }
 
         public DPBaseTask(IEnumerator routine, bool autoStart = true)
         {
@@ -24,6 +34,7 @@ namespace DRATEREX.Base
         public void Start()
         {
             Running = true;
+            running.Add(this);
             DPBase.Instance.StartCoroutine(Run());
         }
 
@@ -31,6 +42,7 @@ namespace DRATEREX.Base
         {
             stopped = true;
             Running = false;
+            running.Remove(this);
         }
 
         private IEnumerator Run()
@@ -39,6 +51,7 @@ namespace DRATEREX.Base
                 yield return routine.Current;
             }
             Running = false;
+            running.Remove(this);
         }
     }
 }

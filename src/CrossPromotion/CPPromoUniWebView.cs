@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DRATEREX.Base;
 using DRATEREX.CrossPromotion.Data;
-using DRATEREX.CrossPromotion.WebBrowser;
 using DPParentsLock;
 using UnityEngine;
 

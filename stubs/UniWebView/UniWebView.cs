@@ -1,5 +1,6 @@
-// Stand-in for the UniWebView in-app web view: a plain view that keeps whether it shows; no page
-// is rendered.
+// Stand-in for the UniWebView in-app web view: a plain view that keeps the page it loaded and
+// whether it shows; no page is rendered. The host plays the page: ReceiveMessage is a message the
+// page sends.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,13 +8,30 @@ using UnityEngine;
 public enum UniWebViewTransitionEdge { None = 0, Top, Left, Bottom, Right }
 
 public class UniWebView : MonoBehaviour {
+    public delegate void MessageReceivedDelegate(UniWebView webView, UniWebViewMessage message);
+
+    /// <summary>A message from the page, a link of the "uniwebview" scheme.</summary>
+    public event MessageReceivedDelegate OnMessageReceived;
+
     public bool IsShowing { get; private set; }
+    public string Url { get; private set; }
+
+    public void Load(string url) => Url = url;
+
+    public bool Show(bool fade = false, UniWebViewTransitionEdge edge = UniWebViewTransitionEdge.None, float duration = 0.4f, Action completionHandler = null) {
+        IsShowing = true;
+        completionHandler?.Invoke();
+        return true;
+    }
 
     public bool Hide(bool fade = false, UniWebViewTransitionEdge edge = UniWebViewTransitionEdge.None, float duration = 0.4f, Action completionHandler = null) {
         IsShowing = false;
         completionHandler?.Invoke();
         return true;
     }
+
+    /// <summary>The page sends rawMessage ("uniwebview://path?key=value&amp;..."), as the host plays it.</summary>
+    public void ReceiveMessage(string rawMessage) => OnMessageReceived?.Invoke(this, new UniWebViewMessage(rawMessage));
 }
 
 /// <summary>A message the page sends: "uniwebview://path?key=value&amp;...".</summary>
