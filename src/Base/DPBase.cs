@@ -5,7 +5,6 @@ using CrossPromotionBackend;
 using DPCommon;
 using DRATEREX.Base.EventAggregator;
 using DRATEREX.Base.Language;
-using DRATEREX.CrossPromotion;
 using UnityEngine;
 
 namespace DRATEREX.Base
@@ -60,12 +59,6 @@ namespace DRATEREX.Base
             if (!IsInitialized) {
                 DPLogger.Log(typeof(DPBase).Name, " Language: " + DPBaseLanguageManager.Instance.Language);
                 DPAnalytics.Initialize();
-
-                // Until the game's framework initializer registers the modules, the cross promotion
-                // is registered here.
-                if (!modules.Exists(module => module is CPLoader)) {
-                    RegisterModule(new CPLoader());
-                }
 
                 List<DPBaseTask> tasksBefore = DPBaseTask.RunningTasks;
                 foreach (IDPBaseModuleProxy module in modules) {

@@ -1,4 +1,4 @@
-namespace DRATEREX.Base
+namespace DRATEREX
 {
     /// <summary>
     /// A module of the framework that DPBase hands on to the services it needs.

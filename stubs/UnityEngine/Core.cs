@@ -134,6 +134,9 @@ namespace UnityEngine {
 
         public static void Quit() => Engine.quitRequested = true;
 
+        /// <summary>Whether the build holds a scene of that name.</summary>
+        public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.registeredScenes.Exists(s => s.name == levelName);
+
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
     }
 
@@ -300,6 +303,8 @@ namespace UnityEngine {
             Input.Feed(null, null);
             PlayerPrefs.Unload();
             OpenedUrls.Clear();
+            AudioListener.volume = 1f;
+            Billing.BillingStore.Reset();
             InstalledApps.Clear();
             GrantedPermissions.Clear();
             Android.Permission.asked.Clear();

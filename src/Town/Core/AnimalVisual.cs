@@ -11,7 +11,7 @@ namespace DRATEREX.Town.Core {
 		private AnimalHairType hairType;
 		[SerializeField]
 		private AnimalHairColorType hairColorType;
-        //AnimalHairColorType.None(Using Preset) or other color
+        //AnimalHairColorType.Default(Using Preset) or other color
 		[SerializeField]
 		private AnimalCostumeType costumeType;
 		[SerializeField]
@@ -219,7 +219,7 @@ namespace DRATEREX.Town.Core {
 
 		private void SetHairParts() {
 			// None means the animal's default hair style.
-			AnimalHairType newHairType = hairType != AnimalHairType.None ? hairType : AnimalPartsManager.GetSVG(animalType).DefaultHairType;
+			AnimalHairType newHairType = hairType != AnimalHairType.Default ? hairType : AnimalPartsManager.GetSVG(animalType).DefaultHairType;
 			AnimalHairData newData = AnimalPartsManager.Instance.GetHairData(newHairType);
 			// Unknown hair data leaves the previous hair graphics in place.
 			if (newData == null) {
@@ -238,8 +238,8 @@ namespace DRATEREX.Town.Core {
 		private void SetHairPartsColor(bool instant) {
 			Color newHairColor;
 			// None colour means the default colour of the hair style in use.
-			if (hairColorType == AnimalHairColorType.None) {
-				AnimalHairType newHairType = hairType != AnimalHairType.None ? hairType : AnimalPartsManager.GetSVG(animalType).DefaultHairType;
+			if (hairColorType == AnimalHairColorType.Default) {
+				AnimalHairType newHairType = hairType != AnimalHairType.Default ? hairType : AnimalPartsManager.GetSVG(animalType).DefaultHairType;
 				AnimalHairData newHairData = AnimalPartsManager.Instance.GetHairData(newHairType);
 				newHairColor = AnimalPartsManager.GetHairColor(newHairData.DefaultColor);
 			} else {

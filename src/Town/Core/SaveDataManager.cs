@@ -65,6 +65,15 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
+        /// Deletes the player's save file; the next load starts from the defaults.
+        /// </summary>
+        public static void DeleteData()
+        {
+            DataStorage.DeleteFile(SavePath);
+            database = null;
+        }
+
+        /// <summary>
         /// True when another game of the town wrote the save file after this one.
         /// </summary>
         public static bool IsDataModifiedOutside()

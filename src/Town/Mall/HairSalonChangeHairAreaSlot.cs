@@ -255,10 +255,10 @@ namespace DRATEREX.Town.Mall
             {
                 var hairColor = animal.AnimalVisual.GetHairColor();
                 //only change hair if animal has no hair
-                if (hairColor == AnimalHairColorType.None)
+                if (hairColor == AnimalHairColorType.Default)
                 {
                     //get the type..
-                    AnimalHairType type = animal.AnimalVisual.GetHairType() != AnimalHairType.None
+                    AnimalHairType type = animal.AnimalVisual.GetHairType() != AnimalHairType.Default
                         ? animal.AnimalVisual.GetHairType()
                         : AnimalPartsManager.GetSVG(animal.AnimalVisual.GetAnimalType()).DefaultHairType;
 

@@ -40,7 +40,7 @@ namespace DRATEREX.Town.Mall
         private void TogglePetFoodWrap(bool wrapped)
         {
             // Switching the type alone doesn't change the art, so the visual is refreshed.
-            foodType = wrapped ? FoodItemTypes.PetFoodWrapped : FoodItemTypes.PetFood;
+            foodType = wrapped ? FoodItemTypes.PetFoodWrapped : FoodItemTypes.PetFoodUnWrapped;
             UpdateVisual();
         }
     }

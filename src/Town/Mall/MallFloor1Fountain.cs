@@ -12,7 +12,7 @@ namespace DRATEREX.Town.Mall{
             // units.
             MallFloor1FountainWater target = waters[touchedIndex];
             // Only off and loop respond; a touch in any other state does nothing.
-            if (target.waterState == MallFloor1FountainWater.FountainWaterState.off){
+            if (target.waterState == MallFloor1FountainWater.FountainWaterState.stopped){
                 target.Play();
             }
             else if (target.waterState == MallFloor1FountainWater.FountainWaterState.loop){

@@ -71,7 +71,7 @@ namespace DRATEREX.Town.Mall
 
             AnimalHairType hairType = GetRandomAssetType(ref currentHairIndex, hairTypes);
             //do not allow no-hair
-            if(hairType == AnimalHairType.None && animalSvgData != null)
+            if(hairType == AnimalHairType.Default && animalSvgData != null)
             {
                 hairType = animalSvgData.DefaultHairType;
             }

@@ -122,7 +122,7 @@ namespace DRATEREX.Town.Mall
 		{
 			// None falls back to the animal's default hair. If no hair data is found, the previous
 			// hair SVGs and colors stay.
-			type = ( type == Core.AnimalHairType.None ) ? Core.AnimalPartsManager.GetSVG( animalType ).DefaultHairType : type;
+			type = ( type == Core.AnimalHairType.Default ) ? Core.AnimalPartsManager.GetSVG( animalType ).DefaultHairType : type;
 			Core.AnimalHairData data = Core.AnimalPartsManager.Instance.GetHairData( type );
 			if( data != null )
 			{

@@ -1,0 +1,9 @@
+namespace DRATEREX.IAP.Overlay.Data
+{
+	/// <summary>
+	/// What a store sticker shows.
+	/// </summary>
+	public class StickerData
+	{
+	}
+}
