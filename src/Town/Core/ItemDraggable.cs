@@ -74,6 +74,14 @@ namespace DRATEREX.Town.Core
             get { return parent; }
         }
 
+        /// <summary>
+        /// The area the item last left. A swap area sends the item it replaces back there.
+        /// </summary>
+        public ActionArea LastArea
+        {
+            get { return lastArea; }
+        }
+
         [SerializeField] protected ItemDraggableSize size = ItemDraggableSize.ItemSmall;
         [Space(10)] [SerializeField] protected LayerMask raycastMask = -1;
         [SerializeField] protected bool scaleUpOnDrag = true;
@@ -95,9 +103,9 @@ namespace DRATEREX.Town.Core
 
         [SerializeField] protected ItemDraggableVisualEffects effectManager;
 
-        [SerializeField] protected List<AnimalAttachPoint> animalAttachPoints;
+        [SerializeField] protected List<AnimalAttachPoint> animalAttachPoints = new List<AnimalAttachPoint>();
 
-        [SerializeField] protected List<ItemRotationConfig> rotationConfig;
+        [SerializeField] protected List<ItemRotationConfig> rotationConfig = new List<ItemRotationConfig>();
 
         [SerializeField] protected SoundInfo onDragStartSound;
         [SerializeField] protected SoundInfo onDraggingSound;
@@ -107,6 +115,7 @@ namespace DRATEREX.Town.Core
         protected int onDraggingSoundId = -1;
 
         protected SaveableObject parent;
+        private ActionArea lastArea;
 
         protected Sequence scaleSequence;
         private float dragStartTime;
@@ -257,6 +266,7 @@ namespace DRATEREX.Town.Core
             OnItemDragStart = null;
             OnItemDragging = null;
             OnItemDragEnd = null;
+            lastArea = null;
         }
 
         public override void ToggleObject(ObjectState state, bool withChildren = true)
@@ -550,7 +560,7 @@ namespace DRATEREX.Town.Core
             List<ActionArea> areas;
             List<RaycastHit2D> hits;
 
-            var position = !desiredPosition.HasValue ? raycastTransform.position : desiredPosition.Value;
+            Vector2 position = !desiredPosition.HasValue ? (Vector2)raycastTransform.position : desiredPosition.Value;
             bool actionTriggered = false;
 
             if (raycastMultipleTransforms && !desiredPosition.HasValue)
@@ -796,6 +806,7 @@ namespace DRATEREX.Town.Core
             {
                 parent = null;
             }
+            lastArea = area;
 
             if (area is ActionAreaAnimalHandSlot)
             {

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DRATEREX.Town.Core
+{
+    /// <summary>
+    /// A slot that always takes the next item: an item dropped on it while it is taken takes the
+    /// place of the one there. The item it replaces goes back to where the new one came from,
+    /// else to the fallback area, else onto whatever area lies under it.
+    /// </summary>
+    public class ActionAreaSwap : ActionAreaAttachSlot
+    {
+        /// <summary>
+        /// There is always room: the item in the slot makes way for the next one.
+        /// </summary>
+        public override bool IsSlotTaken()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The item in the slot is taken out before the new one is attached, so its interrupt
+        /// runs first; it is sent away once the new one is in.
+        /// </summary>
+        protected override void OnActionTriggered(ItemDraggable itemDraggable)
+        {
+            List<ItemDraggable> replaced = TakeOutOtherItems(itemDraggable);
+            base.OnActionTriggered(itemDraggable);
+            foreach (ItemDraggable item in replaced) {
+                SendAway(item, itemDraggable.LastArea);
+            }
+        }
+
+        private List<ItemDraggable> TakeOutOtherItems(ItemDraggable newItem)
+        {
+            List<ItemDraggable> replaced = new List<ItemDraggable>();
+            foreach (SaveableObject possessed in possessedObjects.ToArray()) {
+                ItemDraggable item = possessed as ItemDraggable;
+                if (item != null && item != newItem) {
+                    InterruptAction(item);
+                    replaced.Add(item);
+                }
+            }
+            return replaced;
+        }
+
+        private void SendAway(ItemDraggable item, ActionArea origin)
+        {
+            // The item leaves the slot upright, as if it were picked up.
+            item.transform.SetParent(null, true);
+            item.transform.rotation = Quaternion.identity;
+
+            if (origin != null && origin != this && origin.TriggerAction(item)) {
+                return;
+            }
+            if (fallbackArea != null && fallbackArea.TriggerAction(item)) {
+                return;
+            }
+            // Swap areas are passed over, so a released item never pushes out another one.
+            item.TryToAttach(new List<Type> { typeof(ActionAreaSwap) });
+        }
+    }
+}
