@@ -4,10 +4,8 @@ using UnityEngine.Events;
 namespace DRATEREX.Town.Core
 {
     /// <summary>
-    /// An inspector event with the item it is about.
+    /// An inspector event that passes on an item.
     /// </summary>
     [Serializable]
-    public class ItemDraggableEvent : UnityEvent<ItemDraggable>
-    {
-    }
+    public class ItemDraggableEvent : UnityEvent<ItemDraggable> { }
 }
