@@ -3,8 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using DG.Tweening;
 using DPCommon;
-using DPCommon.ScreenUtils;
-using DPCommon.Utils;
 using EasyEditor;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using DRATEREX.Town.Core;
-using DPCommon.Net;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

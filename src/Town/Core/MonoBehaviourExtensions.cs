@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-namespace DPCommon
+namespace DRATEREX.Town.Core
 {
     /// <summary>
     /// Delayed calls run as coroutines of the behaviour, so they stop with it; the returned
