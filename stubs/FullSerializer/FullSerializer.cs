@@ -115,7 +115,7 @@ namespace FullSerializer {
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
             DateParseHandling = DateParseHandling.None,
-            Converters = { new StringEnumConverter() },
+            Converters = { new StringEnumConverter(), new KeyValueDictionaryConverter() },
         });
 
         public fsResult TrySerialize<T>(T instance, out fsData data) => TrySerialize(typeof(T), instance, out data);
@@ -214,6 +214,47 @@ namespace FullSerializer {
                     contract.DefaultCreatorNonPublic = false;
                 }
                 return contract;
+            }
+        }
+
+        /// <summary>A dictionary whose keys are not strings is a JSON array of {"Key": …, "Value": …} entries.</summary>
+        private sealed class KeyValueDictionaryConverter : JsonConverter {
+            public override bool CanConvert(Type objectType) => KeyValueTypes(objectType) != null;
+
+            private static Type[] KeyValueTypes(Type type) {
+                for (var t = type; t != null; t = t.BaseType) {
+                    if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
+                        var arguments = t.GetGenericArguments();
+                        return arguments[0] == typeof(string) ? null : arguments;
+                    }
+                }
+                return null;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) {
+                var types = KeyValueTypes(value.GetType());
+                writer.WriteStartArray();
+                foreach (DictionaryEntry entry in (IDictionary)value) {
+                    writer.WriteStartObject();
+                    writer.WritePropertyName("Key");
+                    serializer.Serialize(writer, entry.Key, types[0]);
+                    writer.WritePropertyName("Value");
+                    serializer.Serialize(writer, entry.Value, types[1]);
+                    writer.WriteEndObject();
+                }
+                writer.WriteEndArray();
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
+                if (reader.TokenType == JsonToken.Null) return null;
+                var types = KeyValueTypes(objectType);
+                var dictionary = existingValue as IDictionary ?? (IDictionary)Activator.CreateInstance(objectType);
+                foreach (var entry in JArray.Load(reader)) {
+                    var key = entry["Key"].ToObject(types[0], serializer);
+                    var item = entry["Value"] == null ? null : entry["Value"].ToObject(types[1], serializer);
+                    dictionary[key] = item;
+                }
+                return dictionary;
             }
         }
 

@@ -107,6 +107,7 @@ namespace UnityEngine {
                 return ReplaceTransform(go);
             }
             Component component = (Component)Activator.CreateInstance(type, true);
+            InitializeSerializedDefaults(component, 0);
             Attach(go, component);
             if (!go.isAsset && deferred.Count == 0 && go.activeInHierarchy) {
                 ActivateComponent(component);
@@ -357,6 +358,33 @@ namespace UnityEngine {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
                     if (!IsSerialized(field, type)) continue;
                     field.SetValue(to, CloneValue(field.GetValue(from), map, depth));
+                }
+            }
+        }
+
+        /// <summary>
+        /// As the engine's serializer leaves them: serialized strings, lists, arrays and
+        /// serializable classes of scripts are never null.
+        /// </summary>
+        internal static void InitializeSerializedDefaults(object target, int depth) {
+            if (depth > 5) return;
+            for (Type type = target.GetType(); type != null && !bookkeepingTypes.Contains(type); type = type.BaseType) {
+                if (type.Assembly == engineAssembly) continue;
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (!IsSerialized(field, type) || field.GetValue(target) != null) continue;
+                    Type fieldType = field.FieldType;
+                    object value = null;
+                    if (fieldType == typeof(string)) {
+                        value = string.Empty;
+                    } else if (fieldType.IsArray) {
+                        value = Array.CreateInstance(fieldType.GetElementType(), 0);
+                    } else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>)) {
+                        value = Activator.CreateInstance(fieldType);
+                    } else if (fieldType.IsClass && !typeof(Object).IsAssignableFrom(fieldType) && fieldType.GetConstructor(Type.EmptyTypes) != null) {
+                        value = Activator.CreateInstance(fieldType);
+                        InitializeSerializedDefaults(value, depth + 1);
+                    }
+                    if (value != null) field.SetValue(target, value);
                 }
             }
         }

@@ -197,6 +197,7 @@ namespace UnityEngine {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type type) {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.InitializeSerializedDefaults(so, 0);
             so.name = string.Empty;
             return so;
         }

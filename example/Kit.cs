@@ -1,0 +1,89 @@
+// The host's way of making scene objects and assets, as a scene or prefab file would hold them:
+// objects with components, fields set as the inspector would set them, blank art.
+using System;
+using System.Reflection;
+using DPCommon;
+using DRATEREX.Town.Core;
+using SVGImporter;
+using UnityEngine;
+
+namespace Example {
+    public static class Kit {
+        /// <summary>The project's sorting layers, back to front.</summary>
+        public static readonly string[] SortingLayers = {
+            "Default", "Range_00", "Range_01", "Range_02", "Range_03", "Range_04", "Dock", "FrontPlan"
+        };
+
+        public static GameObject Go(string name, Transform parent = null, float x = 0, float y = 0) {
+            GameObject go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            go.transform.localPosition = new Vector3(x, y, 0);
+            return go;
+        }
+
+        /// <summary>Adds a component and sets its fields by name, as a scene file holds them.</summary>
+        public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component {
+            T component = go.GetComponent<T>() ?? go.AddComponent<T>();
+            Set(component, fields);
+            return component;
+        }
+
+        public static T Set<T>(T target, params (string field, object value)[] fields) {
+            foreach ((string field, object value) in fields) {
+                FieldInfo info = null;
+                for (Type type = target.GetType(); type != null && info == null; type = type.BaseType) {
+                    info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                }
+                if (info == null) throw new ArgumentException(target.GetType().Name + " has no field " + field);
+                info.SetValue(target, value);
+            }
+            return target;
+        }
+
+        /// <summary>Missing art: a blank sprite of the given size in world units.</summary>
+        public static Sprite Blank(float width, float height) =>
+            Sprite.Create(new Texture2D(Math.Max(1, (int)(width * 100)), Math.Max(1, (int)(height * 100))),
+                new Rect(0, 0, width * 100, height * 100), new Vector2(0.5f, 0.5f));
+
+        /// <summary>Missing vector art: a blank asset of the given size.</summary>
+        public static SVGAsset Svg(string name, float width, float height) {
+            SVGAsset asset = ScriptableObject.CreateInstance<SVGAsset>();
+            asset.name = name;
+            asset.bounds = new Bounds(Vector3.zero, new Vector3(width, height, 0));
+            return asset;
+        }
+
+        public static SpriteRenderer Art(GameObject go, float width, float height, string layer = "Default", int order = 0) {
+            SpriteRenderer art = Add<SpriteRenderer>(go);
+            art.sprite = Blank(width, height);
+            art.sortingLayerName = layer;
+            art.sortingOrder = order;
+            return art;
+        }
+
+        public static SVGRenderer VectorArt(GameObject go, SVGAsset asset, string layer = "Default", int order = 0) {
+            SVGRenderer art = Add<SVGRenderer>(go);
+            art.vectorGraphics = asset;
+            art.sortingLayerID = SortingLayer.NameToID(layer);
+            art.sortingOrder = order;
+            return art;
+        }
+
+        /// <summary>A sorted renderer controller over the renderers of the object's art.</summary>
+        public static SortedRendererController Sorted(GameObject go, params Renderer[] renderers) =>
+            Add<SortedRendererController>(go, ("renderers", new System.Collections.Generic.List<Renderer>(renderers)));
+
+        public static BoxCollider2D Box(GameObject go, float width, float height, float offsetY = 0) {
+            BoxCollider2D box = Add<BoxCollider2D>(go);
+            box.size = new Vector2(width, height);
+            box.offset = new Vector2(0, offsetY);
+            return box;
+        }
+
+        /// <summary>A finger on the screen for one frame.</summary>
+        public static Touch Finger(Vector2 screen, TouchPhase phase, int id = 0) =>
+            new Touch { fingerId = id, position = screen, phase = phase };
+
+        public static Vector2 ToScreen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+    }
+}
