@@ -70,8 +70,10 @@ namespace Example {
         }
 
         /// <summary>A sorted renderer controller over the renderers of the object's art.</summary>
-        public static SortedRendererController Sorted(GameObject go, params Renderer[] renderers) =>
-            Add<SortedRendererController>(go, ("renderers", new System.Collections.Generic.List<Renderer>(renderers)));
+        public static SortedRendererController Sorted(GameObject go, params Renderer[] renderers) {
+            foreach (Renderer renderer in renderers) Add<SortedRendererData>(renderer.gameObject).BaseSortingOrder = renderer.sortingOrder;
+            return Add<SortedRendererController>(go, ("renderers", new System.Collections.Generic.List<Renderer>(renderers)));
+        }
 
         public static BoxCollider2D Box(GameObject go, float width, float height, float offsetY = 0) {
             BoxCollider2D box = Add<BoxCollider2D>(go);

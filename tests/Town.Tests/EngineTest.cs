@@ -25,7 +25,7 @@ namespace Town.Tests {
             EngineHost.RegisterResourceFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
         }
 
-        private void Record(string condition, string stackTrace, LogType type) => Log.Add(condition);
+        private void Record(string condition, string stackTrace, LogType type) => Log.Add(type == LogType.Exception ? condition + "\n" + stackTrace : condition);
 
         public void Dispose() {
             Application.logMessageReceived -= Record;

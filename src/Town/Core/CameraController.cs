@@ -16,11 +16,17 @@ namespace DRATEREX.Town.Core
         [SerializeField]
         private Camera mainCamera;
 
+        /// <summary>
+        /// The part of the world the camera may show.
+        /// </summary>
         [SerializeField]
-        private Collider2D cameraBounds;
+        private Rect cameraBounds;
 
+        /// <summary>
+        /// The floor the items stand on, from its bottom to its top.
+        /// </summary>
         [SerializeField]
-        private Collider2D floorArea;
+        private Rect floorArea;
 
         [SerializeField]
         private CameraControllerDirection movementDirection = CameraControllerDirection.Horizontal;
@@ -129,14 +135,13 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public Vector3 WorldToClosestFloorportPoint(Vector3 worldPoint)
         {
-            Collider2D floor = floorArea != null ? floorArea : cameraBounds;
-            if (floor == null) {
+            Rect floor = floorArea.width > 0 && floorArea.height > 0 ? floorArea : cameraBounds;
+            if (floor.width <= 0 || floor.height <= 0) {
                 return mainCamera.WorldToViewportPoint(worldPoint);
             }
-            Bounds bounds = floor.bounds;
             return new Vector3(
-                Mathf.Clamp01(Mathf.InverseLerp(bounds.min.x, bounds.max.x, worldPoint.x)),
-                Mathf.Clamp01(Mathf.InverseLerp(bounds.min.y, bounds.max.y, worldPoint.y)),
+                Mathf.InverseLerp(floor.xMin, floor.xMax, worldPoint.x),
+                Mathf.InverseLerp(floor.yMin, floor.yMax, worldPoint.y),
                 0f);
         }
 
@@ -225,17 +230,16 @@ namespace DRATEREX.Town.Core
         /// </summary>
         private Vector3 BoundedCenter(Vector3 position)
         {
-            if (cameraBounds == null) {
+            if (cameraBounds.width <= 0 || cameraBounds.height <= 0) {
                 return position;
             }
-            Bounds bounds = cameraBounds.bounds;
             float halfHeight = mainCamera.orthographicSize;
             float halfWidth = halfHeight * mainCamera.aspect;
             if ((movementDirection & CameraControllerDirection.Horizontal) != 0) {
-                position.x = bounds.size.x <= 2f * halfWidth ? bounds.center.x : Mathf.Clamp(position.x, bounds.min.x + halfWidth, bounds.max.x - halfWidth);
+                position.x = cameraBounds.width <= 2f * halfWidth ? cameraBounds.center.x : Mathf.Clamp(position.x, cameraBounds.xMin + halfWidth, cameraBounds.xMax - halfWidth);
             }
             if ((movementDirection & CameraControllerDirection.Vertical) != 0) {
-                position.y = bounds.size.y <= 2f * halfHeight ? bounds.center.y : Mathf.Clamp(position.y, bounds.min.y + halfHeight, bounds.max.y - halfHeight);
+                position.y = cameraBounds.height <= 2f * halfHeight ? cameraBounds.center.y : Mathf.Clamp(position.y, cameraBounds.yMin + halfHeight, cameraBounds.yMax - halfHeight);
             }
             return position;
         }
