@@ -105,7 +105,8 @@ namespace DRATEREX.Town.Core
             var sub = GetSaveableAreas();
             foreach (var area in sub)
             {
-                foreach (var obj in area.PossessedObjects)
+                // A copy: interrupting takes the item out of the area's list.
+                foreach (var obj in area.PossessedObjects.ToArray())
                 {
                     if (obj is ItemDraggable)
                     {
