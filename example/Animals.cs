@@ -282,8 +282,9 @@ namespace Example {
             ActionAreaWear clothes = Area<ActionAreaWear>(torso.transform, "ClothesArea", animal, 1.4f, 1.6f);
             Kit.Set(clothes, ("autoRedirectOldCloth", true), ("happyFaceDuration", 1f));
 
-            // The animal is picked up by a box over all of it, on a child so that its areas take the drops.
-            GameObject input = Kit.Go("DragInput", t);
+            // The animal is picked up by a box over all of it, on a child of the body (so that it
+            // shrinks with a child's body) rather than on the animal, whose areas take the drops.
+            GameObject input = Kit.Go("DragInput", body.transform);
             Kit.Box(input, 1.7f, 4.0f, 2.0f);
             DPRaycastReceiver receiver = Kit.Add<DPRaycastReceiver>(input);
             Kit.Add<AnimalDragInputCollider>(input, ("parentAnimal", animal));
