@@ -130,9 +130,6 @@ namespace Example {
         /// base order it was authored with.
         /// </summary>
         private static SortedRendererController SortedArt(GameObject go, params SVGRenderer[] renderers) {
-            foreach (SVGRenderer renderer in renderers) {
-                Kit.Add<SortedRendererData>(renderer.gameObject).BaseSortingOrder = renderer.sortingOrder;
-            }
             return Kit.Sorted(go, renderers.Select(r => (Renderer)r.meshRenderer).ToArray());
         }
 

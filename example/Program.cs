@@ -30,12 +30,17 @@ namespace Example {
 
         /// <summary>Sets up the device and the build, and loads the first scene.</summary>
         public static void Start(string dataPath, int width = 1024, int height = 768) {
+            Setup(dataPath, width, height);
+            SceneManager.LoadScene(0);
+        }
+
+        /// <summary>The device and the build: screen, player data folder, sorting layers, Resources and scenes.</summary>
+        public static void Setup(string dataPath, int width = 1024, int height = 768) {
             EngineHost.Reset(dataPath, width, height);
             EngineHost.SetSortingLayers(Kit.SortingLayers);
             EngineHost.RegisterResourceFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
             Assets.Register();
             HostScenes.Register();
-            SceneManager.LoadScene(0);
         }
 
         private static bool Command(string[] words) {
@@ -82,7 +87,7 @@ namespace Example {
         public static void Drag(Vector2 from, Vector2 to, int steps) {
             Vector2 a = Kit.ToScreen(from), b = Kit.ToScreen(to);
             EngineHost.Frame(FrameTime, new[] { Kit.Finger(a, TouchPhase.Began) });
-            for (int i = 1; i < steps; i++) {
+            for (int i = 1; i <= steps; i++) {
                 EngineHost.Frame(FrameTime, new[] { Kit.Finger(Vector2.Lerp(a, b, (float)i / steps), TouchPhase.Moved) });
             }
             EngineHost.Frame(FrameTime, new[] { Kit.Finger(b, TouchPhase.Ended) });

@@ -109,9 +109,13 @@ namespace DPCommon
 
         private void HandleOnTouchUp(DPTouch touch)
         {
-            if (touch.fingerId == fingerId) {
-                ForceStopDragging();
+            if (touch.fingerId != fingerId) {
+                return;
             }
+            if (dragging && (settings.dragMode == DPDragModeType.MoveTransform || settings.dragMode == DPDragModeType.MovePhysics)) {
+                targetPosition = OnPlane((Vector3)FingerPoint(touch.touchPosition) + grabOffset);
+            }
+            ForceStopDragging();
         }
 
         private void StartDragging()

@@ -55,8 +55,11 @@ namespace UnityEngine {
         internal static SceneData SceneForNewObjects => buildingScene ?? activeScene;
 
         internal static void Reset() {
-            foreach (GameObject go in sceneObjects.ToList()) {
-                if (go.transform.parent == null) DestroyNow(go);
+            // Objects that scripts make while being destroyed go too, in the next pass.
+            for (int pass = 0; pass < 10 && sceneObjects.Count > 0; pass++) {
+                foreach (GameObject go in sceneObjects.ToList()) {
+                    if (go.transform.parent == null) DestroyNow(go);
+                }
             }
             sceneObjects.Clear();
             coroutines.Clear();

@@ -21,8 +21,7 @@ namespace Town.Tests {
 
         /// <summary>A new run of the game on the same device: objects and memory are gone, files stay.</summary>
         protected void StartSession() {
-            EngineHost.Reset(DataPath);
-            EngineHost.RegisterResourceFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
+            Example.Program.Setup(DataPath);
         }
 
         private void Record(string condition, string stackTrace, LogType type) => Log.Add(type == LogType.Exception ? condition + "\n" + stackTrace : condition);
@@ -31,6 +30,30 @@ namespace Town.Tests {
             Application.logMessageReceived -= Record;
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         }
+
+        /// <summary>Goes to a scene of the mall as a door would, and lets it settle.</summary>
+        protected static DRATEREX.Town.Core.LocalSceneManager Enter(int locationId) {
+            DRATEREX.Town.Core.TownLoader.LoadSceneWithId(locationId);
+            EngineHost.Run(0.5f);
+            return DRATEREX.Town.Core.LocalSceneManager.Instance;
+        }
+
+        /// <summary>An item from the pool, set up and put on an area as the scene builder does.</summary>
+        protected static DRATEREX.Town.Core.ItemDraggable Spawn(int itemId, DRATEREX.Town.Core.ActionAreaAttach area, Vector2 at) {
+            DRATEREX.Town.Core.ItemDraggable item = DRATEREX.Town.Core.ItemDraggablePoolManager.Instance.GetItem(itemId);
+            item.Initialize();
+            item.transform.position = at;
+            area.ForceTriggerAction(item, at);
+            EngineHost.Run(0.1f);
+            return item;
+        }
+
+        protected static DRATEREX.Town.Core.ActionAreaAttach Floor => DRATEREX.Town.Core.LocalSceneManager.Instance.GetSaveableAreas()[0];
+
+        /// <summary>A finger that moves between two world points, as the host takes it.</summary>
+        protected static void Drag(Vector2 from, Vector2 to) => Example.Program.Drag(from, to, 12);
+
+        protected static void Tap(Vector2 at) => Example.Program.Drag(at, at, 1);
 
         /// <summary>A sprite of the given size in world units (missing art: a blank texture).</summary>
         protected static Sprite BlankSprite(float width, float height) =>

@@ -85,15 +85,13 @@ namespace Town.Tests {
                 new AndroidPermissionText { Language = DPBaseLanguage.English, Content = "[App Name] saves your town.", Instruction = "Allow [App Name] to write." },
                 new AndroidPermissionText { Language = DPBaseLanguage.German, Title = "Speicher", Content = "[App Name] speichert.", Instruction = "[App Name] erlauben.", Confirm = "OK" }
             });
-            bool loaded = false;
-            EngineHost.RegisterScene("TownGlobalStart", () => loaded = true);
             GameObject first = new GameObject("check");
             first.SetActive(false);
             Set(first.AddComponent<CheckWritePermissionAndroid>(), "androidPermissionLocalizedText", texts);
             first.SetActive(true);
             EngineHost.Frame();
 
-            Assert.True(loaded);
+            Assert.Equal("TownGlobalStart", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal("Speicher\nStadt: Geschäfte speichert.\nStadt: Geschäfte erlauben.\n[OK]", DPPopup.CurrentText);
             Assert.True(DPBase.IsOnScreen);
             Assert.False(Permission.HasUserAuthorizedPermission(Permission.ExternalStorageWrite));

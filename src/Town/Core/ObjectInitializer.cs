@@ -12,14 +12,23 @@ namespace DRATEREX.Town.Core
         {
             foreach (IInitializeable part in GetComponentsInChildren<IInitializeable>(true)) {
                 Component component = (Component)part;
-                if (component == this || component is SaveableObject) {
-                    continue;
-                }
-                ObjectInitializer nearestInitializer = component.GetComponentInParent<ObjectInitializer>();
-                if (nearestInitializer == this && component.GetComponentInParent<SaveableObject>() == null) {
+                if (component != this && IsOwnPart(component.transform)) {
                     part.Initialize();
                 }
             }
+        }
+
+        /// <summary>
+        /// A part below this initializer with no saveable object or other initializer in between.
+        /// </summary>
+        private bool IsOwnPart(Transform part)
+        {
+            for (Transform t = part; t != transform; t = t.parent) {
+                if (t.GetComponent<SaveableObject>() != null || (t != part && t.GetComponent<ObjectInitializer>() != null)) {
+                    return false;
+                }
+            }
+            return part.GetComponent<ObjectInitializer>() == null || part == transform;
         }
     }
 }

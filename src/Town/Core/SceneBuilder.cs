@@ -136,8 +136,8 @@ namespace DRATEREX.Town.Core
             if (item == null) {
                 return null;
             }
-            item.ApplySaveData(saved);
             item.Initialize();
+            item.ApplySaveData(saved);
             item.ToggleObject(ObjectState.Active, true);
             return item;
         }

@@ -1,0 +1,68 @@
+using DPCommon;
+using DRATEREX.Town.Core;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Town.Tests {
+    public class InputTests : EngineTest {
+        private const int Box = Assets.ToyBoxItemId;
+
+        [Fact]
+        public void TapOnATappableRaisesItsEventAndATapBesideItDoesNot() {
+            Enter(20100);
+            StreetSVGAnimator revolvingDoor = GameObject.Find("RevolvingDoor").GetComponent<StreetSVGAnimator>();
+
+            Tap(new Vector2(12, -3.6f));
+            Assert.False(revolvingDoor.isPlaying);
+
+            Tap(new Vector2(12, 0.5f));
+            Assert.True(revolvingDoor.isPlaying);
+        }
+
+        [Fact]
+        public void DragMovesAnItemByTheFingersWayOnThePlane() {
+            Enter(20100);
+            ItemDraggable box = Spawn(Box, Floor, new Vector2(-3, -3));
+            Vector3 camera = Camera.main.transform.position;
+
+            Drag(new Vector2(-3, -2.5f), new Vector2(0, -3.5f));
+
+            Assert.Equal(new Vector3(0, -4f, 0), box.transform.position);
+            Assert.Same(Floor, box.LastArea);
+            Assert.Equal(camera, Camera.main.transform.position);
+        }
+
+        [Fact]
+        public void OnlyTheFrontItemOfTwoOverlappingOnesIsTaken() {
+            Enter(20100);
+            ItemDraggable back = Spawn(Box, Floor, new Vector2(0, -1.8f));
+            ItemDraggable front = Spawn(Box, Floor, new Vector2(0, -2.2f));
+            Assert.True(front.GetOrderInLayer() > back.GetOrderInLayer() || front.GetSortingLayerValue() > back.GetSortingLayerValue());
+
+            Drag(new Vector2(0, -1.5f), new Vector2(3, -1.5f));
+
+            Assert.Equal(3f, front.transform.position.x, 3);
+            Assert.Equal(0f, back.transform.position.x, 3);
+        }
+
+        [Fact]
+        public void DisabledInputReachesNobodyAndADragOnTheFloorScrollsTheCamera() {
+            Enter(20100);
+            ItemDraggable box = Spawn(Box, Floor, new Vector2(-3, -3));
+
+            DPInput.Instance.DisableInput();
+            Drag(new Vector2(-3, -2.5f), new Vector2(0, -3.5f));
+            Drag(new Vector2(6, -1), new Vector2(2, -1));
+            Assert.Equal(-3f, box.transform.position.x, 3);
+            Assert.Equal(0f, Camera.main.transform.position.x, 3);
+
+            DPInput.Instance.EnableInput();
+            Drag(new Vector2(6, -1), new Vector2(2, -1));
+            Assert.Equal(4f, Camera.main.transform.position.x, 2);
+
+            Drag(new Vector2(6, -1), new Vector2(-30, -1));
+            Assert.Equal(20f - 5f * Screen.width / Screen.height, Camera.main.transform.position.x, 2);
+        }
+    }
+}
