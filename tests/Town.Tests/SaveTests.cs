@@ -1,0 +1,93 @@
+using System.IO;
+using System.Linq;
+using DRATEREX.Town.Core;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Town.Tests {
+    public class SaveTests : EngineTest {
+        private const int ShoppingMall = 20100, ClothesStore = 20200;
+
+        private static ActionAreaAttach Area(string name) => GameObject.Find(name).GetComponent<ActionAreaAttach>();
+
+        private string SaveFile => Path.Combine(DataPath, "SaveData", "TownSaveData.json");
+
+        [Fact]
+        public void ItemsComeBackWhereTheyWereAfterTheSceneIsBuiltAgain() {
+            Enter(ShoppingMall);
+            ItemDraggable onTable = Spawn(Assets.ToyBoxItemId, Area("TableTop"), new Vector2(4.5f, -0.8f));
+            ItemDraggable onFloor = Spawn(Assets.BreadItemId, Floor, new Vector2(-2, -3.5f));
+            string tableId = onTable.UniqueDataID;
+
+            Enter(ClothesStore);
+            Assert.Empty(Object.FindObjectsOfType<ItemDraggable>());
+            Enter(ShoppingMall);
+
+            ItemDraggable[] items = Object.FindObjectsOfType<ItemDraggable>();
+            ItemDraggable box = items.Single(i => i.ItemId == Assets.ToyBoxItemId);
+            Assert.Equal(tableId, box.UniqueDataID);
+            Assert.Equal("TableTop", box.transform.parent.name);
+            Assert.True(Vector3.Distance(new Vector3(4.5f, -0.8f, 0), box.transform.position) < 1e-3f);
+            Assert.True(Vector3.Distance(new Vector3(-2, -3.5f, 0), items.Single(i => i.ItemId == Assets.BreadItemId).transform.position) < 1e-3f);
+            Assert.IsType<ConsumeableSaveData>(SaveDataManager.LoadData(true).ItemData.Values.Single(d => d is ConsumeableSaveData));
+        }
+
+        [Fact]
+        public void TheDocksAnimalsFollowFromSceneToScene() {
+            Enter(ShoppingMall);
+            Animal animal = (Animal)Spawn(Assets.AnimalItemId, Area("DockArea"), Vector2.zero);
+            Assert.Contains(animal, Area("DockArea").PossessedObjects);
+
+            Enter(ClothesStore);
+
+            Animal docked = (Animal)Area("DockArea").PossessedObjects.Single();
+            Assert.Equal(animal.GetSaveData().UniqueId, docked.UniqueDataID);
+        }
+
+        [Fact]
+        public void AnItemUsedUpAwayFromHomeIsSavedThereAndReturnedHome() {
+            Enter(ClothesStore);
+            ItemConsumable bread = (ItemConsumable)Spawn(Assets.BreadItemId, Floor, new Vector2(1, -3));
+            bread.SaveData.DefaultLocationId = ShoppingMall;
+            string id = bread.UniqueDataID;
+            Floor.InterruptAction(bread);
+            bread.Consume();
+
+            Enter(ShoppingMall);
+            ItemDraggable home = Object.FindObjectsOfType<ItemDraggable>().Single(i => i.UniqueDataID == id);
+            Assert.Equal(ObjectState.Active, home.CurrentState);
+            Assert.Same(Floor, home.transform.parent.GetComponent<ActionAreaAttach>());
+
+            Enter(ClothesStore);
+            Assert.DoesNotContain(Object.FindObjectsOfType<ItemDraggable>(), i => i.UniqueDataID == id);
+        }
+
+        [Fact]
+        public void ASaveWrittenByAnotherGameOfTheTownIsNoticed() {
+            Enter(ShoppingMall);
+            SaveDataManager.SaveData(SaveDataManager.LoadData());
+            Assert.False(SaveDataManager.IsDataModifiedOutside());
+
+            LinkerGameGlobalManager.GameName = Games.Street;
+            SaveDataManager.SaveData(SaveDataManager.LoadData());
+            LinkerGameGlobalManager.GameName = Games.Mall;
+            Assert.True(SaveDataManager.IsDataModifiedOutside());
+
+            SaveDataManager.SaveDataModifier();
+            Assert.False(SaveDataManager.IsDataModifiedOutside());
+        }
+
+        [Fact]
+        public void AnOldSaveIsMigratedAndItsItemsKeepTheirTypes() {
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
+            File.WriteAllText(SaveFile, "{\"LastModifier\": \"Mall\", \"ItemData\": {\"20000OLDBREAD\": {\"$type\": \"ConsumeableSaveData\", \"UniqueId\": \"20000OLDBREAD\", \"ItemId\": 301, \"foodType\": \"Bread\"}, \"20000OLDBOX01\": {\"$type\": \"ItemSaveData\", \"UniqueId\": \"20000OLDBOX01\", \"ItemId\": 20346}}}");
+
+            SaveDatabase database = SaveDataManager.LoadData(true);
+
+            Assert.IsType<ConsumeableSaveData>(database.ItemData["20000OLDBREAD"]);
+            Assert.Equal(FoodItemTypes.Bread, ((ConsumeableSaveData)database.ItemData["20000OLDBREAD"]).foodType);
+            Assert.IsType<ItemSaveData>(database.ItemData["20000OLDBOX01"]);
+        }
+    }
+}
