@@ -18,19 +18,18 @@ namespace Town.Tests {
             Enter(ShoppingMall);
             ItemDraggable onTable = Spawn(Assets.ToyBoxItemId, Area("TableTop"), new Vector2(4.5f, -0.8f));
             ItemDraggable onFloor = Spawn(Assets.BreadItemId, Floor, new Vector2(-2, -3.5f));
-            string tableId = onTable.UniqueDataID;
+            string tableId = onTable.UniqueDataID, floorId = onFloor.UniqueDataID;
 
             Enter(ClothesStore);
-            Assert.Empty(Object.FindObjectsOfType<ItemDraggable>());
+            Assert.DoesNotContain(Object.FindObjectsOfType<ItemDraggable>(), i => i.UniqueDataID == tableId);
             Enter(ShoppingMall);
 
             ItemDraggable[] items = Object.FindObjectsOfType<ItemDraggable>();
-            ItemDraggable box = items.Single(i => i.ItemId == Assets.ToyBoxItemId);
-            Assert.Equal(tableId, box.UniqueDataID);
+            ItemDraggable box = items.Single(i => i.UniqueDataID == tableId);
             Assert.Equal("TableTop", box.transform.parent.name);
             Assert.True(Vector3.Distance(new Vector3(4.5f, -0.8f, 0), box.transform.position) < 1e-3f);
-            Assert.True(Vector3.Distance(new Vector3(-2, -3.5f, 0), items.Single(i => i.ItemId == Assets.BreadItemId).transform.position) < 1e-3f);
-            Assert.IsType<ConsumeableSaveData>(SaveDataManager.LoadData(true).ItemData.Values.Single(d => d is ConsumeableSaveData));
+            Assert.True(Vector3.Distance(new Vector3(-2, -3.5f, 0), items.Single(i => i.UniqueDataID == floorId).transform.position) < 1e-3f);
+            Assert.IsType<ConsumeableSaveData>(SaveDataManager.LoadData(true).ItemData[floorId]);
         }
 
         [Fact]
@@ -41,8 +40,7 @@ namespace Town.Tests {
 
             Enter(ClothesStore);
 
-            Animal docked = (Animal)Area("DockArea").PossessedObjects.Single();
-            Assert.Equal(animal.GetSaveData().UniqueId, docked.UniqueDataID);
+            Assert.Contains(Area("DockArea").PossessedObjects, docked => docked.UniqueDataID == animal.GetSaveData().UniqueId);
         }
 
         [Fact]

@@ -221,6 +221,9 @@ namespace DRATEREX.Town.Core {
         }
 
         public void SaveDefaultData() {
+            SaveDatabase database = SaveDataManager.LoadDefaultData();
+            SaveSceneDefaultDataToDatabase(database);
+            SaveDataManager.SaveDefaultData(database);
         }
 
         [Inspector(group = LocalSceneManagerInspectorGroups.SavingActions, rendererType = "ButtonRendererRed")]
