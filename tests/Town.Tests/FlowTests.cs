@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using DPParentsLock;
+using DRATEREX.Town.Core;
+using DRATEREX.Town.Mall;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Town.Tests {
+    public class FlowTests : EngineTest {
+        private const string Mall = "ShoppingMall";
+
+        /// <summary>Runs the game frame by frame from its first scene and lists the scenes it shows.</summary>
+        private static List<string> Launch(float seconds) {
+            SceneManager.LoadScene(0);
+            List<string> shown = new List<string>();
+            for (float t = 0; t < seconds; t += 1f / 30f) {
+                EngineHost.Frame(1f / 30f);
+                string name = SceneManager.GetActiveScene().name;
+                if (shown.LastOrDefault() != name) shown.Add(name);
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void AGameOpenedThroughAPortalGoesStraightToTheMainScene() {
+            EngineHost.AbsoluteURL = "townmall://open";
+
+            List<string> shown = Launch(3);
+
+            Assert.Equal(Mall, shown.Last());
+            Assert.DoesNotContain(LocationTypeHelper.StartSceneName, shown);
+            Assert.DoesNotContain("DPStarter", shown);
+        }
+
+        [Fact]
+        public void APauseSavesTheSceneAndAResumeAfterAnotherGameWroteTheSaveRebuildsIt() {
+            Enter(20100);
+            string id = Spawn(Assets.ToyBoxItemId, Floor, new Vector2(-3, -3)).UniqueDataID;
+
+            EngineHost.Pause(true);
+            Assert.True(SaveDataManager.LoadData(true).ItemData.ContainsKey(id));
+
+            LinkerGameGlobalManager.GameName = Games.Street;
+            SaveDatabase other = SaveDataManager.LoadData();
+            other.RemoveDataOfScene(20100);
+            SaveDataManager.SaveData(other);
+            LinkerGameGlobalManager.GameName = Games.Mall;
+            EngineHost.Pause(false);
+            EngineHost.Run(1);
+
+            Assert.Equal(Mall, SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain(Object.FindObjectsOfType<ItemDraggable>(), i => i.UniqueDataID == id);
+        }
+
+        [Fact]
+        public void TheStoreAnswersUnpaidSoTheCinemaRopeStaysClosed() {
+            Enter(20100);
+            MallFloor3CinemaRope rope = new GameObject("CinemaRope").AddComponent<MallFloor3CinemaRope>();
+            rope.Initialize();
+            bool announced = false;
+            IAPManager.Instance.OnItemPurchased += type => announced = true;
+
+            IAPManager.Instance.Purchase(IAPItemType.MallCinema);
+            int[] sum = DPParentsLockManager.Question.Split(' ').Where(w => char.IsDigit(w[0])).Select(int.Parse).ToArray();
+            DPParentsLockManager.Answer(sum[0] + sum[1]);
+            EngineHost.Run(0.5f);
+
+            Assert.False(announced);
+            Assert.False(IAPManager.Instance.IsItemBought(IAPItemType.MallCinema));
+            Assert.True(rope.gameObject.activeSelf);
+        }
+    }
+}
