@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using DRATEREX.Town.Core;
+using DRATEREX.Town.Mall;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Town.Tests {
+    public class AreaTests : EngineTest {
+        private const int ShoppingMall = 20100;
+
+        private static ActionAreaAttach TableTop => GameObject.Find("TableTop").GetComponent<ActionAreaAttach>();
+
+        /// <summary>The finger takes the item by the middle of its box and lets go where its pivot is over the point.</summary>
+        private static void Move(ItemDraggable item, Vector2 to) {
+            Vector2 grip = item.GetComponent<Collider2D>().bounds.center;
+            Drag(grip, grip + to - (Vector2)item.transform.position);
+            EngineHost.Run(0.5f);
+        }
+
+        private static void Near(Vector2 expected, Vector3 actual) => Assert.True(Vector2.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
+
+        [Fact]
+        public void AnItemDroppedOnTheTableIsTakenPlacedAndSortedOverItAndLetGoWhenLifted() {
+            Enter(ShoppingMall);
+            ActionAreaAttach top = TableTop;
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-1, -3));
+
+            Move(bread, new Vector2(4.5f, -0.8f));
+
+            Assert.Same(top.transform, bread.transform.parent);
+            Near(new Vector2(4.5f, -0.8f), bread.transform.position);
+            Assert.Equal(new SaveableObject[] { bread }, top.PossessedObjects);
+            Assert.DoesNotContain(bread, Floor.PossessedObjects);
+            Assert.Same(top.Owner, bread.Parent);
+            Assert.Equal(top.GetSortingLayerValue(), bread.GetSortingLayerValue());
+            Assert.Equal(top.GetOrderInLayer() + 1, bread.GetOrderInLayer());
+
+            Move(bread, new Vector2(-1, -3));
+
+            Assert.Empty(top.PossessedObjects);
+            Assert.Same(top, bread.LastArea);
+            Assert.Same(Floor.transform, bread.transform.parent);
+            Assert.Same(Floor.Owner, bread.Parent);
+        }
+
+        [Fact]
+        public void LetGoOverNoAreaAnItemLandsOnTheNearestAreaBelowElseAbove() {
+            Enter(ShoppingMall);
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(4, -3));
+
+            Move(bread, new Vector2(4, 2));
+            Assert.Same(Floor.transform, bread.transform.parent);
+            Near(new Vector2(4, 0.5f), bread.transform.position);
+
+            Move(bread, new Vector2(4, -4.8f));
+            Assert.Same(Floor.transform, bread.transform.parent);
+            Near(new Vector2(4, -4.5f), bread.transform.position);
+        }
+
+        [Fact]
+        public void AHandHoldsOneItemPassesTheNextToItsFallbackAndTheMouthEatsOnlyFood() {
+            Enter(ShoppingMall);
+            Animal animal = (Animal)Spawn(Assets.AnimalItemId, Floor, new Vector2(-4, -3));
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(0, -3));
+            ItemDraggable hat = Spawn(Assets.HatItemId, Floor, new Vector2(2, -3));
+            ActionAreaAnimalHandSlot left = animal.LeftHandArea, right = animal.RightHandArea;
+            Set(left, "fallbackArea", right); // as a prefab may set it: a full hand hands on to the other
+            animal.AnimalVisual.SetFace(AnimalFaceType.Normal);
+
+            Move(bread, left.transform.position);
+            Assert.Equal(new SaveableObject[] { bread }, left.PossessedObjects);
+            Assert.Same(animal, bread.Parent);
+            Assert.Equal(AnimalFaceType.Happy, animal.AnimalVisual.GetAnimalFaceType());
+            Assert.Equal(42f, bread.transform.localEulerAngles.z, 3);
+
+            Move(hat, left.transform.position);
+            Assert.Equal(new SaveableObject[] { bread }, left.PossessedObjects);
+            Assert.Equal(new SaveableObject[] { hat }, right.PossessedObjects);
+
+            Vector2 mouth = animal.GetComponentInChildren<ActionAreaAnimalMouth>().transform.position;
+            Move(hat, mouth);
+            Assert.Same(Floor.transform, hat.transform.parent);
+
+            animal.AnimalVisual.SetFace(AnimalFaceType.Normal);
+            Move(bread, mouth);
+            Assert.Empty(left.PossessedObjects);
+            Assert.Equal(ObjectState.InActiveAndHiding, bread.CurrentState);
+            Assert.Null(bread.transform.parent);
+            Assert.Equal(AnimalFaceType.Happy, animal.AnimalVisual.GetAnimalFaceType());
+        }
+
+        [Fact]
+        public void AHatOnTheHeadIsWornAndTheNextOneSendsItWhereTheNewOneCameFrom() {
+            Enter(ShoppingMall);
+            Animal animal = (Animal)Spawn(Assets.AnimalItemId, Floor, new Vector2(-4, -3));
+            ItemDraggable first = Spawn(Assets.HatItemId, Floor, new Vector2(0, -3));
+            ItemDraggable second = Spawn(Assets.HatItemId, TableTop, new Vector2(4, -0.8f));
+            Vector2 head = animal.HatArea.transform.position + new Vector3(0, 0.3f);
+
+            Move(first, head);
+            Assert.Equal(new SaveableObject[] { first }, animal.HatArea.PossessedObjects);
+            Near(animal.HatArea.transform.position, first.transform.position);
+
+            Move(second, head);
+            Assert.Equal(new SaveableObject[] { second }, animal.HatArea.PossessedObjects);
+            Assert.Same(TableTop.transform, first.transform.parent);
+            Assert.Contains(first, TableTop.PossessedObjects);
+        }
+
+        [Fact]
+        public void ADestroyAreaTakesAwayWhatMayBeDestroyedAndNothingElse() {
+            Enter(ShoppingMall);
+            // A toilet whose bowl flushes away what is dropped in it, as a scene of the mall would hold it.
+            SaveableObjectStatic toilet = HostScenes.Static<SaveableObjectStatic>("Toilet", "S-Toilet", Floor, 0, -2, 1.5f, 1.5f);
+            GameObject bowl = Kit.Go("Bowl", toilet.transform, 0, 0.5f);
+            Kit.Box(bowl, 1.5f, 1f);
+            MallFloor2FlushArea flush = Kit.Add<MallFloor2FlushArea>(bowl, ("slotAttachPoint", bowl.transform));
+            Set(toilet, "ownedAreas", new List<ActionArea> { flush });
+            toilet.Initialize();
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-2, -3));
+            ItemDraggable hat = Set(Spawn(Assets.HatItemId, Floor, new Vector2(-4.5f, -3)), "canDestroy", false);
+
+            Move(bread, new Vector2(0, -1.5f));
+            Move(hat, new Vector2(0, -1.5f));
+
+            Assert.DoesNotContain(bread, Object.FindObjectsOfType<ItemDraggable>());
+            Assert.Empty(flush.PossessedObjects);
+            Assert.Same(Floor.transform, hat.transform.parent);
+        }
+    }
+}
