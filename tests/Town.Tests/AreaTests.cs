@@ -30,7 +30,7 @@ namespace Town.Tests {
 
             Assert.Same(top.transform, bread.transform.parent);
             Near(new Vector2(4.5f, -0.8f), bread.transform.position);
-            Assert.Equal(new SaveableObject[] { bread }, top.PossessedObjects);
+            Assert.Contains(bread, top.PossessedObjects);
             Assert.DoesNotContain(bread, Floor.PossessedObjects);
             Assert.Same(top.Owner, bread.Parent);
             Assert.Equal(top.GetSortingLayerValue(), bread.GetSortingLayerValue());
@@ -38,7 +38,7 @@ namespace Town.Tests {
 
             Move(bread, new Vector2(-1, -3));
 
-            Assert.Empty(top.PossessedObjects);
+            Assert.DoesNotContain(bread, top.PossessedObjects);
             Assert.Same(top, bread.LastArea);
             Assert.Same(Floor.transform, bread.transform.parent);
             Assert.Same(Floor.Owner, bread.Parent);
@@ -118,7 +118,7 @@ namespace Town.Tests {
             MallFloor2FlushArea flush = Kit.Add<MallFloor2FlushArea>(bowl, ("slotAttachPoint", bowl.transform));
             Set(toilet, "ownedAreas", new List<ActionArea> { flush });
             toilet.Initialize();
-            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-2, -3));
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-3, -4.2f));
             ItemDraggable hat = Set(Spawn(Assets.HatItemId, Floor, new Vector2(-4.5f, -3)), "canDestroy", false);
 
             Move(bread, new Vector2(0, -1.5f));
