@@ -18,10 +18,11 @@ namespace Example {
         public static void Register() {
             EngineHost.RegisterScene("TownGlobalStart", () => Go("TownGlobalStart").AddComponent<TownGlobalStart>());
             EngineHost.RegisterScene("DPStarter", () => Go("DPStarter").AddComponent<DPStarter>());
-            EngineHost.RegisterScene(LocationTypeHelper.StartSceneName, () => SceneCamera());
+            EngineHost.RegisterScene(LocationTypeHelper.StartSceneName, StartScene.Build);
             EngineHost.RegisterScene(DRATEREX.Town.Core.MallScenes.ShoppingMall.ToString(), () => BuildFloor(ShoppingMallFloor));
             EngineHost.RegisterScene(DRATEREX.Town.Core.MallScenes.ClothesStore.ToString(), () => BuildFloor(ClothesStoreFloor));
             EngineHost.RegisterScene(LocationTypeHelper.SharedStreetSceneName, BuildSharedStreet);
+            CrossPromotionScenes.Register();
         }
 
         /// <summary>The main camera of a scene: it reads touches for the raycast receivers.</summary>
