@@ -196,7 +196,8 @@ namespace DRATEREX.Town.Core {
                 EndFlurryEvent(oldScene);
                 StartFlurryEvent(newScene);
 
-                LocalSceneManager manager = LocalSceneManager.Instance;
+                // The start scene has no manager; Instance would log an error for it.
+                LocalSceneManager manager = FindObjectOfType<LocalSceneManager>();
                 if (manager != null) {
                     // Saving must come before cleaning, because cleaning returns draggables to the
                     // pool.
@@ -209,7 +210,8 @@ namespace DRATEREX.Town.Core {
         }
 
         private void TrySaveGameState() {
-            LocalSceneManager manager = LocalSceneManager.Instance;
+            // Found without Instance, which logs an error in a scene without a manager (start).
+            LocalSceneManager manager = FindObjectOfType<LocalSceneManager>();
             // Nothing is saved during a scene load, when the scene has no manager, or in sandbox
             // mode.
             if (!TownLoader.IsLoading() && manager != null && !manager.SandBoxMode) {
