@@ -320,7 +320,8 @@ namespace Example {
             // The panel takes the taps that miss its buttons, so nothing behind it is touched.
             Button(panel, PanelOrder);
             Label(UI("Title", panel.transform, 0, halfHeight - 40, 300, 60), "Settings");
-            GameObject back = UI("BackButton", panel.transform, -halfWidth + 70, halfHeight - 70, 100, 100);
+            // Top left, beside the home button's corner (which another camera reads).
+            GameObject back = UI("BackButton", panel.transform, -halfWidth + 200, halfHeight - 70, 100, 100);
             Picture(back, "CP_Settings_Back", 100, 100);
             Button(back, PanelButtonOrder).OnClick.AddPersistentListener(manager, nameof(CPSettingsUIManager.OnBackButtonPressed));
 
@@ -340,20 +341,21 @@ namespace Example {
             // The confirmation for a reset: a question, yes and no.
             GameObject confirmation = UI("ConfirmationPanel", layout, 0, 0, canvas.x, canvas.y);
             Button(confirmation, ConfirmationOrder);
-            GameObject window = UI("Window", confirmation.transform, 0, 0, 600, 360);
-            Picture(window, "CP_Settings_Confirmation", 600, 360);
-            Label(UI("Question", window.transform, 0, 80, 540, 120), "Do you really want to start the game again from the beginning?");
-            ConfirmationButton(window.transform, "YesButton", -140, true, "Yes", manager);
-            ConfirmationButton(window.transform, "NoButton", 140, false, "No", manager);
+            // Its buttons keep clear of the play button behind the canvas (the middle of the screen).
+            GameObject window = UI("Window", confirmation.transform, 0, 0, 640, 360);
+            Picture(window, "CP_Settings_Confirmation", 640, 360);
+            Label(UI("Question", window.transform, 0, 80, 580, 120), "Do you really want to start the game again from the beginning?");
+            ConfirmationButton(window.transform, "YesButton", -210, true, "Yes", manager);
+            ConfirmationButton(window.transform, "NoButton", 210, false, "No", manager);
             confirmation.SetActive(false);
 
             return new SettingsLayout { panel = panel, confirmation = confirmation, scrollRect = scrollRect };
         }
 
         private static void ConfirmationButton(Transform window, string name, float x, bool decision, string key, CPSettingsUIManager manager) {
-            GameObject go = UI(name, window, x, -100, 200, 100);
-            Picture(go, "CP_Settings_" + name, 200, 100);
-            GameObject label = UI("Label", go.transform, 0, 0, 180, 80);
+            GameObject go = UI(name, window, x, -100, 180, 100);
+            Picture(go, "CP_Settings_" + name, 180, 100);
+            GameObject label = UI("Label", go.transform, 0, 0, 160, 80);
             Label(label, key);
             Localized(label, key);
             Button(go, ConfirmationButtonOrder, decision).OnClickWithArgument
