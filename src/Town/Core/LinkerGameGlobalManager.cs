@@ -196,8 +196,7 @@ namespace DRATEREX.Town.Core {
                 EndFlurryEvent(oldScene);
                 StartFlurryEvent(newScene);
 
-                // The start scene has no manager; Instance would log an error for it.
-                LocalSceneManager manager = FindObjectOfType<LocalSceneManager>();
+                LocalSceneManager manager = LocalSceneManager.Instance;
                 if (manager != null) {
                     // Saving must come before cleaning, because cleaning returns draggables to the
                     // pool.
@@ -210,8 +209,7 @@ namespace DRATEREX.Town.Core {
         }
 
         private void TrySaveGameState() {
-            // Found without Instance, which logs an error in a scene without a manager (start).
-            LocalSceneManager manager = FindObjectOfType<LocalSceneManager>();
+            LocalSceneManager manager = LocalSceneManager.Instance;
             // Nothing is saved during a scene load, when the scene has no manager, or in sandbox
             // mode.
             if (!TownLoader.IsLoading() && manager != null && !manager.SandBoxMode) {
