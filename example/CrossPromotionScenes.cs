@@ -183,13 +183,16 @@ namespace Example {
 
         #region About us
 
-        /// <summary>CPAboutUs: the about-us module; its banner on each layout only animates.</summary>
+        /// <summary>CPAboutUs: the about-us module; a tap on its banner opens the grown-ups' settings past the parents' gate.</summary>
         private static void BuildAboutUs() {
             GameObject root = ModuleRoot(CPModuleType.CPAboutUs.ToString(), out CPModuleOrientationSelector selector);
-            Add<CPAboutUsManager>(root);
+            CPAboutUsManager manager = Add<CPAboutUsManager>(root);
             (GameObject landscape, GameObject portrait) = Layouts(root, selector);
-            Banner(landscape.transform, AboutUsBannerLandscape, "CP_AboutUs_Banner", "CPAboutUs_AC", out Animator landscapeAnimator);
-            Banner(portrait.transform, AboutUsBannerPortrait, "CP_AboutUs_Banner", "CPAboutUs_AC", out Animator portraitAnimator);
+            GameObject landscapeBanner = Banner(landscape.transform, AboutUsBannerLandscape, "CP_AboutUs_Banner", "CPAboutUs_AC", out Animator landscapeAnimator);
+            GameObject portraitBanner = Banner(portrait.transform, AboutUsBannerPortrait, "CP_AboutUs_Banner", "CPAboutUs_AC", out Animator portraitAnimator);
+            foreach (GameObject banner in new[] { landscapeBanner, portraitBanner }) {
+                Button(banner, BannerOrder).OnClick.AddPersistentListener(manager, nameof(CPAboutUsManager.OnOpenModule));
+            }
             Add<CPAnimationModule>(root, ("animatorsList", new List<Animator> { landscapeAnimator, portraitAnimator }));
         }
 

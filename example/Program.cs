@@ -70,13 +70,16 @@ namespace Example {
                 case "answer":
                     DPParentsLockManager.Answer(int.Parse(words[1], CultureInfo.InvariantCulture));
                     break;
+                case "page":
+                    foreach (UniWebView page in UnityEngine.Object.FindObjectsOfType<UniWebView>().Where(v => v.IsShowing)) page.ReceiveMessage(words[1]);
+                    break;
                 case "look":
                     Look();
                     return true;
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("tap X Y | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | look | quit (world units)");
+                    Console.WriteLine("tap X Y | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | page uniwebview://close | look | quit (world units)");
                     return true;
             }
             EngineHost.Run(1f, FrameTime);
@@ -98,6 +101,7 @@ namespace Example {
             Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name + (TownLoader.IsLoading() ? " (loading)" : ""));
             if (Camera.main != null) Console.WriteLine("  camera at " + Camera.main.transform.position);
             if (DPPopup.IsShowing) Console.WriteLine("  popup: " + DPPopup.CurrentText.Replace("\n", " / "));
+            foreach (UniWebView page in UnityEngine.Object.FindObjectsOfType<UniWebView>().Where(v => v.IsShowing)) Console.WriteLine("  web page: " + page.Url);
             if (DPParentsLockManager.IsActiveAndVisible) Console.WriteLine("  parents' gate: " + DPParentsLockManager.Question);
             foreach (ItemDraggable item in UnityEngine.Object.FindObjectsOfType<ItemDraggable>().OrderBy(i => i.transform.position.x)) {
                 string holder = item.transform.parent != null ? item.transform.parent.name : "-";
@@ -106,7 +110,15 @@ namespace Example {
             foreach (DPRaycastReceiver receiver in UnityEngine.Object.FindObjectsOfType<DPRaycastReceiver>()) {
                 Collider2D area = receiver.GetComponent<Collider2D>();
                 if (area != null && area.enabled && receiver.GetComponentInParent<ItemDraggable>() == null) {
-                    Console.WriteLine("  touchable " + receiver.name + " at " + (Vector2)area.bounds.center);
+                    // A button seen by another camera (a UI layer) is given where a tap reaches it.
+                    Vector3 at = area.bounds.center;
+                    Camera seenBy = Camera.allCameras.LastOrDefault(c => {
+                        Vector3 v = c.WorldToViewportPoint(at);
+                        return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+                    });
+                    if (seenBy != null && Camera.main != null && seenBy != Camera.main) at = Camera.main.ScreenToWorldPoint(seenBy.WorldToScreenPoint(at));
+                    string parent = receiver.transform.parent != null ? receiver.transform.parent.name + "/" : "";
+                    Console.WriteLine("  touchable " + parent + receiver.name + " at " + (Vector2)at);
                 }
             }
         }

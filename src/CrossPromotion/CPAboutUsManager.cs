@@ -1,3 +1,6 @@
+using DPParentsLock;
+using DRATEREX.Base;
+
 namespace DRATEREX.CrossPromotion
 {
     /// <summary>
@@ -22,6 +25,22 @@ namespace DRATEREX.CrossPromotion
         public override void CheckIfModuleCanBeShow()
         {
             canBeShow = true;
+        }
+
+        /// <summary>
+        /// The about-us button: past the parents' gate, the grown-ups' settings open.
+        /// </summary>
+        public override void OnOpenModule()
+        {
+            if (DPBase.IsOnScreen) return;
+
+            DPAnalytics.LogEventFlurry(DPAnalyticsEvents.CPAboutUsPageTap);
+            DPParentsLockManager.Show(passed => {
+                if (passed) {
+                    DPAnalytics.LogEventFlurry(DPAnalyticsEvents.CPAboutUsPageEnter);
+                    CPSettingsManager.ShowSettings();
+                }
+            }, false, true);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace DRATEREX.CrossPromotion
         }
 
         /// <summary>
-        /// A message from the page. "close" hides the page and closes its module.
+        /// A message from the page. "close" hides the page, closes its module and frees the screen.
         /// </summary>
         public virtual void OnMessageReceived(UniWebView webView, UniWebViewMessage message)
         {
@@ -71,6 +71,7 @@ namespace DRATEREX.CrossPromotion
                 {
                     module.OnCloseModule();
                 }
+                CPLoader.SetIsModuleOnScreen = false;
             }
         }
     }
