@@ -54,6 +54,7 @@ namespace Town.Tests {
             });
             ItemDraggable box = Spawn(Assets.ToyBoxItemId, slot, slot.transform.position);
             Assert.True(box.IsWrapped());
+            string id = box.UniqueDataID;
             EngineHost.Run(0.6f);
             Drag((Vector2)box.transform.position + new Vector2(0, 0.5f), new Vector2(-3, -3));
             Assert.Contains(box, Floor.PossessedObjects);
@@ -63,7 +64,7 @@ namespace Town.Tests {
             StartSession();
             Enter(ShoppingMall);
 
-            box = Object.FindObjectsOfType<ItemDraggable>().Single(i => i.ItemId == Assets.ToyBoxItemId);
+            box = Object.FindObjectsOfType<ItemDraggable>().Single(i => i.UniqueDataID == id);
             Assert.True(box.IsWrapped());
             SVGRenderer wrapping = ArtOf(box.EffectManager, "WrapBox");
             Assert.True(wrapping.enabled);
