@@ -48,7 +48,9 @@ namespace Example {
             float F(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
             switch (words[0]) {
                 case "tap":
-                    Drag(new Vector2(F(1), F(2)), new Vector2(F(1), F(2)), 1);
+                    for (int i = words.Length > 3 ? int.Parse(words[3], CultureInfo.InvariantCulture) : 1; i > 0; i--) {
+                        Drag(new Vector2(F(1), F(2)), new Vector2(F(1), F(2)), 1);
+                    }
                     break;
                 case "drag":
                     Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4)), 12);
@@ -79,7 +81,7 @@ namespace Example {
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("tap X Y | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | page uniwebview://close | look | quit (world units)");
+                    Console.WriteLine("tap X Y [TIMES] | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | page uniwebview://close | look | quit (world units)");
                     return true;
             }
             EngineHost.Run(1f, FrameTime);

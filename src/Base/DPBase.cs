@@ -52,18 +52,20 @@ namespace DRATEREX.Base
         }
 
         /// <summary>
-        /// Starts the framework on the first call; later calls only call back.
+        /// Starts the framework on the first call. Every call loads the modules again that are gone,
+        /// such as a module's scene unloaded with the scene it came with.
         /// </summary>
         public void Initialize(Action onInitialized)
         {
+            List<DPBaseTask> tasksBefore = DPBaseTask.RunningTasks;
+            foreach (IDPBaseModuleProxy module in modules) {
+                module.LoadAndInitializeModule();
+            }
+
             if (!IsInitialized) {
                 DPLogger.Log(typeof(DPBase).Name, " Language: " + DPBaseLanguageManager.Instance.Language);
                 DPAnalytics.Initialize();
 
-                List<DPBaseTask> tasksBefore = DPBaseTask.RunningTasks;
-                foreach (IDPBaseModuleProxy module in modules) {
-                    module.LoadAndInitializeModule();
-                }
                 List<DPBaseTask> loadingTasks = DPBaseTask.RunningTasks.FindAll(task => !tasksBefore.Contains(task));
                 StartCoroutine(PublishCrossPromotionData(loadingTasks));
                 IsInitialized = true;

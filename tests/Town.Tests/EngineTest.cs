@@ -26,7 +26,7 @@ namespace Town.Tests {
 
         private void Record(string condition, string stackTrace, LogType type) => Log.Add(type == LogType.Exception ? condition + "\n" + stackTrace : condition);
 
-        public void Dispose() {
+        public virtual void Dispose() {
             Application.logMessageReceived -= Record;
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         }

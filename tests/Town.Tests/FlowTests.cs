@@ -25,6 +25,26 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void TheStartSceneIntroPlaysThenThePlayButtonEntersTheMallAndEscapeThereQuits() {
+            List<string> shown = Launch(2);
+            Assert.Equal(new[] { "TownGlobalStart", "DPStarter", LocationTypeHelper.StartSceneName }, shown);
+            Tap(new Vector2(0, -0.6f));
+            EngineHost.Run(1);
+            Assert.Equal(LocationTypeHelper.StartSceneName, SceneManager.GetActiveScene().name);
+
+            EngineHost.Run(7, 1f / 30f);
+            Tap(new Vector2(0, -0.6f));
+            EngineHost.Run(2);
+            Assert.Equal(Mall, SceneManager.GetActiveScene().name);
+            Assert.Contains(Object.FindObjectsOfType<ItemDraggable>(), i => i.ItemId == Assets.ToyBoxItemId);
+
+            StartSession();
+            Launch(9);
+            EngineHost.Frame(1f / 30f, null, KeyCode.Escape);
+            Assert.True(EngineHost.HasQuit);
+        }
+
+        [Fact]
         public void AGameOpenedThroughAPortalGoesStraightToTheMainScene() {
             EngineHost.AbsoluteURL = "townmall://open";
 

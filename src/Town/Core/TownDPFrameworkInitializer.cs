@@ -4,13 +4,14 @@ using DRATEREX.Base;
 using DRATEREX.Base.EventAggregator;
 using DRATEREX.CrossPromotion;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace DRATEREX.Town.Core
 {
     /// <summary>
-    /// Starts the framework once (DPBase with its language, settings and analytics, and the
-    /// cross-promotion module) and calls back every caller when it is ready: when the
-    /// cross-promotion module has initialized, or at once when the build has no such module.
+    /// Starts the framework (DPBase with its language, settings and analytics, once, and the
+    /// cross-promotion module whenever its scene is not loaded) and calls back every caller when
+    /// it is ready: when the cross-promotion module has initialized, or at once when nothing loads.
     /// </summary>
     public class TownDPFrameworkInitializer : MonoBehaviour
     {
@@ -18,18 +19,11 @@ namespace DRATEREX.Town.Core
         private const string CrossPromotionScene = "CPMain";
 
         private readonly List<Action> waitingCallbacks = new List<Action>();
+        private CPLoader crossPromotionLoader;
         private bool isLoading;
-        private bool isLoaded;
 
         public void LoadFramework(Action onLoaded)
         {
-            if (isLoaded) {
-                if (onLoaded != null) {
-                    onLoaded();
-                }
-                return;
-            }
-
             if (onLoaded != null) {
                 waitingCallbacks.Add(onLoaded);
             }
@@ -38,13 +32,17 @@ namespace DRATEREX.Town.Core
             }
             isLoading = true;
 
-            bool hasCrossPromotion = Application.CanStreamedLevelBeLoaded(CrossPromotionScene);
-            if (hasCrossPromotion) {
+            // The cross-promotion scene goes with the scene it was loaded over; it is loaded again.
+            bool loadsCrossPromotion = Application.CanStreamedLevelBeLoaded(CrossPromotionScene) && !SceneManager.GetSceneByName(CrossPromotionScene).isLoaded;
+            if (loadsCrossPromotion) {
                 DPBaseEventAggregator.GetEvent<OnModuleInitializedEvent>().Subscribe(OnModuleInitialized);
-                DPBase.Instance.RegisterModule(new CPLoader());
+                if (crossPromotionLoader == null) {
+                    crossPromotionLoader = new CPLoader();
+                    DPBase.Instance.RegisterModule(crossPromotionLoader);
+                }
             }
             DPBase.Instance.Initialize(null);
-            if (!hasCrossPromotion) {
+            if (!loadsCrossPromotion) {
                 OnFrameworkReady();
             }
         }
@@ -60,7 +58,6 @@ namespace DRATEREX.Town.Core
         private void OnFrameworkReady()
         {
             isLoading = false;
-            isLoaded = true;
             List<Action> callbacks = new List<Action>(waitingCallbacks);
             waitingCallbacks.Clear();
             foreach (Action callback in callbacks) {
