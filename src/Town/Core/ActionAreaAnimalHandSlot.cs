@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 
 namespace DRATEREX.Town.Core
@@ -40,32 +39,6 @@ namespace DRATEREX.Town.Core
 
             PlaceItem(itemDraggable, target, rotation, useTween);
             SortInArea(itemDraggable, attachPoint.position);
-        }
-
-        private void PlaceItem(ItemDraggable itemDraggable, Vector3 localPosition, Vector3 localEulerAngles, bool useTween)
-        {
-            Transform itemTransform = itemDraggable.transform;
-            Sequence running;
-            if (itemDraggableSequences.TryGetValue(itemDraggable, out running)) {
-                itemDraggableSequences.Remove(itemDraggable);
-                running.Kill();
-            }
-
-            if (!useTween && !isItemTransitionSmooth) {
-                itemTransform.localPosition = localPosition;
-                itemTransform.localEulerAngles = localEulerAngles;
-                OnItemPositioned(itemDraggable);
-                return;
-            }
-
-            Sequence sequence = DOTween.Sequence();
-            sequence.Append(itemTransform.DOLocalMove(localPosition, transitionDuration));
-            sequence.Join(itemTransform.DOLocalRotate(localEulerAngles, transitionDuration));
-            sequence.OnComplete(() => {
-                itemDraggableSequences.Remove(itemDraggable);
-                OnItemPositioned(itemDraggable);
-            });
-            itemDraggableSequences[itemDraggable] = sequence;
         }
     }
 }

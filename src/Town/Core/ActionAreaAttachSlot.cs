@@ -49,7 +49,7 @@ namespace DRATEREX.Town.Core
         {
             Transform attachPoint = slotAttachPoint != null ? slotAttachPoint : transform;
             itemDraggable.transform.SetParent(attachPoint, true);
-            Vector2 target = attachPoint.position;
+            Vector2 target = attachPoint.position - attachPoint.TransformVector(SlotAttachOffset(itemDraggable));
 
             if (useTween || isItemTransitionSmooth) {
                 StartPositionItemSequence(itemDraggable, target);
@@ -59,6 +59,40 @@ namespace DRATEREX.Town.Core
                 OnItemPositioned(itemDraggable);
             }
             SortInArea(itemDraggable, target);
+        }
+
+        /// <summary>
+        /// The item's point, from its pivot in the attach point's space, that is put on the attach point.
+        /// </summary>
+        protected virtual Vector3 SlotAttachOffset(ItemDraggable itemDraggable)
+        {
+            return Vector3.zero;
+        }
+
+        /// <summary>
+        /// Puts the item, already under the attach point, at a local position and rotation, gliding
+        /// there unless placed without a tween, then reports it positioned.
+        /// </summary>
+        protected void PlaceItem(ItemDraggable itemDraggable, Vector3 localPosition, Vector3 localEulerAngles, bool useTween)
+        {
+            Transform itemTransform = itemDraggable.transform;
+            KillSequence(itemDraggable);
+
+            if (!useTween && !isItemTransitionSmooth) {
+                itemTransform.localPosition = localPosition;
+                itemTransform.localEulerAngles = localEulerAngles;
+                OnItemPositioned(itemDraggable);
+                return;
+            }
+
+            Sequence sequence = DOTween.Sequence();
+            sequence.Append(itemTransform.DOLocalMove(localPosition, transitionDuration));
+            sequence.Join(itemTransform.DOLocalRotate(localEulerAngles, transitionDuration));
+            sequence.OnComplete(() => {
+                itemDraggableSequences.Remove(itemDraggable);
+                OnItemPositioned(itemDraggable);
+            });
+            itemDraggableSequences[itemDraggable] = sequence;
         }
 
         /// <summary>

@@ -17,24 +17,9 @@ namespace DRATEREX.Town.Core
         /// The glasses' pivot is at their bottom, so they are lowered by half their height to sit
         /// centred on the eyes.
         /// </summary>
-        protected override void PositionItem(ItemDraggable itemDraggable, bool useTween, Vector2? desiredPosition = null)
+        protected override Vector3 SlotAttachOffset(ItemDraggable itemDraggable)
         {
-            Transform attachPoint = slotAttachPoint != null ? slotAttachPoint : transform;
-            Transform itemTransform = itemDraggable.transform;
-            itemTransform.SetParent(attachPoint, true);
-
-            ItemGlasses glasses = (ItemGlasses)itemDraggable;
-            Vector2 centerOffset = attachPoint.TransformVector(new Vector3(0, glasses.GetGlassCenterPoint(), 0));
-            Vector2 target = (Vector2)attachPoint.position - centerOffset;
-
-            if (useTween || isItemTransitionSmooth) {
-                StartPositionItemSequence(itemDraggable, target);
-            } else {
-                itemTransform.position = new Vector3(target.x, target.y, attachPoint.position.z);
-                itemTransform.localRotation = Quaternion.identity;
-                OnItemPositioned(itemDraggable);
-            }
-            SortInArea(itemDraggable, target);
+            return new Vector3(0, ((ItemGlasses)itemDraggable).GetGlassCenterPoint(), 0);
         }
     }
 }

@@ -113,24 +113,10 @@ namespace DRATEREX.Town.Mall
         /// <summary>
         /// A toy is held by its mouth point: the toy is moved so that point sits on the mouth.
         /// </summary>
-        protected override void PositionItem(ItemDraggable itemDraggable, bool useTween, Vector2? desiredPosition = null)
+        protected override Vector3 SlotAttachOffset(ItemDraggable itemDraggable)
         {
-            Transform attachPoint = slotAttachPoint != null ? slotAttachPoint : transform;
-            Transform itemTransform = itemDraggable.transform;
-            itemTransform.SetParent(attachPoint, true);
-
             ItemPetToy toy = itemDraggable as ItemPetToy;
-            Vector2 offset = toy != null ? (Vector2)attachPoint.TransformVector(toy.MouthAttachOffset()) : Vector2.zero;
-            Vector2 target = (Vector2)attachPoint.position - offset;
-
-            if (useTween || isItemTransitionSmooth) {
-                StartPositionItemSequence(itemDraggable, target);
-            } else {
-                itemTransform.position = new Vector3(target.x, target.y, attachPoint.position.z);
-                itemTransform.localRotation = Quaternion.identity;
-                OnItemPositioned(itemDraggable);
-            }
-            SortInArea(itemDraggable, target);
+            return toy != null ? (Vector3)toy.MouthAttachOffset() : Vector3.zero;
         }
 
         private void Eat(ItemConsumable food)
