@@ -225,24 +225,17 @@ namespace Example {
         }
 
         /// <summary>
-        /// Items/101: an animal (ZenleTix until its save data says which). Sorting orders, back to
-        /// front: back hair, legs and their clothes, body and its clothes, arms and their clothes,
-        /// head, face, front hair.
+        /// Items/101: an animal (ZenleTix until its save data says which), on the animal's body (Kit.Rig).
         /// </summary>
         private static ItemDraggable BuildAnimal() {
             GameObject root = Kit.Go("Animal");
             Animal animal = Kit.Add<Animal>(root);
             Transform t = root.transform;
 
-            GameObject body = Kit.Go("Body", t);
-            GameObject torso = Kit.Go("Torso", body.transform, 0, 1.3f);
-            GameObject head = Kit.Go("Head", body.transform, 0, 2.95f);
-
-            // Arms trail out sideways, never over the head; legs stay under the body.
-            GameObject leftArm = Kit.Go("LeftArm", torso.transform, -0.55f, 0.5f);
-            GameObject rightArm = Kit.Go("RightArm", torso.transform, 0.55f, 0.5f);
-            GameObject leftLeg = Kit.Go("LeftLeg", torso.transform, -0.3f, -0.6f);
-            GameObject rightLeg = Kit.Go("RightLeg", torso.transform, 0.3f, -0.6f);
+            // The parts' pictures come from the animal parts manager once the animal knows its type.
+            Kit.AnimalRig rig = Kit.Rig(t, ItemLayer);
+            GameObject body = rig.body, torso = rig.torso, head = rig.head;
+            GameObject leftArm = rig.leftArm, rightArm = rig.rightArm, leftLeg = rig.leftLeg, rightLeg = rig.rightLeg;
             ActionAreaAnimalHandSlot leftHand = HandSlot(leftArm.transform, "LeftHandArea", animal, AnimalHandSide.Left);
             ActionAreaAnimalHandSlot rightHand = HandSlot(rightArm.transform, "RightHandArea", animal, AnimalHandSide.Right);
             List<AnimalLimpMovement> limbs = new List<AnimalLimpMovement> {
@@ -251,22 +244,6 @@ namespace Example {
                 Limb(leftLeg, t, Limits(270, 225, 315, 315, 225, 270, 250), 240f, 270f, -1f),
                 Limb(rightLeg, t, Limits(270, 225, 315, 315, 225, 270, 290), 300f, 270f, -1f)
             };
-
-            // The parts' pictures come from the animal parts manager once the animal knows its type.
-            SVGRenderer backHair = VectorChild(head.transform, "BackHair", null, 0);
-            SVGRenderer leftLegArt = VectorChild(leftLeg.transform, "LeftLegArt", null, 1);
-            SVGRenderer rightLegArt = VectorChild(rightLeg.transform, "RightLegArt", null, 1);
-            SVGRenderer leftLegCloth = VectorChild(leftLeg.transform, "LeftLegCloth", null, 2);
-            SVGRenderer rightLegCloth = VectorChild(rightLeg.transform, "RightLegCloth", null, 2);
-            SVGRenderer bodyArt = VectorChild(torso.transform, "BodyArt", null, 3);
-            SVGRenderer bodyCloth = VectorChild(torso.transform, "BodyCloth", null, 4);
-            SVGRenderer leftArmArt = VectorChild(leftArm.transform, "LeftArmArt", null, 5);
-            SVGRenderer rightArmArt = VectorChild(rightArm.transform, "RightArmArt", null, 5);
-            SVGRenderer leftArmCloth = VectorChild(leftArm.transform, "LeftArmCloth", null, 6);
-            SVGRenderer rightArmCloth = VectorChild(rightArm.transform, "RightArmCloth", null, 6);
-            SVGRenderer headArt = VectorChild(head.transform, "HeadArt", null, 7);
-            SVGRenderer face = VectorChild(head.transform, "Face", null, 8, 0, -0.1f);
-            SVGRenderer frontHair = VectorChild(head.transform, "FrontHair", null, 9);
 
             // Where hat, glasses and mouth sit on the head; the parts manager moves them per animal and hair.
             Transform glassesPoint = Kit.Go("GlassesPoint", head.transform, 0, 0.15f).transform;
@@ -300,16 +277,15 @@ namespace Example {
 
             Kit.Add<AnimalVisual>(root,
                 ("animalType", AnimalType.ZenleTix),
-                ("head", headArt), ("frontHair", frontHair), ("backHair", backHair),
-                ("leftHand", leftArmArt), ("rightHand", rightArmArt), ("leftLeg", leftLegArt), ("rightLeg", rightLegArt),
-                ("body", bodyArt), ("face", face),
-                ("leftHandCloth", leftArmCloth), ("rightHandCloth", rightArmCloth), ("leftLegCloth", leftLegCloth), ("rightLegCloth", rightLegCloth),
-                ("bodyCloth", bodyCloth),
+                ("head", rig.headArt), ("frontHair", rig.frontHair), ("backHair", rig.backHair),
+                ("leftHand", rig.leftArmArt), ("rightHand", rig.rightArmArt), ("leftLeg", rig.leftLegArt), ("rightLeg", rig.rightLegArt),
+                ("body", rig.bodyArt), ("face", rig.face),
+                ("leftHandCloth", rig.leftArmCloth), ("rightHandCloth", rig.rightArmCloth), ("leftLegCloth", rig.leftLegCloth), ("rightLegCloth", rig.rightLegCloth),
+                ("bodyCloth", rig.bodyCloth),
                 ("limpManager", root.GetComponent<AnimalLimpManager>()),
                 ("glassAttachPointTransform", glassesPoint), ("hatAttachPointTransform", hatPoint), ("mouthAttachPointTransform", mouthPoint));
 
-            SortedRendererController sorted = SortedArt(root, backHair, leftLegArt, rightLegArt, leftLegCloth, rightLegCloth, bodyArt, bodyCloth,
-                leftArmArt, rightArmArt, leftArmCloth, rightArmCloth, headArt, face, frontHair);
+            SortedRendererController sorted = Kit.Sorted(root, rig.Parts);
 
             Kit.Set(animal,
                 ("itemId", AnimalItemId),

@@ -1,6 +1,7 @@
 // The host's way of making scene objects and assets, as a scene or prefab file would hold them:
 // objects with components, fields set as the inspector would set them, blank art.
 using System;
+using System.Linq;
 using System.Reflection;
 using DPCommon;
 using DRATEREX.Town.Core;
@@ -80,6 +81,52 @@ namespace Example {
             box.size = new Vector2(width, height);
             box.offset = new Vector2(0, offsetY);
             return box;
+        }
+
+        /// <summary>
+        /// An animal's body: the joints under its root (limbs hang down, 270 degrees) and its parts,
+        /// whose pictures come from the animal parts manager, on one sorting layer.
+        /// </summary>
+        public sealed class AnimalRig {
+            public GameObject body, torso, head, leftArm, rightArm, leftLeg, rightLeg;
+            public SVGRenderer backHair, leftLegArt, rightLegArt, leftLegCloth, rightLegCloth, bodyArt, bodyCloth,
+                leftArmArt, rightArmArt, leftArmCloth, rightArmCloth, headArt, face, frontHair;
+
+            /// <summary>The parts back to front: back hair, legs and their clothes, body and its clothes, arms and their clothes, head, face, front hair.</summary>
+            public Renderer[] Parts => new[] {
+                backHair, leftLegArt, rightLegArt, leftLegCloth, rightLegCloth, bodyArt, bodyCloth,
+                leftArmArt, rightArmArt, leftArmCloth, rightArmCloth, headArt, face, frontHair
+            }.Select(part => (Renderer)part.meshRenderer).ToArray();
+        }
+
+        public static AnimalRig Rig(Transform root, string layer) {
+            AnimalRig rig = new AnimalRig();
+            rig.body = Go("Body", root);
+            rig.torso = Go("Torso", rig.body.transform, 0, 1.3f);
+            rig.head = Go("Head", rig.body.transform, 0, 2.95f);
+            // Arms trail out sideways, never over the head; legs stay under the body.
+            rig.leftArm = Go("LeftArm", rig.torso.transform, -0.55f, 0.5f);
+            rig.rightArm = Go("RightArm", rig.torso.transform, 0.55f, 0.5f);
+            rig.leftLeg = Go("LeftLeg", rig.torso.transform, -0.3f, -0.6f);
+            rig.rightLeg = Go("RightLeg", rig.torso.transform, 0.3f, -0.6f);
+            foreach (GameObject limb in new[] { rig.leftArm, rig.rightArm, rig.leftLeg, rig.rightLeg }) limb.transform.localEulerAngles = new Vector3(0, 0, 270);
+
+            SVGRenderer Part(GameObject parent, string name, int order, float y = 0) => VectorArt(Go(name, parent.transform, 0, y), null, layer, order);
+            rig.backHair = Part(rig.head, "BackHair", 0);
+            rig.leftLegArt = Part(rig.leftLeg, "LeftLegArt", 1);
+            rig.rightLegArt = Part(rig.rightLeg, "RightLegArt", 1);
+            rig.leftLegCloth = Part(rig.leftLeg, "LeftLegCloth", 2);
+            rig.rightLegCloth = Part(rig.rightLeg, "RightLegCloth", 2);
+            rig.bodyArt = Part(rig.torso, "BodyArt", 3);
+            rig.bodyCloth = Part(rig.torso, "BodyCloth", 4);
+            rig.leftArmArt = Part(rig.leftArm, "LeftArmArt", 5);
+            rig.rightArmArt = Part(rig.rightArm, "RightArmArt", 5);
+            rig.leftArmCloth = Part(rig.leftArm, "LeftArmCloth", 6);
+            rig.rightArmCloth = Part(rig.rightArm, "RightArmCloth", 6);
+            rig.headArt = Part(rig.head, "HeadArt", 7);
+            rig.face = Part(rig.head, "Face", 8, -0.1f);
+            rig.frontHair = Part(rig.head, "FrontHair", 9);
+            return rig;
         }
 
         /// <summary>A finger on the screen for one frame.</summary>

@@ -140,65 +140,34 @@ namespace Example {
         private static Animation AddAnimation(GameObject go, AnimationClip defaultClip, params AnimationClip[] clips) =>
             Add<Animation>(go, ("m_Clip", defaultClip), ("m_Clips", clips.ToList()), ("m_PlayAutomatically", false));
 
-        private static SVGRenderer Part(Transform parent, string name, int order, float x = 0, float y = 0) =>
-            VectorArt(Go(name, parent, x, y), null, ArtLayer, order);
-
         /// <summary>
-        /// A start-scene animal: its limbs on joints under the body (the limb art points along the
-        /// bone, so 270 degrees hangs down), its parts' pictures from the animal parts manager, and
-        /// its own clips, whose events set its pose. Sorting orders, back to front: back hair, legs
-        /// and their clothes, body and its clothes, arms and their clothes, head, face, front hair.
+        /// A start-scene animal: the animal's body (Kit.Rig) and its own clips, whose events set its pose.
         /// </summary>
         private static StartSceneAnimal BuildAnimal(Transform parent, string name, float x, float y, AnimalType type, AnimalCostumeType costume,
             int sortingOrder, params AnimationClip[] clips) {
             GameObject root = Go(name, parent, x, y);
-            GameObject body = Go("Body", root.transform);
-            GameObject torso = Go("Torso", body.transform, 0, 1.3f);
-            GameObject head = Go("Head", body.transform, 0, 2.95f);
-            GameObject leftArm = Go("LeftArm", torso.transform, -0.55f, 0.5f);
-            GameObject rightArm = Go("RightArm", torso.transform, 0.55f, 0.5f);
-            GameObject leftLeg = Go("LeftLeg", torso.transform, -0.3f, -0.6f);
-            GameObject rightLeg = Go("RightLeg", torso.transform, 0.3f, -0.6f);
-            foreach (GameObject limb in new[] { leftArm, rightArm, leftLeg, rightLeg }) limb.transform.localEulerAngles = new Vector3(0, 0, 270);
-
-            SVGRenderer backHair = Part(head.transform, "BackHair", 0);
-            SVGRenderer leftLegArt = Part(leftLeg.transform, "LeftLegArt", 1);
-            SVGRenderer rightLegArt = Part(rightLeg.transform, "RightLegArt", 1);
-            SVGRenderer leftLegCloth = Part(leftLeg.transform, "LeftLegCloth", 2);
-            SVGRenderer rightLegCloth = Part(rightLeg.transform, "RightLegCloth", 2);
-            SVGRenderer bodyArt = Part(torso.transform, "BodyArt", 3);
-            SVGRenderer bodyCloth = Part(torso.transform, "BodyCloth", 4);
-            SVGRenderer leftArmArt = Part(leftArm.transform, "LeftArmArt", 5);
-            SVGRenderer rightArmArt = Part(rightArm.transform, "RightArmArt", 5);
-            SVGRenderer leftArmCloth = Part(leftArm.transform, "LeftArmCloth", 6);
-            SVGRenderer rightArmCloth = Part(rightArm.transform, "RightArmCloth", 6);
-            SVGRenderer headArt = Part(head.transform, "HeadArt", 7);
-            SVGRenderer face = Part(head.transform, "Face", 8, 0, -0.1f);
-            SVGRenderer frontHair = Part(head.transform, "FrontHair", 9);
+            AnimalRig rig = Rig(root.transform, ArtLayer);
 
             StartSceneAnimalLimpManager limpManager = Add<StartSceneAnimalLimpManager>(root,
-                ("head", head.transform), ("body", body.transform),
-                ("handLeft", leftArm.transform), ("handRight", rightArm.transform),
-                ("legLeft", leftLeg.transform), ("legRight", rightLeg.transform));
+                ("head", rig.head.transform), ("body", rig.body.transform),
+                ("handLeft", rig.leftArm.transform), ("handRight", rig.rightArm.transform),
+                ("legLeft", rig.leftLeg.transform), ("legRight", rig.rightLeg.transform));
 
             StartSceneAnimalVisual visual = Add<StartSceneAnimalVisual>(root,
                 ("animalType", type),
                 ("costumeType", costume),
                 ("faceType", AnimalFaceType.Normal),
                 ("hairType", AnimalHairType.Default),
-                ("head", headArt), ("hairFront", frontHair), ("hairBack", backHair),
-                ("body", bodyArt), ("face", face),
-                ("handLeft", leftArmArt), ("handRight", rightArmArt),
-                ("legLeft", leftLegArt), ("legRight", rightLegArt),
-                ("clothBody", bodyCloth),
-                ("clothHandLeft", leftArmCloth), ("clothHandRight", rightArmCloth),
-                ("clothLegLeft", leftLegCloth), ("clothLegRight", rightLegCloth),
+                ("head", rig.headArt), ("hairFront", rig.frontHair), ("hairBack", rig.backHair),
+                ("body", rig.bodyArt), ("face", rig.face),
+                ("handLeft", rig.leftArmArt), ("handRight", rig.rightArmArt),
+                ("legLeft", rig.leftLegArt), ("legRight", rig.rightLegArt),
+                ("clothBody", rig.bodyCloth),
+                ("clothHandLeft", rig.leftArmCloth), ("clothHandRight", rig.rightArmCloth),
+                ("clothLegLeft", rig.leftLegCloth), ("clothLegRight", rig.rightLegCloth),
                 ("limpManager", limpManager));
 
-            SortedRendererController sorted = Sorted(root, new[] {
-                backHair, leftLegArt, rightLegArt, leftLegCloth, rightLegCloth, bodyArt, bodyCloth,
-                leftArmArt, rightArmArt, leftArmCloth, rightArmCloth, headArt, face, frontHair
-            }.Select(part => (Renderer)part.meshRenderer).ToArray());
+            SortedRendererController sorted = Sorted(root, rig.Parts);
 
             Animation animation = AddAnimation(root, clips[0], clips);
 
