@@ -209,18 +209,23 @@ namespace Example {
                 ("lockedReachItemRotation", reach));
         }
 
-        private static T Area<T>(Transform parent, string name, Animal owner, float width, float height, float offsetY = 0) where T : ActionArea {
+        private static T Area<T>(Transform parent, string name, SaveableObject owner, float width, float height, float offsetY = 0) where T : ActionArea {
             GameObject go = Kit.Go(name, parent);
             Kit.Box(go, width, height, offsetY);
             return Kit.Add<T>(go, ("owner", owner));
         }
+
+        /// <summary>A slot on its attach point (hat, glasses, necklace, mouth), sorted in front of its owner's art.</summary>
+        private static T Slot<T>(Transform point, string name, SaveableObject owner, float width, float height, float offsetY = 0, int sortingOffset = 2)
+            where T : ActionAreaAttachSlot =>
+            Kit.Set(Area<T>(point, name, owner, width, height, offsetY), ("slotAttachPoint", point), ("sortingOrderOffset", sortingOffset));
 
         /// <summary>The hand at the end of an arm: it holds one item at its hold point.</summary>
         private static ActionAreaAnimalHandSlot HandSlot(Transform arm, string name, Animal owner, AnimalHandSide side) {
             ActionAreaAnimalHandSlot hand = Area<ActionAreaAnimalHandSlot>(arm, name, owner, 0.6f, 0.6f);
             hand.transform.localPosition = new Vector3(0.85f, 0, 0);
             Transform hold = Kit.Go("HoldPoint", hand.transform).transform;
-            return Kit.Set(hand, ("areaCollider", hand.GetComponent<BoxCollider2D>()), ("slotAttachPoint", hold), ("handSide", side),
+            return Kit.Set(hand, ("slotAttachPoint", hold), ("handSide", side),
                 ("sortingOrderOffset", 2), ("transitionDuration", 0.2f));
         }
 
@@ -250,10 +255,8 @@ namespace Example {
             Transform hatPoint = Kit.Go("HatPoint", head.transform, 0, 0.7f).transform;
             Transform mouthPoint = Kit.Go("MouthPoint", head.transform, 0, -0.35f).transform;
 
-            ActionAreaHat hat = Area<ActionAreaHat>(hatPoint, "HatArea", animal, 1.6f, 0.9f, 0.3f);
-            Kit.Set(hat, ("areaCollider", hat.GetComponent<BoxCollider2D>()), ("slotAttachPoint", hatPoint), ("sortingOrderOffset", 3));
-            ActionAreaGlasses glasses = Area<ActionAreaGlasses>(glassesPoint, "GlassesArea", animal, 1.4f, 0.6f);
-            Kit.Set(glasses, ("areaCollider", glasses.GetComponent<BoxCollider2D>()), ("slotAttachPoint", glassesPoint), ("sortingOrderOffset", 2));
+            ActionAreaHat hat = Slot<ActionAreaHat>(hatPoint, "HatArea", animal, 1.6f, 0.9f, 0.3f, 3);
+            ActionAreaGlasses glasses = Slot<ActionAreaGlasses>(glassesPoint, "GlassesArea", animal, 1.4f, 0.6f);
             ActionAreaAnimalMouth mouth = Area<ActionAreaAnimalMouth>(mouthPoint, "MouthArea", animal, 0.7f, 0.45f);
             Kit.Set(mouth, ("drinkEffect", Effect(mouthPoint, "DrinkEffect", 0f)), ("happyFaceDuration", 1f));
             ActionAreaWear clothes = Area<ActionAreaWear>(torso.transform, "ClothesArea", animal, 1.4f, 1.6f);

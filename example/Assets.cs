@@ -30,23 +30,12 @@ namespace Example {
         /// <summary>The sorting layer that items' art starts on; the scene sorts them where they stand.</summary>
         private const string ItemLayer = "Range_00";
 
-        private static readonly List<string> paths = new List<string>();
-        private static readonly List<int> itemIds = new List<int>();
-
         /// <summary>The art files, one asset each, as the project's asset database holds them.</summary>
         private static readonly Dictionary<string, SVGAsset> art = new Dictionary<string, SVGAsset>();
         private static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 
-        /// <summary>Every path registered by the last Register.</summary>
-        public static IReadOnlyList<string> Paths => paths;
-
-        /// <summary>The ids of the item prefabs registered by the last Register.</summary>
-        public static IReadOnlyList<int> ItemIds => itemIds;
-
         /// <summary>Registers every Resources path that the game loads. Call it after each EngineHost.Reset.</summary>
         public static void Register() {
-            paths.Clear();
-            itemIds.Clear();
             art.Clear();
             clips.Clear();
 
@@ -64,15 +53,9 @@ namespace Example {
             RegisterItems();
         }
 
-        private static void Resource(string path, Func<UnityEngine.Object> build) {
-            paths.Add(path);
-            EngineHost.RegisterResource(path, build);
-        }
+        private static void Resource(string path, Func<UnityEngine.Object> build) => EngineHost.RegisterResource(path, build);
 
-        private static void Item(int itemId, Func<ItemDraggable> build) {
-            itemIds.Add(itemId);
-            Resource(ItemFolder + itemId, () => build().gameObject);
-        }
+        private static void Item(int itemId, Func<ItemDraggable> build) => Resource(ItemFolder + itemId, () => build().gameObject);
 
         #region Art, sound and object helpers
 
@@ -102,7 +85,7 @@ namespace Example {
             return clip;
         }
 
-        private static SoundInfo Sound(string name, float length, float volume = 1f, bool loop = false, float fadeOutTime = 0f) {
+        internal static SoundInfo Sound(string name, float length, float volume = 1f, bool loop = false, float fadeOutTime = 0f) {
             SoundInfo info = ScriptableObject.CreateInstance<SoundInfo>();
             info.name = name;
             info.clip = Clip(name, length);
@@ -112,7 +95,7 @@ namespace Example {
             return info;
         }
 
-        private static SoundList SoundListOn(GameObject go, int poolSize, params SoundInfo[] sounds) {
+        internal static SoundList SoundListOn(GameObject go, int poolSize, params SoundInfo[] sounds) {
             SoundList list = Kit.Add<SoundList>(go);
             list.sounds = sounds.ToList();
             list.poolSize = poolSize;

@@ -87,9 +87,6 @@ namespace Example {
             EngineHost.RegisterScene(CPModuleType.CPNews.ToString(), BuildNews);
         }
 
-        /// <summary>The world point of a point on a landscape canvas (UI units from its centre).</summary>
-        public static Vector2 LandscapeToWorld(Vector2 ui) => CPOrigin + ui * (2 * CameraHalfHeight / LandscapeCanvas.y);
-
         #region CPMain
 
         /// <summary>CPMain: the module's camera, with the manager and the animation manager on it.</summary>

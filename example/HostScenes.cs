@@ -38,7 +38,6 @@ namespace Example {
 
         /// <summary>What every floor of the mall holds: camera, scene manager, floor, dock, front plan, builder, sounds.</summary>
         public sealed class Floor {
-            public LocalSceneManager manager;
             public ActionAreaAttach floorArea;
             public Transform root;
         }
@@ -69,7 +68,7 @@ namespace Example {
             AnimalDock dock = BuildDock(root.transform, camera, cameraController);
             SceneBuilder builder = Add<SceneBuilder>(Go("SceneBuilder", root.transform), ("animalDock", dock));
 
-            LocalSceneManager manager = Add<LocalSceneManager>(root,
+            Add<LocalSceneManager>(root,
                 ("staticDataID", "S-Scene"),
                 ("ownedAreas", new List<ActionArea> { floor }),
                 ("dragPlane", plane),
@@ -79,7 +78,7 @@ namespace Example {
                 ("cameraController", cameraController),
                 ("soundPlayer", soundPlayer));
 
-            content(new Floor { manager = manager, floorArea = floor, root = initializer.transform });
+            content(new Floor { floorArea = floor, root = initializer.transform });
         }
 
         private static AnimalDock BuildDock(Transform parent, Camera camera, CameraController cameraController) {
@@ -101,9 +100,7 @@ namespace Example {
             AnimalDockButton button = Add<AnimalDockButton>(buttonGo,
                 ("svgRender", buttonArt), ("svgOpen", buttonArt.vectorGraphics), ("svgClose", Svg("dock_close", 1.2f, 1.2f)),
                 ("scaleCurve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1))));
-            ObjectTappable tappable = Add<ObjectTappable>(buttonGo, ("sortingRenderer", (Renderer)buttonArt.meshRenderer));
-            Set(tappable, ("sortingMode", Enum.Parse(tappable.GetType().GetNestedType("ObjectTappableSortingMode", System.Reflection.BindingFlags.NonPublic), "SortingRenderer")));
-            Tap(tappable).AddPersistentListener(button, nameof(AnimalDockButton.OnTouch));
+            Tappable(buttonGo, buttonArt, button, nameof(AnimalDockButton.OnTouch));
 
             return Add<AnimalDock>(dockGo,
                 ("staticDataID", "S-Dock"),
@@ -115,9 +112,14 @@ namespace Example {
                 ("animalDockButton", button));
         }
 
-        /// <summary>The event an object tappable raises when it is tapped.</summary>
-        public static DPRaycastHitEvent Tap(ObjectTappable tappable) =>
-            (DPRaycastHitEvent)typeof(ObjectTappable).GetField("TouchAction", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tappable);
+        /// <summary>A tappable sorted by its art, whose tap calls the named method of the target.</summary>
+        public static ObjectTappable Tappable(GameObject go, SVGRenderer art, UnityEngine.Object target, string method) {
+            const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            object sortByRenderer = Enum.Parse(typeof(ObjectTappable).GetNestedType("ObjectTappableSortingMode", hidden), "SortingRenderer");
+            ObjectTappable tappable = Add<ObjectTappable>(go, ("sortingRenderer", (Renderer)art.meshRenderer), ("sortingMode", sortByRenderer));
+            ((DPRaycastHitEvent)typeof(ObjectTappable).GetField("TouchAction", hidden).GetValue(tappable)).AddPersistentListener(target, method);
+            return tappable;
+        }
 
         /// <summary>An object that takes part in the save data and stands on an area of the floor.</summary>
         public static T Static<T>(string name, string id, ActionAreaAttach standsOn, float x, float y, float width, float height) where T : SaveableObjectStatic {
@@ -159,7 +161,7 @@ namespace Example {
             }
             GameObject portalGo = Go("Doorway", door.transform, 0, -1.5f);
             Box(portalGo, 2, 1);
-            ActionAreaDoorPortal portal = Add<ActionAreaDoorPortal>(portalGo, ("slotAttachPoint", portalGo.transform));
+            ActionAreaDoorPortal portal = Add<ActionAreaDoorPortal>(portalGo);
 
             Set(door, ("targetSceneID", targetSceneId), ("doors", doors),
                 ("receiverDoorClosed", Receiver("ClosedLeaf", 0)), ("receiverDoorOpen", Receiver("OpenLeaf", 2.4f)), ("receiverEntrance", Receiver("Entrance", 0)),
@@ -180,9 +182,7 @@ namespace Example {
                 ("frames", new[] { doorArt.vectorGraphics, Svg("revolving_1", 3, 4), Svg("revolving_2", 3, 4) }),
                 ("playOnAwake", false), ("wrapMode", DRATEREX.Town.Core.WrapMode.ONCE), ("rewind", true));
             MallFloor1RevolvingDoor revolvingDoor = Add<MallFloor1RevolvingDoor>(revolving, ("doorAnimator", spin));
-            ObjectTappable tappable = Add<ObjectTappable>(revolving, ("sortingRenderer", (Renderer)doorArt.meshRenderer));
-            Set(tappable, ("sortingMode", Enum.Parse(tappable.GetType().GetNestedType("ObjectTappableSortingMode", System.Reflection.BindingFlags.NonPublic), "SortingRenderer")));
-            Tap(tappable).AddPersistentListener(revolvingDoor, nameof(MallFloor1RevolvingDoor.OnTouch));
+            Tappable(revolving, doorArt, revolvingDoor, nameof(MallFloor1RevolvingDoor.OnTouch));
         }
 
         private static void ClothesStoreFloor(Floor floor) {

@@ -69,10 +69,10 @@ namespace Example {
             SVGRenderer visual = VectorChild(food.transform, "Visual", picture, 0);
 
             GameObject slot = Kit.Go("CombineFoodArea", food.transform);
-            BoxCollider2D slotBox = Kit.Box(slot, size.x, size.y, size.y / 2f);
+            Kit.Box(slot, size.x, size.y, size.y / 2f);
             Transform slotPoint = Kit.Go("CombinePoint", slot.transform, 0, size.y / 2f).transform;
             ActionAreaCombineFood combine = Kit.Add<ActionAreaCombineFood>(slot,
-                ("owner", food), ("areaCollider", slotBox), ("slotAttachPoint", slotPoint));
+                ("owner", food), ("slotAttachPoint", slotPoint));
 
             HoldAt(food, 0, size.y * 0.4f);
             Kit.Set(food,

@@ -82,10 +82,10 @@ namespace Example {
             Transform mouthPoint = Kit.Go("MouthPoint", head.transform, 0, -0.18f).transform;
             Transform poopHole = Kit.Go("PoopHole", t, -0.55f, 0.3f).transform;
 
-            ActionAreaHat hat = PetArea<ActionAreaHat>(hatPoint, "HatArea", pet, 0.9f, 0.5f, 0.2f);
-            ActionAreaGlasses glasses = PetArea<ActionAreaGlasses>(glassesPoint, "GlassesArea", pet, 0.8f, 0.35f);
-            ActionAreaPetNecklace necklace = PetArea<ActionAreaPetNecklace>(neckPoint, "NecklaceArea", pet, 0.8f, 0.35f);
-            ActionAreaPetMouth mouth = PetArea<ActionAreaPetMouth>(mouthPoint, "MouthArea", pet, 0.5f, 0.35f);
+            ActionAreaHat hat = Slot<ActionAreaHat>(hatPoint, "HatArea", pet, 0.9f, 0.5f, 0.2f);
+            ActionAreaGlasses glasses = Slot<ActionAreaGlasses>(glassesPoint, "GlassesArea", pet, 0.8f, 0.35f);
+            ActionAreaPetNecklace necklace = Slot<ActionAreaPetNecklace>(neckPoint, "NecklaceArea", pet, 0.8f, 0.35f);
+            ActionAreaPetMouth mouth = Slot<ActionAreaPetMouth>(mouthPoint, "MouthArea", pet, 0.5f, 0.35f);
             Kit.Set(mouth, ("drinkEffect", Effect(mouthPoint, "DrinkEffect", 0f)), ("happyFaceDuration", 1f));
 
             Kit.Add<PetVisual>(pet.gameObject,
@@ -113,12 +113,6 @@ namespace Example {
                 ("ownedAreas", new List<ActionArea> { hat, glasses, necklace, mouth }),
                 ("sortedRendererController", SortedArt(pet.gameObject, body, headArt, face)));
             return pet;
-        }
-
-        private static T PetArea<T>(Transform point, string name, ItemPet owner, float width, float height, float offsetY = 0) where T : ActionAreaAttachSlot {
-            GameObject go = Kit.Go(name, point);
-            BoxCollider2D box = Kit.Box(go, width, height, offsetY);
-            return Kit.Add<T>(go, ("owner", owner), ("areaCollider", box), ("slotAttachPoint", point), ("sortingOrderOffset", 2));
         }
 
         /// <summary>

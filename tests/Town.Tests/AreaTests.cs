@@ -115,7 +115,7 @@ namespace Town.Tests {
             SaveableObjectStatic toilet = HostScenes.Static<SaveableObjectStatic>("Toilet", "S-Toilet", Floor, 0, -2, 1.5f, 1.5f);
             GameObject bowl = Kit.Go("Bowl", toilet.transform, 0, 0.5f);
             Kit.Box(bowl, 1.5f, 1f);
-            MallFloor2FlushArea flush = Kit.Add<MallFloor2FlushArea>(bowl, ("slotAttachPoint", bowl.transform));
+            MallFloor2FlushArea flush = Kit.Add<MallFloor2FlushArea>(bowl);
             Set(toilet, "ownedAreas", new List<ActionArea> { flush });
             toilet.Initialize();
             ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-3, -4.2f));
