@@ -13,6 +13,7 @@ using UnityEngine.SceneManagement;
 namespace Example {
     public static class Program {
         private const float FrameTime = 1f / 30f;
+        private const string Help = "tap X Y [TIMES] | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | page uniwebview://close | look | quit (world units)";
 
         public static void Main(string[] args) {
             string dataPath = args.Length > 1 && args[0] == "--data" ? args[1]
@@ -23,7 +24,11 @@ namespace Example {
 
             string line;
             while (!EngineHost.HasQuit && (line = Console.ReadLine()) != null) {
-                if (!Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))) break;
+                try {
+                    if (!Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))) break;
+                } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+                    Console.WriteLine(Help);
+                }
             }
             EngineHost.Quit();
         }
@@ -58,7 +63,7 @@ namespace Example {
                 case "wait":
                     EngineHost.Run(F(1), FrameTime);
                     break;
-                case "key":
+                case "key" when words.Length > 1 && words[1] == "escape":
                     EngineHost.Frame(FrameTime, null, KeyCode.Escape);
                     break;
                 case "pause":
@@ -81,7 +86,7 @@ namespace Example {
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("tap X Y [TIMES] | drag X1 Y1 X2 Y2 | wait S | key escape | pause | close | answer N | page uniwebview://close | look | quit (world units)");
+                    Console.WriteLine(Help);
                     return true;
             }
             EngineHost.Run(1f, FrameTime);
