@@ -134,5 +134,14 @@ namespace Example {
             new Touch { fingerId = id, position = screen, phase = phase };
 
         public static Vector2 ToScreen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+
+        /// <summary>Where a world point shows on the screen, through the front camera that sees it (a UI layer's camera, or the main one).</summary>
+        public static Vector2 SeenOnScreen(Vector3 world) {
+            Camera seenBy = Camera.allCameras.LastOrDefault(c => {
+                Vector3 v = c.WorldToViewportPoint(world);
+                return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+            }) ?? Camera.main;
+            return seenBy.WorldToScreenPoint(world);
+        }
     }
 }

@@ -118,12 +118,7 @@ namespace Example {
                 Collider2D area = receiver.GetComponent<Collider2D>();
                 if (area != null && area.enabled && receiver.GetComponentInParent<ItemDraggable>() == null) {
                     // A button seen by another camera (a UI layer) is given where a tap reaches it.
-                    Vector3 at = area.bounds.center;
-                    Camera seenBy = Camera.allCameras.LastOrDefault(c => {
-                        Vector3 v = c.WorldToViewportPoint(at);
-                        return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
-                    });
-                    if (seenBy != null && Camera.main != null && seenBy != Camera.main) at = Camera.main.ScreenToWorldPoint(seenBy.WorldToScreenPoint(at));
+                    Vector3 at = Camera.main != null ? Camera.main.ScreenToWorldPoint(Kit.SeenOnScreen(area.bounds.center)) : area.bounds.center;
                     string parent = receiver.transform.parent != null ? receiver.transform.parent.name + "/" : "";
                     Console.WriteLine("  touchable " + parent + receiver.name + " at " + (Vector2)at);
                 }

@@ -4,10 +4,10 @@ using DRATEREX.Town.Mall;
 using Example;
 using UnityEngine;
 using Xunit;
+using static Example.Kit;
 
 namespace Town.Tests {
     public class AreaTests : EngineTest {
-        private const int ShoppingMall = 20100;
 
         private static ActionAreaAttach TableTop => GameObject.Find("TableTop").GetComponent<ActionAreaAttach>();
 
@@ -65,7 +65,7 @@ namespace Town.Tests {
             ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(0, -3));
             ItemDraggable hat = Spawn(Assets.HatItemId, Floor, new Vector2(2, -3));
             ActionAreaAnimalHandSlot left = animal.LeftHandArea, right = animal.RightHandArea;
-            Set(left, "fallbackArea", right); // as a prefab may set it: a full hand hands on to the other
+            Set(left, ("fallbackArea", right)); // as a prefab may set it: a full hand hands on to the other
             animal.AnimalVisual.SetFace(AnimalFaceType.Normal);
 
             Move(bread, left.transform.position);
@@ -116,10 +116,10 @@ namespace Town.Tests {
             GameObject bowl = Kit.Go("Bowl", toilet.transform, 0, 0.5f);
             Kit.Box(bowl, 1.5f, 1f);
             MallFloor2FlushArea flush = Kit.Add<MallFloor2FlushArea>(bowl);
-            Set(toilet, "ownedAreas", new List<ActionArea> { flush });
+            Set(toilet, ("ownedAreas", new List<ActionArea> { flush }));
             toilet.Initialize();
             ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-3, -4.2f));
-            ItemDraggable hat = Set(Spawn(Assets.HatItemId, Floor, new Vector2(-4.5f, -3)), "canDestroy", false);
+            ItemDraggable hat = Set(Spawn(Assets.HatItemId, Floor, new Vector2(-4.5f, -3)), ("canDestroy", false));
 
             Move(bread, new Vector2(0, -1.5f));
             Move(hat, new Vector2(0, -1.5f));

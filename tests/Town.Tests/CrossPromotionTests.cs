@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using CrossPromotionBackend;
 using DPCommon;
-using DPParentsLock;
 using DRATEREX.Base.GameSettings;
 using DRATEREX.CrossPromotion;
 using DRATEREX.CrossPromotion.Data;
@@ -12,27 +11,16 @@ using DRATEREX.Town.Core;
 using Example;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Town.Tests {
     public class CrossPromotionTests : EngineTest {
-        /// <summary>From the first scene to the start scene's end, intro played.</summary>
-        private static void LaunchToStartScene() {
-            SceneManager.LoadScene(0);
-            EngineHost.Run(9, 1f / 30f);
-        }
-
         /// <summary>A tap on the button of a module's canvas, where its camera shows it on the screen.</summary>
         private static void TapButton<TModule>(string name, string row = null) where TModule : Component {
             Collider2D box = UnityEngine.Object.FindObjectsOfType<DPRaycastReceiver>()
                 .Where(r => r.name == name && r.GetComponentInParent<TModule>() != null && (row == null || r.transform.parent.name == row))
                 .Select(r => r.GetComponent<Collider2D>()).First(c => c.enabled);
-            Camera camera = Camera.allCameras.Last(c => {
-                Vector3 v = c.WorldToViewportPoint(box.bounds.center);
-                return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
-            });
-            Vector2 screen = camera.WorldToScreenPoint(box.bounds.center);
+            Vector2 screen = Kit.SeenOnScreen(box.bounds.center);
             EngineHost.Frame(1f / 30f, new[] { Kit.Finger(screen, TouchPhase.Began) });
             EngineHost.Frame(1f / 30f, new[] { Kit.Finger(screen, TouchPhase.Ended) });
             EngineHost.Run(0.5f);
@@ -41,8 +29,7 @@ namespace Town.Tests {
         /// <summary>The grown-up taps the about-us banner and answers the parents' gate.</summary>
         private static void OpenSettings() {
             TapButton<CPAboutUsManager>("Banner");
-            int[] sum = DPParentsLockManager.Question.Split(' ').Where(w => char.IsDigit(w[0])).Select(int.Parse).ToArray();
-            DPParentsLockManager.Answer(sum[0] + sum[1]);
+            AnswerParentsGate();
             EngineHost.Run(0.5f);
         }
 
@@ -65,7 +52,7 @@ namespace Town.Tests {
             File.WriteAllText(file, payload.ToString());
             CrossPromotionServer.PayloadPath = file;
 
-            LaunchToStartScene();
+            Launch(9);
 
             CPData data = CPDataManager.Data;
             Assert.Equal((string)payload["newsPage"]["newsPageURL"], data.newsPage.newsPageURL);
@@ -80,7 +67,7 @@ namespace Town.Tests {
 
         [Fact]
         public void CrossPromotionSwitchedOffInTheSettingsHidesTheBannersAndStaysOffInTheNextRun() {
-            LaunchToStartScene();
+            Launch(9);
             Assert.Equal("AnimateIn", Banner<CPNewsManager>());
             Assert.Equal("AnimateIn", Banner<CPPromoManager>());
 
@@ -92,7 +79,7 @@ namespace Town.Tests {
             Assert.Equal("Hide", Banner<CPPromoManager>());
 
             StartSession();
-            LaunchToStartScene();
+            Launch(9);
 
             Assert.False(DPGameSettingsController.GetModuleStatus(DPGameSettingsModuleType.ADS));
             Assert.NotEqual("AnimateIn", Banner<CPNewsManager>());
@@ -101,8 +88,8 @@ namespace Town.Tests {
 
         [Fact]
         public void ResetGameInTheSettingsClearsTheSaveOnlyOnceConfirmed() {
-            LaunchToStartScene();
-            Enter(20100);
+            Launch(9);
+            Enter(ShoppingMall);
             ItemDraggable box = Spawn(Assets.ToyBoxItemId, Floor, new Vector2(-3, -3));
             string id = box.UniqueDataID;
             TownLoader.LoadSceneWithId((int)Games.Mall);
@@ -118,7 +105,7 @@ namespace Town.Tests {
             TapButton<CPSettingsUIManager>("YesButton");
             Assert.False(SaveDataManager.LoadData(true).ItemData.ContainsKey(id));
 
-            Enter(20100);
+            Enter(ShoppingMall);
             Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<ItemDraggable>(), i => i.UniqueDataID == id);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<ItemDraggable>(), i => i.ItemId == Assets.ToyBoxItemId);
         }

@@ -15,7 +15,6 @@ using Object = UnityEngine.Object;
 
 namespace Town.Tests {
     public class EffectTests : EngineTest {
-        private const int ShoppingMall = 20100, ClothesStore = 20200;
 
         /// <summary>Goes to the scene and, once its objects are there and before they are set up, adds what build makes under them.</summary>
         private static void EnterWith(int locationId, Action<Transform> build) {

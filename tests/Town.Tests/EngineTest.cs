@@ -10,6 +10,9 @@ using Xunit;
 namespace Town.Tests {
     /// <summary>Each test starts a new engine session with its own player data folder and the game's Resources.</summary>
     public abstract class EngineTest : IDisposable {
+        protected const int ShoppingMall = (int)DRATEREX.Town.Core.Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ShoppingMall;
+        protected const int ClothesStore = (int)DRATEREX.Town.Core.Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ClothesStore;
+
         protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "town-tests-" + Guid.NewGuid().ToString("N"));
         protected readonly List<string> Log = new List<string>();
 
@@ -55,20 +58,29 @@ namespace Town.Tests {
 
         protected static void Tap(Vector2 at) => Example.Program.Drag(at, at, 1);
 
-        /// <summary>A sprite of the given size in world units (missing art: a blank texture).</summary>
-        protected static Sprite BlankSprite(float width, float height) =>
-            Sprite.Create(new Texture2D((int)(width * 100), (int)(height * 100)), new Rect(0, 0, width * 100, height * 100), new Vector2(0.5f, 0.5f));
-
-        /// <summary>Sets a field as the scene or the inspector would.</summary>
-        protected static T Set<T>(T target, string field, object value) {
-            for (Type type = target.GetType(); type != null; type = type.BaseType) {
-                FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (info != null) {
-                    info.SetValue(target, value);
-                    return target;
-                }
+        /// <summary>Runs the game frame by frame from its first scene and lists the scenes it shows.</summary>
+        protected static List<string> Launch(float seconds) {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+            List<string> shown = new List<string>();
+            for (float t = 0; t < seconds; t += 1f / 30f) {
+                EngineHost.Frame(1f / 30f);
+                string name = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+                if (shown.Count == 0 || shown[shown.Count - 1] != name) shown.Add(name);
             }
-            throw new ArgumentException(field + " not found on " + target.GetType());
+            return shown;
+        }
+
+        /// <summary>A grown-up answers the parents' gate's sum.</summary>
+        protected static void AnswerParentsGate() {
+            string[] sum = DPParentsLock.DPParentsLockManager.Question.Split(' ');
+            DPParentsLock.DPParentsLockManager.Answer(int.Parse(sum[0]) + int.Parse(sum[2]));
+        }
+
+        /// <summary>Another game of the town works on the save meanwhile.</summary>
+        protected static void AsAnotherGame(Action work) {
+            DRATEREX.Town.Core.LinkerGameGlobalManager.GameName = DRATEREX.Town.Core.Games.Street;
+            work();
+            DRATEREX.Town.Core.LinkerGameGlobalManager.GameName = DRATEREX.Town.Core.Games.Mall;
         }
 
         protected static void SetStatic(Type type, string field, object value) =>

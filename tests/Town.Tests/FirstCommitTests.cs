@@ -3,6 +3,7 @@ using DRATEREX.Town.Core;
 using DRATEREX.Town.Mall;
 using UnityEngine;
 using Xunit;
+using static Example.Kit;
 
 namespace Town.Tests {
     public class SaveMigrationTests {
@@ -23,11 +24,9 @@ namespace Town.Tests {
         [Fact]
         public void TrainVehicleAcceleratesThenBrakesToRestAndTurnsItsTyres() {
             MallVehicleTyre tyre = new GameObject("tyre").AddComponent<MallVehicleTyre>();
-            tyre.gameObject.AddComponent<SpriteRenderer>().sprite = BlankSprite(1, 1);
+            tyre.gameObject.AddComponent<SpriteRenderer>().sprite = Blank(1, 1);
             MallVehicle train = new GameObject("train").AddComponent<MallVehicle>();
-            Set(train, "maxSpeed", 2f);
-            Set(train, "acceleration", 4f);
-            Set(train, "tyres", new[] { tyre });
+            Set(train, ("maxSpeed", 2f), ("acceleration", 4f), ("tyres", new[] { tyre }));
 
             train.StartDrive(false);
             EngineHost.Run(1f);
@@ -54,7 +53,7 @@ namespace Town.Tests {
         public void StageBackgroundChangeShowsExactlyOneNewBackground() {
             GameObject[] backgrounds = Enumerable.Range(0, 3).Select(i => new GameObject("bg" + i)).ToArray();
             ToyStoreStageBGSwitchHelper stage = new GameObject("stage").AddComponent<ToyStoreStageBGSwitchHelper>();
-            Set(stage, "backgrounds", backgrounds);
+            Set(stage, ("backgrounds", backgrounds));
 
             for (int i = 0; i < 10; i++) {
                 int before = stage.CurrentIndex;

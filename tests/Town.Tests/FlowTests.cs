@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DPParentsLock;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Mall;
 using Example;
@@ -12,28 +11,16 @@ namespace Town.Tests {
     public class FlowTests : EngineTest {
         private const string Mall = "ShoppingMall";
 
-        /// <summary>Runs the game frame by frame from its first scene and lists the scenes it shows.</summary>
-        private static List<string> Launch(float seconds) {
-            SceneManager.LoadScene(0);
-            List<string> shown = new List<string>();
-            for (float t = 0; t < seconds; t += 1f / 30f) {
-                EngineHost.Frame(1f / 30f);
-                string name = SceneManager.GetActiveScene().name;
-                if (shown.LastOrDefault() != name) shown.Add(name);
-            }
-            return shown;
-        }
-
         [Fact]
         public void TheStartSceneIntroPlaysThenThePlayButtonEntersTheMallAndEscapeThereQuits() {
             List<string> shown = Launch(2);
             Assert.Equal(new[] { "TownGlobalStart", "DPStarter", LocationTypeHelper.StartSceneName }, shown);
-            Tap(new Vector2(0, -0.6f));
+            Tap(StartScene.PlayButtonPosition);
             EngineHost.Run(1);
             Assert.Equal(LocationTypeHelper.StartSceneName, SceneManager.GetActiveScene().name);
 
             EngineHost.Run(7, 1f / 30f);
-            Tap(new Vector2(0, -0.6f));
+            Tap(StartScene.PlayButtonPosition);
             EngineHost.Run(2);
             Assert.Equal(Mall, SceneManager.GetActiveScene().name);
             Assert.Contains(Object.FindObjectsOfType<ItemDraggable>(), i => i.ItemId == Assets.ToyBoxItemId);
@@ -57,17 +44,17 @@ namespace Town.Tests {
 
         [Fact]
         public void APauseSavesTheSceneAndAResumeAfterAnotherGameWroteTheSaveRebuildsIt() {
-            Enter(20100);
+            Enter(ShoppingMall);
             string id = Spawn(Assets.ToyBoxItemId, Floor, new Vector2(-3, -3)).UniqueDataID;
 
             EngineHost.Pause(true);
             Assert.True(SaveDataManager.LoadData(true).ItemData.ContainsKey(id));
 
-            LinkerGameGlobalManager.GameName = Games.Street;
-            SaveDatabase other = SaveDataManager.LoadData();
-            other.RemoveDataOfScene(20100);
-            SaveDataManager.SaveData(other);
-            LinkerGameGlobalManager.GameName = Games.Mall;
+            AsAnotherGame(() => {
+                SaveDatabase other = SaveDataManager.LoadData();
+                other.RemoveDataOfScene(ShoppingMall);
+                SaveDataManager.SaveData(other);
+            });
             EngineHost.Pause(false);
             EngineHost.Run(1);
 
@@ -77,15 +64,14 @@ namespace Town.Tests {
 
         [Fact]
         public void TheStoreAnswersUnpaidSoTheCinemaRopeStaysClosed() {
-            Enter(20100);
+            Enter(ShoppingMall);
             MallFloor3CinemaRope rope = new GameObject("CinemaRope").AddComponent<MallFloor3CinemaRope>();
             rope.Initialize();
             bool announced = false;
             IAPManager.Instance.OnItemPurchased += type => announced = true;
 
             IAPManager.Instance.Purchase(IAPItemType.MallCinema);
-            int[] sum = DPParentsLockManager.Question.Split(' ').Where(w => char.IsDigit(w[0])).Select(int.Parse).ToArray();
-            DPParentsLockManager.Answer(sum[0] + sum[1]);
+            AnswerParentsGate();
             EngineHost.Run(0.5f);
 
             Assert.False(announced);

@@ -9,6 +9,7 @@ using SVGImporter;
 using UnityEngine;
 using UnityEngine.Android;
 using Xunit;
+using static Example.Kit;
 
 namespace Town.Tests {
     public class FrameworkTests : EngineTest {
@@ -35,8 +36,8 @@ namespace Town.Tests {
             SVGAsset english = ScriptableObject.CreateInstance<SVGAsset>(), german = ScriptableObject.CreateInstance<SVGAsset>();
             SVGRenderer logoRenderer = new GameObject("logo").AddComponent<SVGRenderer>();
             StartSceneLogoLocalizator localizator = logoRenderer.gameObject.AddComponent<StartSceneLogoLocalizator>();
-            Set(localizator, "logoRenderer", logoRenderer);
-            Set(localizator, "logoDataLookUp", new List<StartSceneLogoLocalizator.StartSceneLogoData> { Logo(DPBaseLanguage.English, english), Logo(DPBaseLanguage.German, german) });
+            Set(localizator, ("logoRenderer", logoRenderer),
+                ("logoDataLookUp", new List<StartSceneLogoLocalizator.StartSceneLogoData> { Logo(DPBaseLanguage.English, english), Logo(DPBaseLanguage.German, german) }));
 
             EngineHost.SystemLanguage = SystemLanguage.German;
             localizator.Localize();
@@ -54,7 +55,7 @@ namespace Town.Tests {
         }
 
         private static StartSceneLogoLocalizator.StartSceneLogoData Logo(DPBaseLanguage language, SVGAsset svg) =>
-            Set(Set(new StartSceneLogoLocalizator.StartSceneLogoData(), "logoLanguage", language), "logoSVG", svg);
+            Set(new StartSceneLogoLocalizator.StartSceneLogoData(), ("logoLanguage", language), ("logoSVG", svg));
 
         [Fact]
         public void SettingChangeIsKeptAndReportedToItsListeners() {
@@ -81,13 +82,13 @@ namespace Town.Tests {
         public void PermissionPopupNamesTheAppInTheDeviceLanguageThenAsksTheSystem() {
             EngineHost.SystemLanguage = SystemLanguage.German;
             AndroidPermissionLocalizedText texts = ScriptableObject.CreateInstance<AndroidPermissionLocalizedText>();
-            Set(texts, "texts", new[] {
+            Set(texts, ("texts", new[] {
                 new AndroidPermissionText { Language = DPBaseLanguage.English, Content = "[App Name] saves your town.", Instruction = "Allow [App Name] to write." },
                 new AndroidPermissionText { Language = DPBaseLanguage.German, Title = "Speicher", Content = "[App Name] speichert.", Instruction = "[App Name] erlauben.", Confirm = "OK" }
-            });
+            }));
             GameObject first = new GameObject("check");
             first.SetActive(false);
-            Set(first.AddComponent<CheckWritePermissionAndroid>(), "androidPermissionLocalizedText", texts);
+            Set(first.AddComponent<CheckWritePermissionAndroid>(), ("androidPermissionLocalizedText", texts));
             first.SetActive(true);
             EngineHost.Frame();
 

@@ -10,7 +10,7 @@ namespace Town.Tests {
 
         [Fact]
         public void TapOnATappableRaisesItsEventAndATapBesideItDoesNot() {
-            Enter(20100);
+            Enter(ShoppingMall);
             StreetSVGAnimator revolvingDoor = GameObject.Find("RevolvingDoor").GetComponent<StreetSVGAnimator>();
 
             Tap(new Vector2(12, -3.6f));
@@ -22,7 +22,7 @@ namespace Town.Tests {
 
         [Fact]
         public void DragMovesAnItemByTheFingersWayOnThePlane() {
-            Enter(20100);
+            Enter(ShoppingMall);
             ItemDraggable box = Spawn(Box, Floor, new Vector2(-3, -3));
             Vector3 camera = Camera.main.transform.position;
 
@@ -35,7 +35,7 @@ namespace Town.Tests {
 
         [Fact]
         public void OnlyTheFrontItemOfTwoOverlappingOnesIsTaken() {
-            Enter(20100);
+            Enter(ShoppingMall);
             ItemDraggable back = Spawn(Box, Floor, new Vector2(0, -1.8f));
             ItemDraggable front = Spawn(Box, Floor, new Vector2(0, -2.2f));
             Assert.True(front.GetOrderInLayer() > back.GetOrderInLayer() || front.GetSortingLayerValue() > back.GetSortingLayerValue());
@@ -48,7 +48,7 @@ namespace Town.Tests {
 
         [Fact]
         public void DisabledInputReachesNobodyAndADragOnTheFloorScrollsTheCamera() {
-            Enter(20100);
+            Enter(ShoppingMall);
             ItemDraggable box = Spawn(Box, Floor, new Vector2(-3, -3));
 
             DPInput.Instance.DisableInput();

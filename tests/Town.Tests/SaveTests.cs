@@ -7,8 +7,6 @@ using Xunit;
 
 namespace Town.Tests {
     public class SaveTests : EngineTest {
-        private const int ShoppingMall = 20100, ClothesStore = 20200;
-
         private static ActionAreaAttach Area(string name) => GameObject.Find(name).GetComponent<ActionAreaAttach>();
 
         private string SaveFile => Path.Combine(DataPath, "SaveData", "TownSaveData.json");
@@ -67,9 +65,7 @@ namespace Town.Tests {
             SaveDataManager.SaveData(SaveDataManager.LoadData());
             Assert.False(SaveDataManager.IsDataModifiedOutside());
 
-            LinkerGameGlobalManager.GameName = Games.Street;
-            SaveDataManager.SaveData(SaveDataManager.LoadData());
-            LinkerGameGlobalManager.GameName = Games.Mall;
+            AsAnotherGame(() => SaveDataManager.SaveData(SaveDataManager.LoadData()));
             Assert.True(SaveDataManager.IsDataModifiedOutside());
 
             SaveDataManager.SaveDataModifier();
