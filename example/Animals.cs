@@ -135,7 +135,7 @@ namespace Example {
                 ("body", Vector("Costume_" + number + "_Body", 1.45f, longOne ? 2.0f : 1.55f)),
                 ("arm", VectorAlong("Costume_" + number + "_Arm", 0.6f, 0.34f)),
                 ("leg", VectorAlong("Costume_" + number + "_Leg", 0.5f, 0.39f)),
-                ("folded", Vector("Costume_" + number + "_Folded", 1.0f, 0.45f)),
+                ("folded", CostumeFolded(number)),
                 ("unfolded", Vector("Costume_" + number + "_Unfolded", 1.7f, longOne ? 2.3f : 1.8f)),
                 ("hangerHeight", longOne ? 2.2f : 1.7f));
             return costume;

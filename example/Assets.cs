@@ -316,7 +316,7 @@ namespace Example {
 
         #region Food, wrapping paper and toys
 
-        /// <summary>A food's colour, as the juice, the crumbs or the stains of it look.</summary>
+        /// <summary>A food's colour, as the juice, the crumbs or the stains of it look (foods with several looks have theirs in FoodLooks).</summary>
         private static Color FoodColor(FoodItemTypes type) {
             switch (type) {
                 case FoodItemTypes.Rice: return Rgb(0xF4F1E6);
@@ -340,22 +340,17 @@ namespace Example {
                 case FoodItemTypes.Watermelon: return Rgb(0xF25C66);
                 case FoodItemTypes.Grapes: return Rgb(0x7B3F8C);
                 case FoodItemTypes.Cake: return Rgb(0xF7B6C8);
-                case FoodItemTypes.Candy: return Rgb(0xFF6FB5);
                 case FoodItemTypes.Cookie: return Rgb(0xC68E4E);
                 case FoodItemTypes.Pie: return Rgb(0xD4934A);
-                case FoodItemTypes.Donut: return Rgb(0xF49AC1);
                 case FoodItemTypes.Milk: return Rgb(0xFDFDF8);
                 case FoodItemTypes.Water: return Rgb(0xBFE6FF);
-                case FoodItemTypes.Fruitjuice: return Rgb(0xFFA630);
                 case FoodItemTypes.Sodacan: return Rgb(0x8B2E1E);
                 case FoodItemTypes.IceCream: return Rgb(0xFCE7C8);
-                case FoodItemTypes.IceCreamBall: return Rgb(0xFAD4E0);
                 case FoodItemTypes.IceCreamCone: return Rgb(0xE0A96D);
                 case FoodItemTypes.PetFoodWrapped: return Rgb(0x5B8DD6);
                 case FoodItemTypes.PetFoodUnWrapped: return Rgb(0x9C6B3C);
                 case FoodItemTypes.Popcorn: return Rgb(0xFFF3C4);
                 case FoodItemTypes.PetMedicineBottle: return Rgb(0xE94F37);
-                case FoodItemTypes.CottonHead: return Rgb(0xFFB7D5);
                 default: return Rgb(0xE3B778); // the dishes
             }
         }

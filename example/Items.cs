@@ -84,10 +84,12 @@ namespace Example {
             return food;
         }
 
+        private static SVGAsset CostumeFolded(int number) => Vector("Costume_" + number + "_Folded", 1.0f, 0.45f);
+
         /// <summary>A piece of clothing (ItemCloth 200 + n): folded until it is picked up or hung, put on when dropped on an animal.</summary>
         private static ItemDraggable BuildCloth(int itemId, AnimalCostumeType costume) {
             int number = (int)costume;
-            SVGAsset folded = Vector("Costume_" + number + "_Folded", 1.0f, 0.45f);
+            SVGAsset folded = CostumeFolded(number);
             ItemWearable cloth = NewItem<ItemWearable>("Cloth_" + costume, itemId, ItemDraggableSize.ItemSmall, folded.bounds.size.x, folded.bounds.size.y);
             SVGRenderer visual = VectorChild(cloth.transform, "Visual", folded, 0, 0, folded.bounds.size.y / 2f);
             Transform hanger = Kit.Go("HangerPoint", cloth.transform, 0, 1.7f).transform;

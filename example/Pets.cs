@@ -21,6 +21,11 @@ namespace Example {
             }
         }
 
+        private static SVGAsset PetPoopArt(ItemPetType type) =>
+            VectorOnGround("Pet_" + type + "_Poop", PetSize(type).bodyWidth * 0.25f, PetSize(type).bodyWidth * 0.2f);
+
+        private static SVGAsset NecklaceArt(string necklace) => VectorOnGround("PetNecklace_" + necklace, 0.7f, 0.25f);
+
         private static PetSVGs BuildPetSVGs(ItemPetType type) {
             PetSVGs svgs = ScriptableObject.CreateInstance<PetSVGs>();
             svgs.name = "PetSVGs_" + type;
@@ -33,7 +38,7 @@ namespace Example {
                 ("face", faces),
                 ("head", Vector("Pet_" + type + "_Head", size.headWidth, size.headHeight)),
                 ("body", VectorOnGround("Pet_" + type + "_Body", size.bodyWidth, size.bodyHeight)),
-                ("poop", VectorOnGround("Pet_" + type + "_Poop", size.bodyWidth * 0.25f, size.bodyWidth * 0.2f)),
+                ("poop", PetPoopArt(type)),
                 ("hatOffset", size.headHeight * 0.45f),
                 ("glassesOffset", size.headHeight * 0.1f),
                 ("neckOffset", -size.headHeight * 0.5f),
@@ -49,7 +54,7 @@ namespace Example {
             manager.name = "PetVisualManager";
             Kit.Set(manager,
                 ("petSVGs", EnumValues<ItemPetType>().Select(BuildPetSVGs).ToArray()),
-                ("petNecklaces", Necklaces.Select(n => VectorOnGround("PetNecklace_" + n, 0.7f, 0.25f)).ToList<SVGAsset>()));
+                ("petNecklaces", Necklaces.Select(NecklaceArt).ToList()));
             return manager;
         }
 
@@ -122,7 +127,7 @@ namespace Example {
         /// </summary>
         private static ItemDraggable BuildPetPoop() {
             ItemPetPoop poop = NewItem<ItemPetPoop>("PetPoop", PetPoopItemId, ItemDraggableSize.ItemSmall, 0.35f, 0.3f);
-            SVGRenderer visual = VectorChild(poop.transform, "Visual", VectorOnGround("Pet_Cat01_Poop", 0.275f, 0.22f), 0);
+            SVGRenderer visual = VectorChild(poop.transform, "Visual", PetPoopArt(ItemPetType.Cat01), 0);
             Kit.Set(poop,
                 ("poopSVG", visual),
                 ("poofParticle", Effect(poop.transform, "PoofParticle", 0.8f, 0, 0.15f)),
@@ -137,7 +142,7 @@ namespace Example {
 
         /// <summary>A necklace for a pet (20503), of the pet visual manager's necklaces at its index.</summary>
         private static ItemDraggable BuildPetNecklace() {
-            SVGAsset picture = VectorOnGround("PetNecklace_" + Necklaces[0], 0.7f, 0.25f);
+            SVGAsset picture = NecklaceArt(Necklaces[0]);
             ItemPetNecklace necklace = NewItem<ItemPetNecklace>("PetNecklace", PetNecklaceItemId, ItemDraggableSize.ItemSmall, 0.77f, 0.33f);
             SVGRenderer visual = VectorChild(necklace.transform, "Visual", picture, 0);
             HoldAt(necklace, 0.3f, 0.1f);
