@@ -88,8 +88,7 @@ namespace DRATEREX.Town.Core
         public virtual bool TriggerAction(ItemDraggable item, bool useTween = true, Vector2? desiredPosition = null)
         {
             if (CanItemTriggerArea(item)) {
-                OnActionTriggered(item);
-                item.OnItemTriggeredArea(this);
+                Take(item, useTween, desiredPosition);
                 return true;
             }
             return fallbackArea != null && fallbackArea.TriggerAction(item, useTween, desiredPosition);
@@ -101,11 +100,19 @@ namespace DRATEREX.Town.Core
         public virtual bool ForceTriggerAction(ItemDraggable item, Vector2? desiredPosition = null)
         {
             if (CanItemTriggerArea(item, true)) {
-                OnActionTriggered(item);
-                item.OnItemTriggeredArea(this);
+                Take(item, false, desiredPosition);
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Takes an item that may trigger the area: the area acts on it, then the item is told.
+        /// </summary>
+        protected virtual void Take(ItemDraggable item, bool useTween, Vector2? desiredPosition)
+        {
+            OnActionTriggered(item);
+            item.OnItemTriggeredArea(this);
         }
 
         public virtual void InterruptAction(ItemDraggable item)

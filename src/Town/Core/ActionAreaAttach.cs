@@ -42,26 +42,14 @@ namespace DRATEREX.Town.Core
             get { return areaCollider != null ? areaCollider : GetComponent<Collider2D>(); }
         }
 
-        public override bool TriggerAction(ItemDraggable item, bool useTween = true, Vector2? desiredPosition = null)
+        /// <summary>
+        /// The item is held, moved into place, then told.
+        /// </summary>
+        protected override void Take(ItemDraggable item, bool useTween, Vector2? desiredPosition)
         {
-            if (CanItemTriggerArea(item)) {
-                OnActionTriggered(item);
-                PositionItem(item, useTween, desiredPosition);
-                item.OnItemTriggeredArea(this);
-                return true;
-            }
-            return fallbackArea != null && fallbackArea.TriggerAction(item, useTween, desiredPosition);
-        }
-
-        public override bool ForceTriggerAction(ItemDraggable item, Vector2? desiredPosition = null)
-        {
-            if (CanItemTriggerArea(item, true)) {
-                OnActionTriggered(item);
-                PositionItem(item, false, desiredPosition);
-                item.OnItemTriggeredArea(this);
-                return true;
-            }
-            return false;
+            OnActionTriggered(item);
+            PositionItem(item, useTween, desiredPosition);
+            item.OnItemTriggeredArea(this);
         }
 
         public override void InterruptAction(ItemDraggable item)

@@ -40,26 +40,9 @@ namespace DRATEREX.Town.Core
             return cloth.CostumeType != visual.GetAnimalCostumeType() && base.CanItemTriggerArea(item, ignoreActiveStatus);
         }
 
-        public override bool TriggerAction(ItemDraggable item, bool useTween = true, Vector2? desiredPosition = null)
+        protected override void Take(ItemDraggable item, bool useTween, Vector2? desiredPosition)
         {
-            if (CanItemTriggerArea(item)) {
-                Wear((ItemWearable)item);
-                return true;
-            }
-            return fallbackArea != null && fallbackArea.TriggerAction(item, useTween, desiredPosition);
-        }
-
-        public override bool ForceTriggerAction(ItemDraggable item, Vector2? desiredPosition = null)
-        {
-            if (CanItemTriggerArea(item, true)) {
-                Wear((ItemWearable)item);
-                return true;
-            }
-            return false;
-        }
-
-        private void Wear(ItemWearable cloth)
-        {
+            ItemWearable cloth = (ItemWearable)item;
             AnimalVisual visual = GetVisual();
             AnimalCostumeType oldCostume = visual.GetAnimalCostumeType();
             ActionArea origin = cloth.LastArea;
