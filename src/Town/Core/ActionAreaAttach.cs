@@ -86,8 +86,7 @@ namespace DRATEREX.Town.Core
         public void SortInArea(ISortingProxy proxy, Vector3 position)
         {
             if (sortOnFloor) {
-                SortedRendererCoordinates coordinates = SortedRendererCalculator.GetSortingCoordinatesInLocation(position);
-                proxy.SetSortingLayerValueAndOrder(coordinates.sortingLayerValue, coordinates.sortingOrder);
+                ObjectSorter.SortInArea(proxy, position);
             } else {
                 proxy.SetSortingLayerValueAndOrder(GetSortingLayerValue(), GetOrderInLayer() + sortingOrderOffset);
             }

@@ -14,12 +14,6 @@ namespace DRATEREX.Town.Core {
     /// </summary>
     [RequireComponent(typeof(SVGRenderer))]
     public class StreetSVGAnimator : MonoBehaviour {
-        public enum WrapMode {
-            ONCE,
-            LOOP,
-            PING_PONG
-        }
-
         [Inspector(group = "Frames Control", order = 1)]
         public SVGAsset[] frames;
 
@@ -32,7 +26,7 @@ namespace DRATEREX.Town.Core {
         private float fps = 1f;
 
         public const float standardFPS = 18f;
-        public Core.WrapMode wrapMode;
+        public WrapMode wrapMode;
         public bool playOnAwake = true;
         public float timeScale = 1;
         public bool direction = true;
@@ -204,15 +198,15 @@ namespace DRATEREX.Town.Core {
             }
 
             switch (wrapMode) {
-                case Core.WrapMode.ONCE:
+                case WrapMode.ONCE:
                     progress = Mathf.Clamp(progress, 0, Duration);
                     break;
-                case Core.WrapMode.LOOP:
+                case WrapMode.LOOP:
                     // Repeat carries the overshoot into the next pass. ONCE and PING_PONG clamp to
                     // 0..Duration instead.
                     progress = Mathf.Repeat(progress, Duration);
                     break;
-                case Core.WrapMode.PING_PONG:
+                case WrapMode.PING_PONG:
                     progress = Mathf.Clamp(progress, 0, Duration);
                     break;
             }
@@ -243,7 +237,7 @@ namespace DRATEREX.Town.Core {
         /// </summary>
         private void AnimationEnded() {
             switch (wrapMode) {
-                case Core.WrapMode.ONCE:
+                case WrapMode.ONCE:
                     if (rewind) {
                         Stop();
                     }
@@ -253,7 +247,7 @@ namespace DRATEREX.Town.Core {
                     }
                     m_onComplete.Invoke(this);
                     break;
-                case Core.WrapMode.LOOP:
+                case WrapMode.LOOP:
                     if (loops >= 0 && currentLoop >= loops) {
                         if (rewind) {
                             Stop();
@@ -269,7 +263,7 @@ namespace DRATEREX.Town.Core {
                         currentLoop++;
                     }
                     break;
-                case Core.WrapMode.PING_PONG:
+                case WrapMode.PING_PONG:
                     if (loops >= 0 && currentLoop >= loops) {
                         if (rewind) {
                             Stop();
