@@ -19,12 +19,18 @@ namespace DRATEREX.Town.Core
         private int locationId;
 
         /// <summary>
+        /// The data a new player starts from, read when first needed.
+        /// </summary>
+        private SaveDatabase Defaults {
+            get { return defaults ?? (defaults = SaveDataManager.LoadDefaultData()); }
+        }
+
+        /// <summary>
         /// Initializes the scene's initializers and the static objects that no area holds.
         /// </summary>
         public void Initialize()
         {
             locationId = LocationTypeHelper.GetCurrentLocationId();
-            defaults = SaveDataManager.LoadDefaultData();
 
             foreach (ObjectInitializer initializer in FindObjectsOfType<ObjectInitializer>()) {
                 initializer.Initialize();
@@ -44,14 +50,14 @@ namespace DRATEREX.Town.Core
             if (sceneHierarchy != null) {
                 Build(sceneHierarchy, LocalSceneManager.Instance, database.ItemData);
             } else {
-                Build(defaults.GetSceneHierarchy(locationId), LocalSceneManager.Instance, defaults.ItemData);
+                Build(Defaults.GetSceneHierarchy(locationId), LocalSceneManager.Instance, Defaults.ItemData);
             }
 
             if (animalDock != null) {
                 if (database.DockHierarchy != null) {
                     Build(database.DockHierarchy, animalDock, database.ItemData);
                 } else {
-                    Build(defaults.DockHierarchy, animalDock, defaults.ItemData);
+                    Build(Defaults.DockHierarchy, animalDock, Defaults.ItemData);
                 }
             }
 
@@ -67,7 +73,7 @@ namespace DRATEREX.Town.Core
             SaveableObject parent = LocalSceneManager.Instance;
             int areaIndex = 0;
 
-            HierarchyData home = defaults.GetSceneHierarchy(locationId);
+            HierarchyData home = Defaults.GetSceneHierarchy(locationId);
             List<DataMap.DataMapNode> path = home != null ? DefaultDataMapper.GetDataMapFromHierarchy(home).Get(orphan.UniqueDataID) : null;
             if (path != null && path.Count > 0) {
                 DataMap.DataMapNode last = path[path.Count - 1];
@@ -80,7 +86,7 @@ namespace DRATEREX.Town.Core
 
             SaveData defaultData;
             Vector2? position = null;
-            if (defaults.ItemData.TryGetValue(orphan.UniqueDataID, out defaultData) && defaultData is ItemSaveData) {
+            if (Defaults.ItemData.TryGetValue(orphan.UniqueDataID, out defaultData) && defaultData is ItemSaveData) {
                 position = ((ItemSaveData)defaultData).Position.position;
             }
 
@@ -169,11 +175,13 @@ namespace DRATEREX.Town.Core
                 database.PortalData.Remove(portal);
 
                 HierarchyData animalHierarchy = null;
-                foreach (string scene in database.SceneHierarchies.Keys.ToList()) {
-                    animalHierarchy = HierarchyHelper.GetHierarchyFromId(database.SceneHierarchies[scene], portal.targetAnimalId);
+                foreach (HierarchyData scene in database.SceneHierarchies.Values) {
+                    animalHierarchy = HierarchyHelper.GetHierarchyFromId(scene, portal.targetAnimalId);
                     if (animalHierarchy != null) {
-                        Dictionary<string, SaveData> keep = new Dictionary<string, SaveData>(database.ItemData);
-                        database.SceneHierarchies[scene] = HierarchyHelper.RemoveItemFromHierarchy(database.SceneHierarchies[scene], portal.targetAnimalId, ref keep, true);
+                        // Only the place is cut from the scene it left: the animal's data, and that
+                        // of what it holds, stay for its arrival.
+                        Dictionary<string, SaveData> noData = new Dictionary<string, SaveData>();
+                        HierarchyHelper.RemoveItemFromHierarchy(scene, portal.targetAnimalId, ref noData, true);
                         break;
                     }
                 }
