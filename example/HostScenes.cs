@@ -40,6 +40,25 @@ namespace Example {
         public sealed class Floor {
             public ActionAreaAttach floorArea;
             public Transform root;
+            public SceneUidHelper uids;
+        }
+
+        private const int ShoppingMallId = (int)Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ShoppingMall;
+        private const int ClothesStoreId = (int)Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ClothesStore;
+        private const string MallToStoreDoor = "S-ShoppingMallClothesDoor", StoreToMallDoor = "S-ClothesStoreMallDoor";
+
+        /// <summary>
+        /// The scenes' id containers, one per floor, each with the door that leads from it to the
+        /// other floor: an animal sent through a door arrives at the way back.
+        /// </summary>
+        private static SceneUidHelper SceneUids(Transform parent) {
+            GameObject go = Go("SceneUidHelper", parent);
+            SceneUidContainer Container(int sceneId, DoorAreaID door) =>
+                Add<SceneUidContainer>(Go("Uids " + sceneId, go.transform), ("sceneId", sceneId), ("doorAreaIDs", new List<DoorAreaID> { door }));
+            return Add<SceneUidHelper>(go, ("uidContainers", new List<SceneUidContainer> {
+                Container(ShoppingMallId, new DoorAreaID("Clothes store door", MallToStoreDoor, ClothesStoreId)),
+                Container(ClothesStoreId, new DoorAreaID("Mall door", StoreToMallDoor, ShoppingMallId))
+            }));
         }
 
         private static void BuildFloor(Action<Floor> content) {
@@ -78,7 +97,7 @@ namespace Example {
                 ("cameraController", cameraController),
                 ("soundPlayer", soundPlayer));
 
-            content(new Floor { floorArea = floor, root = initializer.transform });
+            content(new Floor { floorArea = floor, root = initializer.transform, uids = SceneUids(root.transform) });
         }
 
         private static AnimalDock BuildDock(Transform parent, Camera camera, CameraController cameraController) {
@@ -163,7 +182,7 @@ namespace Example {
             Box(portalGo, 2, 1);
             ActionAreaDoorPortal portal = Add<ActionAreaDoorPortal>(portalGo);
 
-            Set(door, ("targetSceneID", targetSceneId), ("doors", doors),
+            Set(door, ("targetSceneID", targetSceneId), ("doors", doors), ("uidHelper", floor.uids),
                 ("receiverDoorClosed", Receiver("ClosedLeaf", 0)), ("receiverDoorOpen", Receiver("OpenLeaf", 2.4f)), ("receiverEntrance", Receiver("Entrance", 0)),
                 ("soundOpening", "General_Door_Open"), ("soundClosing", "General_Door_Close"),
                 ("ownedAreas", new List<ActionArea> { portal }));
@@ -172,7 +191,7 @@ namespace Example {
 
         private static void ShoppingMallFloor(Floor floor) {
             Table(floor, "S-ShoppingMallTable", 4);
-            Door(floor, "S-ShoppingMallClothesDoor", -8, (int)Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ClothesStore);
+            Door(floor, MallToStoreDoor, -8, ClothesStoreId);
 
             GameObject revolving = Go("RevolvingDoor", floor.root, 12, 0.5f);
             Box(revolving, 3, 4);
@@ -187,7 +206,7 @@ namespace Example {
 
         private static void ClothesStoreFloor(Floor floor) {
             Table(floor, "S-ClothesStoreTable", 2);
-            Door(floor, "S-ClothesStoreMallDoor", -8, (int)Games.Mall + (int)DRATEREX.Town.Core.MallScenes.ShoppingMall);
+            Door(floor, StoreToMallDoor, -8, ShoppingMallId);
         }
 
         /// <summary>The street shared by the town's games: its portals lead to each game.</summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Mall;
 using Example;
@@ -11,9 +12,10 @@ namespace Town.Tests {
 
         private static ActionAreaAttach TableTop => GameObject.Find("TableTop").GetComponent<ActionAreaAttach>();
 
-        /// <summary>The finger takes the item by the middle of its box and lets go where its pivot is over the point.</summary>
+        /// <summary>The finger takes the item by the middle of its box (an animal by its body's) and lets go where its pivot is over the point.</summary>
         private static void Move(ItemDraggable item, Vector2 to) {
-            Vector2 grip = item.GetComponent<Collider2D>().bounds.center;
+            Collider2D box = item.GetComponent<Collider2D>() ?? item.GetComponentInChildren<AnimalDragInputCollider>().GetComponent<Collider2D>();
+            Vector2 grip = box.bounds.center;
             Drag(grip, grip + to - (Vector2)item.transform.position);
             EngineHost.Run(0.5f);
         }
@@ -106,6 +108,28 @@ namespace Town.Tests {
             Assert.Equal(new SaveableObject[] { second }, animal.HatArea.PossessedObjects);
             Assert.Same(TableTop.transform, first.transform.parent);
             Assert.Contains(first, TableTop.PossessedObjects);
+        }
+
+        [Fact]
+        public void AnAnimalPutInAnOpenDoorGoesThroughWithItsHatAndArrivesAtTheWayBack() {
+            Enter(ShoppingMall);
+            Animal animal = (Animal)Spawn(Assets.AnimalItemId, Floor, new Vector2(-3, -3));
+            string animalId = animal.UniqueDataID, hatId = Spawn(Assets.HatItemId, animal.HatArea, animal.HatArea.transform.position).UniqueDataID;
+            Drag(new Vector2(-4, -1), new Vector2(3, -1));
+            Tap(new Vector2(-8, 0.5f));
+            EngineHost.Run(1);
+
+            Move(animal, GameObject.Find("Doorway").transform.position);
+            EngineHost.Run(2);
+
+            Assert.Equal("ClothesStore", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Animal arrived = Object.FindObjectsOfType<Animal>().Single(a => a.UniqueDataID == animalId);
+            Assert.Same(Floor.transform, arrived.transform.parent);
+            Assert.Equal(-8f, arrived.transform.position.x, 3);
+            Assert.Contains(arrived.HatArea.PossessedObjects, hat => hat.UniqueDataID == hatId);
+
+            Enter(ShoppingMall);
+            Assert.DoesNotContain(Object.FindObjectsOfType<Animal>(), a => a.UniqueDataID == animalId);
         }
 
         [Fact]
