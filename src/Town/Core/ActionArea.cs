@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using DPCommon;
 using TypeReferences;
@@ -113,6 +114,24 @@ namespace DRATEREX.Town.Core
         {
             OnActionTriggered(item);
             item.OnItemTriggeredArea(this);
+        }
+
+        /// <summary>
+        /// Gives an item back, upright as if picked up: to the area it came from, else to the
+        /// fallback area, else onto whatever area lies under it, passing over areas of one type.
+        /// </summary>
+        protected void SendBack(ItemDraggable item, ActionArea origin, Type passOver)
+        {
+            item.transform.SetParent(null, true);
+            item.transform.rotation = Quaternion.identity;
+
+            if (origin != null && origin != this && origin.TriggerAction(item)) {
+                return;
+            }
+            if (fallbackArea != null && fallbackArea.TriggerAction(item)) {
+                return;
+            }
+            item.TryToAttach(new List<Type> { passOver });
         }
 
         public virtual void InterruptAction(ItemDraggable item)

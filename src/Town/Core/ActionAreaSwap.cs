@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace DRATEREX.Town.Core
 {
@@ -28,7 +26,8 @@ namespace DRATEREX.Town.Core
             List<ItemDraggable> replaced = TakeOutOtherItems(itemDraggable);
             base.OnActionTriggered(itemDraggable);
             foreach (ItemDraggable item in replaced) {
-                SendAway(item, itemDraggable.LastArea);
+                // Swap areas are passed over, so a released item never pushes out another one.
+                SendBack(item, itemDraggable.LastArea, typeof(ActionAreaSwap));
             }
         }
 
@@ -43,22 +42,6 @@ namespace DRATEREX.Town.Core
                 }
             }
             return replaced;
-        }
-
-        private void SendAway(ItemDraggable item, ActionArea origin)
-        {
-            // The item leaves the slot upright, as if it were picked up.
-            item.transform.SetParent(null, true);
-            item.transform.rotation = Quaternion.identity;
-
-            if (origin != null && origin != this && origin.TriggerAction(item)) {
-                return;
-            }
-            if (fallbackArea != null && fallbackArea.TriggerAction(item)) {
-                return;
-            }
-            // Swap areas are passed over, so a released item never pushes out another one.
-            item.TryToAttach(new List<Type> { typeof(ActionAreaSwap) });
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace DRATEREX.Town.Core
@@ -58,7 +56,9 @@ namespace DRATEREX.Town.Core
             }
             cloth.SetCostumeType(oldCostume);
             if (autoRedirectOldCloth) {
-                SendAway(cloth, origin);
+                LeaveHoldingArea(cloth);
+                // Clothes areas are passed over, so the old clothes are never put straight back on.
+                SendBack(cloth, origin, typeof(ActionAreaWear));
             }
         }
 
@@ -71,22 +71,6 @@ namespace DRATEREX.Town.Core
             cloth.ToggleObject(ObjectState.InActiveAndHiding, true);
             cloth.transform.parent = null;
             LocalSceneManager.Instance.NotifyOrphanItem(cloth, false);
-        }
-
-        private void SendAway(ItemWearable cloth, ActionArea origin)
-        {
-            LeaveHoldingArea(cloth);
-            cloth.transform.SetParent(null, true);
-            cloth.transform.rotation = Quaternion.identity;
-
-            if (origin != null && origin.TriggerAction(cloth)) {
-                return;
-            }
-            if (fallbackArea != null && fallbackArea.TriggerAction(cloth)) {
-                return;
-            }
-            // Clothes areas are passed over, so the old clothes are never put straight back on.
-            cloth.TryToAttach(new List<Type> { typeof(ActionAreaWear) });
         }
 
         private static void LeaveHoldingArea(ItemDraggable item)
