@@ -32,7 +32,10 @@ namespace DRATEREX.Town.Core
         [SerializeField]
         protected float positionDuration = 0.2f;
 
-        private readonly Dictionary<ItemDraggable, Tween> positionTweens = new Dictionary<ItemDraggable, Tween>();
+        /// <summary>
+        /// The moves that are bringing items into place; lifting an item out stops its move.
+        /// </summary>
+        protected Dictionary<ItemDraggable, Sequence> itemDraggableSequences = new Dictionary<ItemDraggable, Sequence>();
 
         public List<SaveableObject> PossessedObjects {
             get { return possessedObjects; }
@@ -120,11 +123,7 @@ namespace DRATEREX.Town.Core
             base.OnActionInterrupted(itemDraggable);
             possessedObjects.Remove(itemDraggable);
 
-            Tween positioning;
-            if (positionTweens.TryGetValue(itemDraggable, out positioning)) {
-                positionTweens.Remove(itemDraggable);
-                positioning.Kill();
-            }
+            KillSequence(itemDraggable);
             if (itemDraggable == null) {
                 return;
             }
@@ -149,15 +148,27 @@ namespace DRATEREX.Town.Core
             target.z = transform.position.z;
 
             if (useTween) {
-                positionTweens[itemDraggable] = itemTransform.DOMove(target, positionDuration).OnComplete(() => {
-                    positionTweens.Remove(itemDraggable);
+                Sequence sequence = DOTween.Sequence();
+                sequence.Append(itemTransform.DOMove(target, positionDuration));
+                sequence.OnComplete(() => {
+                    itemDraggableSequences.Remove(itemDraggable);
                     OnItemPositioned(itemDraggable);
                 });
+                itemDraggableSequences[itemDraggable] = sequence;
             } else {
                 itemTransform.position = target;
                 OnItemPositioned(itemDraggable);
             }
             SortInArea(itemDraggable, target);
+        }
+
+        protected void KillSequence(ItemDraggable itemDraggable)
+        {
+            Sequence sequence;
+            if (itemDraggableSequences.TryGetValue(itemDraggable, out sequence)) {
+                itemDraggableSequences.Remove(itemDraggable);
+                sequence.Kill();
+            }
         }
 
         protected virtual void OnItemPositioned(ItemDraggable itemDraggable)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
@@ -24,8 +23,6 @@ namespace DRATEREX.Town.Core
 
         [SerializeField]
         protected float transitionDuration = 0.3f;
-
-        protected Dictionary<ItemDraggable, Sequence> itemDraggableSequences = new Dictionary<ItemDraggable, Sequence>();
 
         public virtual bool IsSlotTaken()
         {
@@ -109,21 +106,6 @@ namespace DRATEREX.Town.Core
                 OnItemPositioned(itemDraggable);
             });
             itemDraggableSequences[itemDraggable] = sequence;
-        }
-
-        protected override void OnActionInterrupted(ItemDraggable itemDraggable)
-        {
-            KillSequence(itemDraggable);
-            base.OnActionInterrupted(itemDraggable);
-        }
-
-        private void KillSequence(ItemDraggable itemDraggable)
-        {
-            Sequence sequence;
-            if (itemDraggableSequences.TryGetValue(itemDraggable, out sequence)) {
-                itemDraggableSequences.Remove(itemDraggable);
-                sequence.Kill();
-            }
         }
     }
 }
