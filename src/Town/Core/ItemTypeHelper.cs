@@ -7,7 +7,7 @@ namespace DRATEREX.Town.Core
     {
         public static string GetGameName(int locationId)
         {
-            return ((Games)(locationId / 10000 * 10000)).ToString();
+            return ((Games)LocationTypeHelper.GetGameId(locationId)).ToString();
         }
     }
 }

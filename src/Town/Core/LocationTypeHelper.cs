@@ -26,8 +26,11 @@ namespace DRATEREX.Town.Core
         public static int GetLocationId(string sceneName)
         {
             int game = (int)LinkerGameGlobalManager.GameName;
-            if (sceneName == StartSceneName || sceneName == SharedStreetSceneName) {
-                return sceneName == StartSceneName ? game : (int)Games.Shared;
+            if (sceneName == StartSceneName) {
+                return game;
+            }
+            if (sceneName == SharedStreetSceneName) {
+                return (int)Games.Shared;
             }
 
             MallScenes mallScene;
@@ -42,11 +45,19 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
+        /// The game's number of a location id: 20100 is in the Mall, 20000.
+        /// </summary>
+        public static int GetGameId(int locationId)
+        {
+            return locationId / 10000 * 10000;
+        }
+
+        /// <summary>
         /// The scene of a location id, or null when no scene has that id.
         /// </summary>
         public static string GetSceneName(int locationId)
         {
-            int game = locationId / 10000 * 10000;
+            int game = GetGameId(locationId);
             int scene = locationId - game;
             if (game == (int)Games.Shared) {
                 return SharedStreetSceneName;

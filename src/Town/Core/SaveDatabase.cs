@@ -83,7 +83,7 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public Dictionary<string, SaveData> GetGameItemData(int gameId)
         {
-            return ItemData.Where(pair => pair.Value.DefaultLocationId / 10000 * 10000 == gameId)
+            return ItemData.Where(pair => LocationTypeHelper.GetGameId(pair.Value.DefaultLocationId) == gameId)
                 .ToDictionary(pair => pair.Key, pair => pair.Value);
         }
 
