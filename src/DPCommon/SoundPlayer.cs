@@ -92,7 +92,6 @@ namespace DPCommon
                 return -1;
             }
 
-            RefreshSetting();
             PlayingSound sound = new PlayingSound { id = nextId++, info = info, list = list, parent = parent };
             sound.source = TakeSource(list);
             sound.source.clip = info.clip;
@@ -177,7 +176,7 @@ namespace DPCommon
 
         public bool IsSoundPlaying(string soundName)
         {
-            return sounds.ToList().Any(s => s.info.name == soundName && IsSoundPlaying(s.id));
+            return sounds.Any(s => s.info.name == soundName && !Ended(s) && !s.stopping);
         }
 
         /// <summary>
@@ -216,9 +215,13 @@ namespace DPCommon
 
         private void LateUpdate()
         {
+            if (sounds.Count == 0) {
+                return;
+            }
             float deltaTime = Time.unscaledDeltaTime;
             foreach (PlayingSound sound in sounds.ToList()) {
-                if (Get(sound.id) == null) {
+                if (Ended(sound)) {
+                    Release(sound, false);
                     continue;
                 }
                 if (sound.parent != null) {
@@ -284,7 +287,12 @@ namespace DPCommon
         private AudioSource TakeSource(SoundList list)
         {
             foreach (AudioSource source in list.Sources) {
-                if (!source.isPlaying && sounds.All(s => s.source != source)) {
+                if (!source.isPlaying) {
+                    // A sound that has just ended may not be dropped yet.
+                    PlayingSound ended = sounds.FirstOrDefault(s => s.source == source);
+                    if (ended != null) {
+                        Release(ended, false);
+                    }
                     return source;
                 }
             }
@@ -303,11 +311,16 @@ namespace DPCommon
         private PlayingSound Get(int id)
         {
             PlayingSound sound = sounds.FirstOrDefault(s => s.id == id);
-            if (sound != null && (sound.source == null || !sound.source.isPlaying)) {
+            if (sound != null && Ended(sound)) {
                 Release(sound, false);
                 return null;
             }
             return sound;
+        }
+
+        private static bool Ended(PlayingSound sound)
+        {
+            return sound.source == null || !sound.source.isPlaying;
         }
 
         private void StopSound(PlayingSound sound, float fadeOutTime)
