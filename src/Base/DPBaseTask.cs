@@ -12,9 +12,10 @@ namespace DRATEREX.Base
         private static readonly List<DPBaseTask> running = new List<DPBaseTask>();
 
         private readonly IEnumerator routine;
-        private bool stopped;
 
-        public bool Running { get; private set; }
+        public bool Running {
+            get { return running.Contains(this); }
+        }
 
         /// <summary>
         /// The tasks started and not yet ended or stopped, oldest first.
@@ -33,24 +34,20 @@ namespace DRATEREX.Base
 
         public void Start()
         {
-            Running = true;
             running.Add(this);
             DPBase.Instance.StartCoroutine(Run());
         }
 
         public void Stop()
         {
-            stopped = true;
-            Running = false;
             running.Remove(this);
         }
 
         private IEnumerator Run()
         {
-            while (!stopped && routine.MoveNext()) {
+            while (Running && routine.MoveNext()) {
                 yield return routine.Current;
             }
-            Running = false;
             running.Remove(this);
         }
     }

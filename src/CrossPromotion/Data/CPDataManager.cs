@@ -33,12 +33,18 @@ namespace DRATEREX.CrossPromotion.Data
         /// </summary>
         public static CPData Data { get; private set; }
 
-        public static bool HasDataBeenLoaded { get; private set; }
+        public static bool HasDataBeenLoaded
+        {
+            get { return Data != null; }
+        }
 
         /// <summary>
-        /// True once every image of the current data is loaded.
+        /// True once every image of the current data is loaded: they load with the data.
         /// </summary>
-        public static bool ImagesHasBeenLoaded { get; private set; }
+        public static bool ImagesHasBeenLoaded
+        {
+            get { return Data != null; }
+        }
 
         /// <summary>
         /// Raised after each Initialize, once the images are loaded: true when the payload parsed.
@@ -50,11 +56,8 @@ namespace DRATEREX.CrossPromotion.Data
             CPData parsed = Parse(jsonData);
             if (parsed != null)
             {
-                Data = parsed;
-                HasDataBeenLoaded = true;
-                ImagesHasBeenLoaded = false;
                 LoadImages(parsed);
-                ImagesHasBeenLoaded = true;
+                Data = parsed;
             }
 
             if (OnParseDataFinished != null)
