@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using CrossPromotionBackend;
@@ -55,7 +54,7 @@ namespace DRATEREX.Base
         /// Starts the framework on the first call. Every call loads the modules again that are gone,
         /// such as a module's scene unloaded with the scene it came with.
         /// </summary>
-        public void Initialize(Action onInitialized)
+        public void Initialize()
         {
             List<DPBaseTask> tasksBefore = DPBaseTask.RunningTasks;
             foreach (IDPBaseModuleProxy module in modules) {
@@ -69,10 +68,6 @@ namespace DRATEREX.Base
                 List<DPBaseTask> loadingTasks = DPBaseTask.RunningTasks.FindAll(task => !tasksBefore.Contains(task));
                 StartCoroutine(PublishCrossPromotionData(loadingTasks));
                 IsInitialized = true;
-            }
-
-            if (onInitialized != null) {
-                onInitialized();
             }
         }
 

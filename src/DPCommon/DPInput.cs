@@ -29,10 +29,6 @@ namespace DPCommon
             }
         }
 
-        public bool IsInputEnabled {
-            get { return inputEnabled; }
-        }
-
         public void EnableInput()
         {
             inputEnabled = true;
@@ -53,9 +49,7 @@ namespace DPCommon
                 Touch touch = Input.GetTouch(i);
                 DPTouch dpTouch = new DPTouch {
                     fingerId = touch.fingerId,
-                    touchPosition = touch.position,
-                    deltaPosition = touch.deltaPosition,
-                    phase = touch.phase
+                    touchPosition = touch.position
                 };
 
                 switch (touch.phase) {

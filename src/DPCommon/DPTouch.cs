@@ -9,7 +9,5 @@ namespace DPCommon
     {
         public int fingerId;
         public Vector2 touchPosition;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
     }
 }

@@ -21,7 +21,7 @@ namespace Town.Tests {
             DPAnalytics.Initialize();
             DPAnalytics.LogEventFlurry("BeforeInit");
             DPBase.Instance.RuntimeCoreData.analyticsInformationData.enabled = true;
-            DPBase.Instance.Initialize(null);
+            DPBase.Instance.Initialize();
             DPAnalytics.LogEventFlurry("AfterInit");
             DPAnalytics.StartTimedEventFlurry("PlaySession", new Dictionary<string, string> { { "Scene", "start" } });
 

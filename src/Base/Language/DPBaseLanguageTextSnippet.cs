@@ -16,9 +16,7 @@ namespace DRATEREX.Base.Language
 
         protected virtual void Start()
         {
-            Text label = GetComponent<Text>();
-            string moduleKey = GetModuleKey();
-            DPBaseLanguageManager.Instance.LoadModuleLanguage(moduleKey, () => label.text = DPBaseLanguageManager.Instance.GetModuleLocalizedText(moduleKey, textKey, upperCase));
+            GetComponent<Text>().text = DPBaseLanguageManager.Instance.GetModuleLocalizedText(GetModuleKey(), textKey, upperCase);
         }
 
         protected abstract string GetModuleKey();

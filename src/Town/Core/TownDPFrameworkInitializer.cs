@@ -41,7 +41,7 @@ namespace DRATEREX.Town.Core
                     DPBase.Instance.RegisterModule(crossPromotionLoader);
                 }
             }
-            DPBase.Instance.Initialize(null);
+            DPBase.Instance.Initialize();
             if (!loadsCrossPromotion) {
                 OnFrameworkReady();
             }
