@@ -43,7 +43,8 @@ namespace DPCommon
 
         private void HandleTouchDown(DPTouch touch)
         {
-            List<DPRaycastReceiver> receivers = ReceiversAt(touch);
+            DPRaycastHit hit = Hit(touch);
+            List<DPRaycastReceiver> receivers = ReceiversAt(hit.worldPosition);
             if (raycastMode == DPRaycastMode.Raycast2DSorted && receivers.Count > 1) {
                 receivers.RemoveRange(1, receivers.Count - 1);
             }
@@ -51,7 +52,7 @@ namespace DPCommon
 
             foreach (DPRaycastReceiver receiver in receivers) {
                 if (receiver != null) {
-                    receiver.OnReceiverTouch(Hit(touch));
+                    receiver.OnReceiverTouch(hit);
                 }
             }
         }
@@ -60,9 +61,10 @@ namespace DPCommon
         {
             List<DPRaycastReceiver> receivers;
             if (touchedReceivers.TryGetValue(touch.fingerId, out receivers)) {
+                DPRaycastHit hit = Hit(touch);
                 foreach (DPRaycastReceiver receiver in receivers.ToArray()) {
                     if (receiver != null) {
-                        receiver.OnReceiverTouching(Hit(touch));
+                        receiver.OnReceiverTouching(hit);
                     }
                 }
             }
@@ -76,10 +78,11 @@ namespace DPCommon
             }
             touchedReceivers.Remove(touch.fingerId);
 
-            List<DPRaycastReceiver> underFinger = ReceiversAt(touch);
+            DPRaycastHit hit = Hit(touch);
+            List<DPRaycastReceiver> underFinger = ReceiversAt(hit.worldPosition);
             foreach (DPRaycastReceiver receiver in receivers) {
                 if (receiver != null && underFinger.Contains(receiver)) {
-                    receiver.OnReceiverTouchAndRelease(Hit(touch));
+                    receiver.OnReceiverTouchAndRelease(hit);
                 }
             }
         }
@@ -91,10 +94,10 @@ namespace DPCommon
             return new DPRaycastHit { touch = touch, worldPosition = world, camera = raycastCamera };
         }
 
-        private List<DPRaycastReceiver> ReceiversAt(DPTouch touch)
+        private List<DPRaycastReceiver> ReceiversAt(Vector2 worldPosition)
         {
             List<DPRaycastReceiver> receivers = new List<DPRaycastReceiver>();
-            List<RaycastHit2D> hits = new List<RaycastHit2D>(Physics2D.RaycastAll(Hit(touch).worldPosition, Vector2.zero, Mathf.Infinity, raycastMask));
+            List<RaycastHit2D> hits = new List<RaycastHit2D>(Physics2D.RaycastAll(worldPosition, Vector2.zero, Mathf.Infinity, raycastMask));
             if (raycastMode == DPRaycastMode.Raycast2DSorted) {
                 hits.Sort(CompareFrontFirst);
             }
