@@ -170,8 +170,7 @@ namespace Town.Tests {
             paperTouch = Box(Go("Paper", objects, -4, -1), 0.5f, 0.5f);
             StreetSVGAnimator doorFrames = Animated(objects, "CabinDoor");
             cabin = Add<DoorMechanism>(doorFrames.gameObject, ("animation", doorFrames));
-            HostScenes.Static<MallFloor2Toilet>("Toilet", "S-Toilet", GameObject.Find("Floor").GetComponent<ActionAreaAttach>(), -3, 0, 3, 4);
-            Add<MallFloor2Toilet>(GameObject.Find("Toilet"), ("saveCustomData", true), ("door", cabin), ("bowl", bowl),
+            Set(HostScenes.Static<MallFloor2Toilet>("Toilet", "S-Toilet", GameObject.Find("Floor").GetComponent<ActionAreaAttach>(), -3, 0, 3, 4), ("saveCustomData", true), ("door", cabin), ("bowl", bowl),
                 ("lamp", Add<MallFloor2ToiletLamp>(lampGo, ("animator", lamp))), ("paper", Add<MallFloor2ToiletPaper>(paperTouch.gameObject, ("touchCollider", paperTouch), ("staticDataID", "S-ToiletPaper"))));
         }
 
