@@ -1,12 +1,12 @@
-using System.Linq;
 using DPCommon;
+using DRATEREX.Town.Core;
 using UnityEngine;
 
 namespace DRATEREX.Town.Street
 {
     /// <summary>
-    /// Lets an object play sounds by name at its own position. It uses the SoundPlayer set on it,
-    /// else one on this object or a parent, else the first one of this object's scene.
+    /// Lets an object play sounds by name at its own position, with the SoundPlayer set on it,
+    /// else the scene's.
     /// </summary>
     public class SoundPlayerHelper : MonoBehaviour
     {
@@ -14,23 +14,8 @@ namespace DRATEREX.Town.Street
 
         public void PlayByName(string soundName)
         {
-            SoundPlayer player = FindSoundPlayer();
-            if (player == null) {
-                Debug.LogWarning("SoundPlayerHelper " + name + " found no SoundPlayer for " + soundName);
-                return;
-            }
+            SoundPlayer player = soundPlayer != null ? soundPlayer : LocalSceneManager.Instance.SoundPlayer;
             player.Play(soundName, transform);
-        }
-
-        private SoundPlayer FindSoundPlayer()
-        {
-            if (soundPlayer == null) {
-                soundPlayer = GetComponentInParent<SoundPlayer>();
-            }
-            if (soundPlayer == null) {
-                soundPlayer = FindObjectsOfType<SoundPlayer>().FirstOrDefault(player => player.gameObject.scene == gameObject.scene);
-            }
-            return soundPlayer;
         }
     }
 }
