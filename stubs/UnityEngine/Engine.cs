@@ -39,7 +39,7 @@ namespace UnityEngine {
         private static readonly List<(Object target, float time)> timedDestroy = new List<(Object, float)>();
         private static readonly List<SceneRequest> sceneRequests = new List<SceneRequest>();
         private static readonly Stack<List<GameObject>> deferred = new Stack<List<GameObject>>();
-        private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal static readonly List<(string name, Action build)> registeredScenes = new List<(string, Action)>();
         internal static readonly List<SceneData> loadedScenes = new List<SceneData>();
@@ -298,7 +298,7 @@ namespace UnityEngine {
 
         #region Instantiate
 
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation) {
+        internal static Object Instantiate(Object original) {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is ScriptableObject so) {
                 ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
@@ -308,8 +308,6 @@ namespace UnityEngine {
             }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            SceneData previous = buildingScene;
-            buildingScene = parent != null ? parent.root.gameObject.sceneData : SceneForNewObjects;
             BeginDefer();
             GameObject clone;
             try {
@@ -318,12 +316,8 @@ namespace UnityEngine {
                 foreach (KeyValuePair<Object, Object> pair in map) {
                     if (pair.Key is Component from) CopyFields(from, pair.Value, map);
                 }
-                if (parent != null) Reparent(clone.transform, parent);
-                if (position.HasValue) clone.transform.position = position.Value;
-                if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             } finally {
                 EndDefer();
-                buildingScene = previous;
             }
             return original is GameObject ? clone : map[original];
         }
@@ -435,19 +429,11 @@ namespace UnityEngine {
             Type type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || depth > 10) return value;
             if (typeof(Delegate).IsAssignableFrom(type) || !IsSerializableElement(type)) return value;
+            // A value type comes as a box of its own (read from a field, an array or a list), filled in place.
             object clone = type.IsValueType ? value : Activator.CreateInstance(type, true);
-            if (type.IsValueType) {
-                // Boxed copy: fields that reference objects inside the copied tree are pointed at the copy.
-                clone = RuntimeCopy(value);
-            }
             CopyFields(value, clone, map, depth + 1);
             if (clone is ISerializationCallbackReceiver receiver) receiver.OnAfterDeserialize();
             return clone;
-        }
-
-        private static object RuntimeCopy(object boxed) {
-            MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            return clone.Invoke(boxed, null);
         }
 
         #endregion
@@ -455,13 +441,13 @@ namespace UnityEngine {
         #region Messages
 
         private static MethodInfo FindMethod(Type type, string name, int parameterCount) {
-            if (methodCache.TryGetValue((type, name + parameterCount), out MethodInfo cached)) return cached;
+            if (methodCache.TryGetValue((type, name, parameterCount), out MethodInfo cached)) return cached;
             MethodInfo found = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType) {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameterCount && !m.IsGenericMethod);
             }
-            methodCache[(type, name + parameterCount)] = found;
+            methodCache[(type, name, parameterCount)] = found;
             return found;
         }
 
@@ -719,12 +705,16 @@ namespace UnityEngine {
 
         /// <summary>OnBecameVisible and OnBecameInvisible, when a renderer enters or leaves every camera's view.</summary>
         private static void SendVisibility() {
+            // The cameras are looked up again after each message: a handler may turn one on or off.
+            Camera[] cameras = null;
             foreach (GameObject go in sceneObjects.Where(o => !o.isDestroyed && o.activeInHierarchy).ToList()) {
                 foreach (Renderer r in go.components.OfType<Renderer>().ToList()) {
-                    bool visible = r.isVisible;
+                    cameras ??= Camera.allCameras;
+                    bool visible = r.VisibleTo(cameras);
                     if (visible == r.wasVisible) continue;
                     r.wasVisible = visible;
                     Send(go, visible ? "OnBecameVisible" : "OnBecameInvisible");
+                    cameras = null;
                 }
             }
         }

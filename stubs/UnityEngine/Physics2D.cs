@@ -42,11 +42,12 @@ namespace UnityEngine {
 
         /// <summary>Distance along the ray to the first crossing of the outline, or 0 when the origin is inside.</summary>
         internal float? Cast(Vector2 origin, Vector2 direction, float distance) {
-            if (OverlapPoint(origin)) return 0f;
+            Vector2[][] shapes = WorldShapes().ToArray();
+            if (IsClosed && shapes.Any(shape => Inside(shape, origin))) return 0f;
             if (direction == Vector2.zero) return null;
             float? best = null;
             Vector2 end = origin + direction.normalized * distance;
-            foreach (Vector2[] shape in WorldShapes()) {
+            foreach (Vector2[] shape in shapes) {
                 int edges = IsClosed ? shape.Length : shape.Length - 1;
                 for (int i = 0; i < edges; i++) {
                     float? t = Intersect(origin, end, shape[i], shape[(i + 1) % shape.Length]);

@@ -66,7 +66,14 @@ namespace UnityEngine {
         }
 
         /// <summary>Seen by a camera: enabled, active and inside an enabled camera's view.</summary>
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy && Camera.allCameras.Any(c => c.Sees(bounds));
+        public bool isVisible => VisibleTo(Camera.allCameras);
+
+        /// <summary>Enabled, active and inside the view of one of the given cameras.</summary>
+        internal bool VisibleTo(Camera[] cameras) {
+            if (!m_Enabled || !gameObject.activeInHierarchy) return false;
+            Bounds world = bounds;
+            return cameras.Any(c => c.Sees(world));
+        }
     }
 
     public class SpriteRenderer : Renderer {
