@@ -10,9 +10,9 @@ namespace DG.Tweening {
         InBounce, OutBounce, InOutBounce
     }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, LocalAxisAdd }
 
     public enum PathType { Linear, CatmullRom }
 

@@ -40,7 +40,7 @@ namespace DG.Tweening {
             }
         }
 
-        /// <summary>The point at fraction k of the length; beyond 1 (incremental loops) it goes on from the end, shifted.</summary>
+        /// <summary>The point at fraction k of the length; beyond 1 (an overshooting ease) it goes on from the end, shifted.</summary>
         internal Vector3 Evaluate(float k) {
             int last = points.Count - 1;
             if (last == 0) return points[0];

@@ -43,8 +43,7 @@ namespace DG.Tweening {
 
         #region Rotate
 
-        /// <summary>Fast: shortest way to the rotation of the given Euler angles; FastBeyond360: through the
-        /// full angles; LocalAxisAdd/WorldAxisAdd: adds the angles on the local/world axes.</summary>
+        /// <summary>Fast: shortest way to the rotation of the given Euler angles; LocalAxisAdd: adds the angles on the local axes.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
             Rotate(target, false, endValue, duration, mode);
 
@@ -56,16 +55,8 @@ namespace DG.Tweening {
                 Quaternion start = local ? target.localRotation : target.rotation;
                 Action<Quaternion> set = local ? (Action<Quaternion>)(q => target.localRotation = q) : q => target.rotation = q;
                 switch (mode) {
-                    case RotateMode.FastBeyond360: {
-                        Vector3 from = start.eulerAngles;
-                        return k => set(Quaternion.Euler(Vector3.LerpUnclamped(from, endValue, k)));
-                    }
                     case RotateMode.LocalAxisAdd:
                         return k => set(start * Quaternion.Euler(endValue * k));
-                    case RotateMode.WorldAxisAdd: {
-                        Quaternion world = target.rotation;
-                        return k => target.rotation = Quaternion.Euler(endValue * k) * world;
-                    }
                     default: {
                         ToAngleAxis(Quaternion.Inverse(start) * Quaternion.Euler(endValue), out float angle, out Vector3 axis);
                         return k => set(start * Quaternion.AngleAxis(angle * k, axis));
@@ -170,28 +161,19 @@ namespace DG.Tweening {
         #region Controls by target
 
         /// <summary>Kills the tweens with this target (completing them first with complete); returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false) {
-            var found = TweenManager.WithTarget(target);
-            foreach (Tween t in found) t.DoKill(complete);
-            return found.Count;
-        }
+        public static int DOKill(this Component target, bool complete = false) => ForTarget(target, t => t.DoKill(complete));
 
         /// <summary>Completes the tweens with this target; their OnComplete fires only withCallbacks.</summary>
-        public static int DOComplete(this Component target, bool withCallbacks = false) {
-            var found = TweenManager.WithTarget(target);
-            foreach (Tween t in found) t.DoComplete(withCallbacks);
-            return found.Count;
-        }
+        public static int DOComplete(this Component target, bool withCallbacks = false) => ForTarget(target, t => t.DoComplete(withCallbacks));
 
-        public static int DOPause(this Component target) {
-            var found = TweenManager.WithTarget(target);
-            foreach (Tween t in found) t.DoPause();
-            return found.Count;
-        }
+        public static int DOPause(this Component target) => ForTarget(target, t => t.DoPause());
 
-        public static int DOPlay(this Component target) {
+        public static int DOPlay(this Component target) => ForTarget(target, t => t.DoPlay());
+
+        /// <summary>Does the action to each live tween with this target; returns how many there were.</summary>
+        private static int ForTarget(Component target, Action<Tween> action) {
             var found = TweenManager.WithTarget(target);
-            foreach (Tween t in found) t.DoPlay();
+            foreach (Tween t in found) action(t);
             return found.Count;
         }
 

@@ -52,15 +52,15 @@ namespace DG.Tweening {
         /// <summary>Takes the start values.</summary>
         internal abstract void Startup();
 
-        /// <summary>Shows eased progress (plus, for incremental loops, the loops done before).</summary>
-        protected abstract void Apply(float eased, int increments, bool callbacks);
+        /// <summary>Shows eased progress.</summary>
+        protected abstract void Apply(float eased, bool callbacks);
 
         private void Render(int l, float p, bool callbacks) {
             loop = l;
             position = p;
             float fraction = duration > 0 ? p / duration : 1f;
             if (loopType == LoopType.Yoyo && (l & 1) == 1) fraction = 1f - fraction;
-            Apply(EaseFunctions.Evaluate(ease, easeCurve, fraction), loopType == LoopType.Incremental ? l : 0, callbacks);
+            Apply(EaseFunctions.Evaluate(ease, easeCurve, fraction), callbacks);
         }
 
         /// <summary>Moves to the given loop and position, passing each loop's end on the way.</summary>
@@ -91,7 +91,7 @@ namespace DG.Tweening {
             Goto(Math.Max(l, 0), Math.Max(p, 0), callbacks);
         }
 
-        private void Begin() {
+        internal void Begin() {
             if (started) return;
             started = true;
             Startup();
@@ -205,14 +205,14 @@ namespace DG.Tweening {
             }
         }
 
-        protected override void Apply(float eased, int increments, bool callbacks) {
+        protected override void Apply(float eased, bool callbacks) {
             if (failed || show == null) return;
             if (TargetDestroyed) {
                 failed = true;
                 return;
             }
             try {
-                show(eased + increments);
+                show(eased);
             } catch (Exception e) {
                 failed = true;
                 Debug.LogException(e);
@@ -257,7 +257,7 @@ namespace DG.Tweening {
 
         internal override void Startup() { }
 
-        protected override void Apply(float eased, int increments, bool callbacks) {
+        protected override void Apply(float eased, bool callbacks) {
             float from = time;
             time = eased * duration;
             if (time >= from) Forward(time, callbacks);
@@ -272,10 +272,7 @@ namespace DG.Tweening {
                 if (!c.entered) {
                     c.entered = true;
                     c.endReached = false;
-                    if (!c.started) {
-                        c.started = true;
-                        c.Startup();
-                    }
+                    c.Begin();
                     if (callbacks) TweenManager.Fire(c.onPlay);
                 } else if (c.endReached) {
                     continue;

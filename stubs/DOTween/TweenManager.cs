@@ -33,15 +33,14 @@ namespace DG.Tweening {
 
     /// <summary>
     /// The live tweens and the driver object that updates them once a frame. The driver is made
-    /// when a tween is made and there is none; when it is found destroyed, or the frame count went
-    /// back (the engine was reset), the tweens of that session are dropped.
+    /// when a tween is made and there is none; when it is found destroyed (as an engine reset
+    /// destroys it), the tweens of that session are dropped.
     /// </summary>
     internal static class TweenManager {
         private static readonly List<Tween> tweens = new List<Tween>();
         private static DOTweenComponent driver;
-        private static int lastFrame;
 
-        private static bool DriverLost => driver == null || Time.frameCount < lastFrame;
+        private static bool DriverLost => driver == null;
 
         internal static void Add(Tween t) {
             if (DriverLost) {
@@ -50,7 +49,6 @@ namespace DG.Tweening {
                 driver = go.AddComponent<DOTweenComponent>();
                 UnityEngine.Object.DontDestroyOnLoad(go);
             }
-            lastFrame = Time.frameCount;
             tweens.Add(t);
         }
 
@@ -66,7 +64,6 @@ namespace DG.Tweening {
 
         internal static void Update(DOTweenComponent component, float deltaTime) {
             if (!ReferenceEquals(component, driver)) return;
-            lastFrame = Time.frameCount;
             foreach (Tween t in tweens.ToArray()) {
                 if (!t.active || t.parent != null) continue;
                 if (t.TargetDestroyed) {
