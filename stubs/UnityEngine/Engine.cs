@@ -592,9 +592,6 @@ namespace UnityEngine {
             invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invocations.Any(i => i.owner == owner && i.method == method);
-
         private static void RunInvocations() {
             foreach (Invocation invocation in invocations.ToList()) {
                 if (!invocations.Contains(invocation)) continue;

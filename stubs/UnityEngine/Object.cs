@@ -7,8 +7,6 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
     public class Object {
         private static int nextInstanceId = 1;
         private readonly int instanceId = nextInstanceId++;
@@ -17,11 +15,6 @@ namespace UnityEngine {
         internal bool destroyPending;
 
         public virtual string name { get => objectName; set => objectName = value ?? string.Empty; }
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => instanceId;
-
-        internal bool IsAlive => !isDestroyed;
 
         public static bool operator ==(Object a, Object b) {
             bool aNull = ReferenceEquals(a, null) || a.isDestroyed;
@@ -39,7 +32,6 @@ namespace UnityEngine {
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original);
@@ -55,8 +47,6 @@ namespace UnityEngine {
         internal bool selfActive = true;
         internal SceneData sceneData;
         internal bool isAsset;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components) {
             this.name = name;
@@ -93,11 +83,9 @@ namespace UnityEngine {
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.isDestroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.isDestroyed && c is T).Cast<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() {
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default;
         }
 
@@ -135,20 +123,14 @@ namespace UnityEngine {
         public Transform transform => owner?.transformComponent;
 
         public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public bool CompareTag(string other) => owner.CompareTag(other);
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => owner.GetComponents(results);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName) => Engine.Send(this.owner, methodName);
     }
 
     public class Behaviour : Component {
@@ -170,8 +152,6 @@ namespace UnityEngine {
     }
 
     public class MonoBehaviour : Behaviour {
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName);
         public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
@@ -181,9 +161,7 @@ namespace UnityEngine {
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -200,7 +178,7 @@ namespace UnityEngine {
 
     public enum Space { World = 0, Self = 1 }
 
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
         [SerializeField] private Vector3 m_LocalPosition = Vector3.zero;
@@ -216,9 +194,6 @@ namespace UnityEngine {
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentTransform != null ? parentTransform.children.IndexOf(this) : 0;
-        public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Insert(0, this); } }
 
         public Vector3 position {
             get => parentTransform == null ? m_LocalPosition : parentTransform.TransformPoint(m_LocalPosition);
@@ -230,13 +205,10 @@ namespace UnityEngine {
             set => m_LocalRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
         public Vector3 lossyScale => parentTransform == null ? m_LocalScale : Vector3.Scale(parentTransform.lossyScale, m_LocalScale);
 
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up { get => rotation * Vector3.up; set => rotation = FromToRotation(Vector3.up, value); }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) {
             Vector3 local = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
@@ -249,7 +221,6 @@ namespace UnityEngine {
             return new Vector3(Divide(unrotated.x, m_LocalScale.x), Divide(unrotated.y, m_LocalScale.y), Divide(unrotated.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         private static Quaternion FromToRotation(Vector3 from, Vector3 to) {
@@ -257,7 +228,6 @@ namespace UnityEngine {
             float angle = Vector3.Angle(from, to);
             return axis.sqrMagnitude < 1e-12f ? (angle > 90f ? Quaternion.AngleAxis(180f, Vector3.forward) : Quaternion.identity) : Quaternion.AngleAxis(angle, axis);
         }
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         private static float Divide(float a, float b) => b == 0 ? 0 : a / b;
 
@@ -303,16 +273,5 @@ namespace UnityEngine {
         }
 
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 }
