@@ -10,22 +10,19 @@ namespace UnityEngine {
     public static class Time {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
 
         internal static void Advance(float delta) {
             frameCount++;
             unscaledDeltaTime = delta;
-            unscaledTime += delta;
             deltaTime = delta * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset() {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
+            time = deltaTime = unscaledDeltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -50,18 +47,10 @@ namespace UnityEngine {
         public static Touch[] touches => frameTouches.Take(touchCount).ToArray();
         public static Touch GetTouch(int index) => touches[index];
 
-        public static Vector3 mousePosition => frameTouches.Length > 0 ? (Vector3)frameTouches[0].position : lastMouse;
-        public static bool GetMouseButtonDown(int button) => button == 0 && frameTouches.Any(t => t.fingerId == 0 && t.phase == TouchPhase.Began);
-        public static bool GetMouseButtonUp(int button) => button == 0 && frameTouches.Any(t => t.fingerId == 0 && (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled));
-        public static bool GetMouseButton(int button) => button == 0 && frameTouches.Any(t => t.fingerId == 0 && t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
-
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-
-        private static Vector3 lastMouse;
 
         internal static void Feed(Touch[] touchesOfFrame, IEnumerable<KeyCode> keys) {
             frameTouches = touchesOfFrame ?? new Touch[0];
-            if (frameTouches.Length > 0) lastMouse = frameTouches[0].position;
             keysDown.Clear();
             if (keys != null) keysDown.UnionWith(keys);
         }
@@ -79,12 +68,9 @@ namespace UnityEngine {
 
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 
         private static void Write(LogType type, object message, string stackTrace = "") {
@@ -151,7 +137,6 @@ namespace UnityEngine {
     public static class PlayerPrefs {
         private sealed class Store {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -171,20 +156,15 @@ namespace UnityEngine {
         internal static void Unload() { store = null; }
 
         public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; }
-        public static void SetFloat(string key, float value) { DeleteKey(key); Data.floats[key] = value; }
         public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
+        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
 
         public static void DeleteKey(string key) {
             Data.ints.Remove(key);
-            Data.floats.Remove(key);
             Data.strings.Remove(key);
         }
-
-        public static void DeleteAll() { store = new Store(); }
 
         public static void Save() {
             if (store == null) return;
@@ -306,7 +286,6 @@ namespace UnityEngine {
             GrantedPermissions.Clear();
             Android.Permission.asked.Clear();
             AbsoluteURL = string.Empty;
-            RemoteSettings.values.Clear();
             SortingLayer.SetLayers("Default");
             Application.persistentDataPath = persistentDataPath;
             Screen.width = screenWidth;
@@ -318,9 +297,6 @@ namespace UnityEngine {
 
         /// <summary>What Resources.Load(path) returns: built once, as an asset that gets no messages.</summary>
         public static void RegisterResource(string path, Func<Object> build) => Resources.registered[path] = build;
-
-        /// <summary>Builds an asset (a prefab or a scriptable object) outside any scene.</summary>
-        public static T BuildAsset<T>(Func<T> build) => Engine.BuildAsset(build);
 
         /// <summary>The project's sorting layers, in order; the first is "Default".</summary>
         public static void SetSortingLayers(params string[] names) => SortingLayer.SetLayers(names);

@@ -1,17 +1,12 @@
-// Engine stand-in (Unity): the device's permissions and the remote settings service, answered from
-// what the host set (EngineHost.GrantedPermissions, RemoteSettings values).
+// Engine stand-in (Unity): the device's permissions, answered from what the host set
+// (EngineHost.GrantedPermissions), and the remote settings service, which is not reached.
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    /// <summary>Remote settings as last fetched; none unless the host gives some, as when the service is unreachable.</summary>
+    /// <summary>Remote settings as last fetched: none, as when the service is unreachable.</summary>
     public static class RemoteSettings {
-        internal static readonly Dictionary<string, string> values = new Dictionary<string, string>();
-
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
-
-        /// <summary>The host's way to give values, as the service would send them.</summary>
-        public static void SetValue(string key, string value) => values[key] = value;
+        public static bool HasKey(string key) => false;
+        public static string GetString(string key, string defaultValue = "") => defaultValue;
     }
 }
 

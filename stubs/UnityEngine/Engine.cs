@@ -13,7 +13,6 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine {
     internal sealed class SceneData {
         public string name;
-        public int buildIndex;
         public int handle;
         public bool isLoaded;
     }
@@ -74,8 +73,8 @@ namespace UnityEngine {
             buildingScene = null;
             quitRequested = false;
             hasQuit = false;
-            dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, handle = nextSceneHandle++, isLoaded = true };
-            activeScene = new SceneData { name = "Untitled", buildIndex = -1, handle = nextSceneHandle++, isLoaded = true };
+            dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", handle = nextSceneHandle++, isLoaded = true };
+            activeScene = new SceneData { name = "Untitled", handle = nextSceneHandle++, isLoaded = true };
             loadedScenes.Add(activeScene);
         }
 
@@ -646,7 +645,7 @@ namespace UnityEngine {
                 }
                 loadedScenes.Clear();
             }
-            SceneData scene = new SceneData { name = request.name, buildIndex = buildIndex, handle = nextSceneHandle++ };
+            SceneData scene = new SceneData { name = request.name, handle = nextSceneHandle++ };
             loadedScenes.Add(scene);
             if (request.mode == LoadSceneMode.Single) activeScene = scene;
             SceneData previous = buildingScene;
@@ -768,6 +767,5 @@ namespace UnityEngine {
 
     public class AsyncOperation : YieldInstruction {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }

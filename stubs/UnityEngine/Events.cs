@@ -39,16 +39,7 @@ namespace UnityEngine.Events {
 
     [Serializable]
     public class UnityEvent : UnityEventBase {
-        [NonSerialized] private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
-
-        public void Invoke() {
-            InvokePersistent();
-            foreach (UnityAction listener in listeners.ToList()) listener();
-        }
+        public void Invoke() => InvokePersistent();
     }
 
     [Serializable]
@@ -57,7 +48,6 @@ namespace UnityEngine.Events {
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke(T0 arg0) {
             InvokePersistent(arg0);
@@ -67,15 +57,7 @@ namespace UnityEngine.Events {
 
     [Serializable]
     public abstract class UnityEvent<T0, T1> : UnityEventBase {
-        [NonSerialized] private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => listeners.Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1) {
-            InvokePersistent(arg0, arg1);
-            foreach (UnityAction<T0, T1> listener in listeners.ToList()) listener(arg0, arg1);
-        }
+        public void Invoke(T0 arg0, T1 arg1) => InvokePersistent(arg0, arg1);
     }
 }
 

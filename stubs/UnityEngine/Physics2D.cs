@@ -9,7 +9,6 @@ namespace UnityEngine {
         [SerializeField] private Vector2 m_Offset;
 
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-        public bool isTrigger { get; set; }
 
         /// <summary>The outline in local space (offset included); a polygon's paths, or an edge's open line.</summary>
         internal abstract IEnumerable<Vector2[]> LocalShapes();
@@ -108,8 +107,6 @@ namespace UnityEngine {
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D {
@@ -129,13 +126,5 @@ namespace UnityEngine {
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
-
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers) =>
-            Colliders(layerMask).Where(c => c.OverlapPoint(point)).ToArray();
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapPointAll(point, layerMask).FirstOrDefault();
     }
 }

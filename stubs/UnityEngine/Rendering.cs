@@ -2,7 +2,6 @@
 // the state that the scripts set and read; nothing is drawn. A camera render fills its target with
 // the background colour; textures encode to and decode from real PNG data.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -82,7 +81,6 @@ namespace UnityEngine {
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
-        public bool flipX { get; set; }
 
         protected override Bounds LocalBounds => m_Sprite != null ? m_Sprite.bounds : base.LocalBounds;
     }
@@ -122,8 +120,6 @@ namespace UnityEngine {
             pixels = new Color32[w * h];
         }
 
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
         public void Apply() { }
 
         /// <summary>Copies from RenderTexture.active into this texture at (destX, destY).</summary>
@@ -283,7 +279,6 @@ namespace UnityEngine {
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_Depth;
 
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public float depth { get => m_Depth; set => m_Depth = value; }
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0);
@@ -330,7 +325,6 @@ namespace UnityEngine {
 
     public sealed class Canvas : Behaviour {
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -344,9 +338,7 @@ namespace UnityEngine {
 
         public void Play(string stateName) => CurrentState = stateName;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -372,11 +364,10 @@ namespace UnityEngine {
         public float speed { get; set; } = 1f;
         public float length => clip.length;
         public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
-        public bool enabled { get => playing; set => playing = value; }
     }
 
     /// <summary>Legacy animation: plays clips over time, sends their events to the object's scripts, and queues clips.</summary>
-    public class Animation : Behaviour, IEnumerable, IEngineTick {
+    public class Animation : Behaviour, IEngineTick {
         [SerializeField] private AnimationClip m_Clip;
         [SerializeField] private List<AnimationClip> m_Clips = new List<AnimationClip>();
         [SerializeField] private bool m_PlayAutomatically = true;
@@ -384,7 +375,6 @@ namespace UnityEngine {
         [NonSerialized] private readonly Queue<string> queued = new Queue<string>();
 
         public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
-        public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
 
         private Dictionary<string, AnimationState> States {
             get {
@@ -400,13 +390,7 @@ namespace UnityEngine {
 
         public AnimationState this[string name] => States.TryGetValue(name, out AnimationState s) ? s : null;
 
-        public void AddClip(AnimationClip newClip, string newName) {
-            m_Clips.Add(newClip);
-            States[newName] = new AnimationState { clip = newClip, name = newName };
-        }
-
         public bool isPlaying => States.Values.Any(s => s.playing);
-        public bool IsPlaying(string name) => this[name]?.playing ?? false;
 
         public bool Play() => m_Clip != null && Play(m_Clip.name);
 
@@ -429,11 +413,6 @@ namespace UnityEngine {
         }
 
         public void Sample() { }
-
-        public void Stop() {
-            foreach (AnimationState s in States.Values) { s.playing = false; s.time = 0; }
-            queued.Clear();
-        }
 
         public void Stop(string name) {
             AnimationState state = this[name];
@@ -462,8 +441,6 @@ namespace UnityEngine {
                 }
             }
         }
-
-        public IEnumerator GetEnumerator() => States.Values.ToList().GetEnumerator();
     }
 
     /// <summary>Whether the system plays; no particle is simulated.</summary>

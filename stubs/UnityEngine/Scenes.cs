@@ -11,15 +11,8 @@ namespace UnityEngine.SceneManagement {
         internal Scene(SceneData data) { this.data = data; }
 
         public string name => data?.name;
-        public int buildIndex => data?.buildIndex ?? -1;
         public int handle => data?.handle ?? 0;
         public bool isLoaded => data != null && data.isLoaded;
-        public bool IsValid() => data != null;
-
-        public GameObject[] GetRootGameObjects() {
-            SceneData scene = data;
-            return Engine.SceneObjects().Where(go => go.transform.parent == null && go.sceneData == scene).ToArray();
-        }
 
         public static bool operator ==(Scene a, Scene b) => a.data == b.data;
         public static bool operator !=(Scene a, Scene b) => a.data != b.data;
@@ -28,14 +21,11 @@ namespace UnityEngine.SceneManagement {
     }
 
     public static class SceneManager {
-        public static int sceneCount => Engine.loadedScenes.Count;
-
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.RequestScene(sceneName, mode);
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => Engine.RequestScene(Engine.SceneNameAt(sceneBuildIndex), mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.RequestScene(sceneName, mode);
 
         public static Scene GetActiveScene() => new Scene(Engine.activeScene);
-        public static Scene GetSceneAt(int index) => new Scene(Engine.loadedScenes[index]);
         public static Scene GetSceneByName(string name) => new Scene(Engine.loadedScenes.FirstOrDefault(s => s.name == name));
 
         public static bool SetActiveScene(Scene scene) {

@@ -19,11 +19,7 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.UI {
-    public class Graphic : Behaviour {
-        [SerializeField] private Color m_Color = Color.white;
-
-        public Color color { get => m_Color; set => m_Color = value; }
-    }
+    public class Graphic : Behaviour { }
 
     public class Image : Graphic {
         [SerializeField] private Sprite m_Sprite;
