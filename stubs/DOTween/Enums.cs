@@ -2,9 +2,9 @@
 namespace DG.Tweening {
     public delegate void TweenCallback();
 
-    /// <summary>Robert Penner's easing equations by name; Unset means the default, OutQuad.</summary>
+    /// <summary>Robert Penner's easing equations by name.</summary>
     public enum Ease {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
+        Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
         InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
         InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
         InBounce, OutBounce, InOutBounce

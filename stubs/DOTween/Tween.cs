@@ -165,15 +165,6 @@ namespace DG.Tweening {
             if (active && parent == null) playing = false;
         }
 
-        internal void DoRestart(bool includeDelay) {
-            if (!active || parent != null) return;
-            if (started) Goto(0, 0, false);
-            isComplete = false;
-            playing = true;
-            playFired = false;
-            delayElapsed = includeDelay ? 0 : delay;
-        }
-
         /// <summary>Killed: no more updates or callbacks.</summary>
         internal virtual void Stop() {
             active = false;

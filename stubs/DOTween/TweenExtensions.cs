@@ -62,24 +62,8 @@ namespace DG.Tweening {
         /// <summary>Stops it for good, without callbacks; with complete it first jumps to the end and fires OnComplete.</summary>
         public static void Kill(this Tween t, bool complete = false) => t?.DoKill(complete);
 
-        /// <summary>Jumps to the end (after all loops) and fires OnComplete; no effect with infinite loops.</summary>
-        public static void Complete(this Tween t) => t?.DoComplete(true);
-
         /// <summary>Jumps to the end; OnComplete (and a sequence's inner callbacks) fire only with callbacks.</summary>
         public static void Complete(this Tween t, bool withCallbacks) => t?.DoComplete(withCallbacks);
-
-        public static T Play<T>(this T t) where T : Tween {
-            t?.DoPlay();
-            return t;
-        }
-
-        public static T Pause<T>(this T t) where T : Tween {
-            t?.DoPause();
-            return t;
-        }
-
-        /// <summary>Back to the start values and playing again (with its delay); nothing on a killed tween.</summary>
-        public static void Restart(this Tween t, bool includeDelay = true) => t?.DoRestart(includeDelay);
 
         /// <summary>False once killed (a completed tween is killed).</summary>
         public static bool IsActive(this Tween t) => t != null && t.active;

@@ -24,7 +24,6 @@ namespace FullSerializer {
 
         public static fsResult Success => default(fsResult);
         public static fsResult Fail(string message) => new fsResult { _failed = true, _messages = new[] { message } };
-        public static fsResult Warn(string message) => new fsResult { _messages = new[] { message } };
 
         /// <summary>Fails if either side failed; keeps the messages of both, left first.</summary>
         public static fsResult operator +(fsResult a, fsResult b) {
@@ -36,15 +35,8 @@ namespace FullSerializer {
 
         private string[] Messages => _messages ?? NoMessages;
         public bool Succeeded => !_failed;
-        public bool Failed => _failed;
         public bool HasWarnings => Messages.Length > 0;
         public string FormattedMessages => string.Join(",\n", Messages);
-
-        /// <summary>Throws if the result failed; otherwise returns it.</summary>
-        public fsResult AssertSuccess() {
-            if (_failed) throw new InvalidOperationException(FormattedMessages);
-            return this;
-        }
 
         /// <summary>Throws if the result failed or has any message; otherwise returns it.</summary>
         public fsResult AssertSuccessWithoutWarnings() {

@@ -53,8 +53,6 @@ namespace SVGImporter {
         [SerializeField] private SVGAsset[] m_Frames = new SVGAsset[0];
         [SerializeField] private int m_FrameIndex;
 
-        public SVGAsset[] frames { get => m_Frames; set => m_Frames = value; }
-
         public int frameIndex {
             get => m_FrameIndex;
             set {
