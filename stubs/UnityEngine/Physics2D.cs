@@ -9,7 +9,6 @@ namespace UnityEngine {
         [SerializeField] private Vector2 m_Offset;
 
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-        public bool isTrigger { get; set; }
 
         /// <summary>The outline in local space (offset included); a polygon's paths, or an edge's open line.</summary>
         internal abstract IEnumerable<Vector2[]> LocalShapes();
@@ -42,11 +41,12 @@ namespace UnityEngine {
 
         /// <summary>Distance along the ray to the first crossing of the outline, or 0 when the origin is inside.</summary>
         internal float? Cast(Vector2 origin, Vector2 direction, float distance) {
-            if (OverlapPoint(origin)) return 0f;
+            Vector2[][] shapes = WorldShapes().ToArray();
+            if (IsClosed && shapes.Any(shape => Inside(shape, origin))) return 0f;
             if (direction == Vector2.zero) return null;
             float? best = null;
             Vector2 end = origin + direction.normalized * distance;
-            foreach (Vector2[] shape in WorldShapes()) {
+            foreach (Vector2[] shape in shapes) {
                 int edges = IsClosed ? shape.Length : shape.Length - 1;
                 for (int i = 0; i < edges; i++) {
                     float? t = Intersect(origin, end, shape[i], shape[(i + 1) % shape.Length]);
@@ -107,8 +107,6 @@ namespace UnityEngine {
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D {
@@ -128,13 +126,5 @@ namespace UnityEngine {
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
-
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers) =>
-            Colliders(layerMask).Where(c => c.OverlapPoint(point)).ToArray();
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapPointAll(point, layerMask).FirstOrDefault();
     }
 }
