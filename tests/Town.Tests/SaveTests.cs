@@ -31,14 +31,21 @@ namespace Town.Tests {
         }
 
         [Fact]
-        public void TheDocksAnimalsFollowFromSceneToScene() {
+        public void TheDocksAnimalsFollowFromSceneToSceneAndStayWhereTheyAreTakenOut() {
             Enter(ShoppingMall);
             Animal animal = (Animal)Spawn(Assets.AnimalItemId, Area("DockArea"), Vector2.zero);
             Assert.Contains(animal, Area("DockArea").PossessedObjects);
+            string id = animal.UniqueDataID;
 
             Enter(ClothesStore);
 
-            Assert.Contains(Area("DockArea").PossessedObjects, docked => docked.UniqueDataID == animal.GetSaveData().UniqueId);
+            ItemDraggable docked = (ItemDraggable)Area("DockArea").PossessedObjects.Single(o => o.UniqueDataID == id);
+            Area("DockArea").InterruptAction(docked);
+            Floor.ForceTriggerAction(docked, new Vector2(1, -3));
+            Enter(ShoppingMall);
+            Enter(ClothesStore);
+
+            Assert.Contains(Floor.PossessedObjects, o => o.UniqueDataID == id);
         }
 
         [Fact]

@@ -46,7 +46,6 @@ namespace DRATEREX.Town.Core
 
         public void ClearDockData()
         {
-            RemoveItemData(DockHierarchy);
             DockHierarchy = null;
         }
 
