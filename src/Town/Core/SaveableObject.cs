@@ -116,12 +116,16 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
-        /// Forgets the save data and shows the object again, so it starts over as new.
+        /// Forgets the save data and the items its areas held, and shows the object again, so it
+        /// starts over as new.
         /// </summary>
         public virtual void Reset()
         {
             saveData = null;
             currentState = ObjectState.Active;
+            foreach (ActionAreaAttach area in GetSaveableAreas()) {
+                area.PossessedObjects.RemoveAll(possessed => possessed is ItemDraggable);
+            }
             if (sortedRendererController != null) {
                 sortedRendererController.ToggleRenderers(true);
             }
