@@ -9,19 +9,26 @@ namespace DPCommon
     /// </summary>
     public static class DPApplicationLinkerManager
     {
-        private static string handledPortalLink = string.Empty;
+        private static bool portalLinkArrived;
 
         /// <summary>
-        /// True once for each link that another game opened this one with.
+        /// A game started through a link finds it in absoluteURL; each later arrival, the same
+        /// link again included, is told by deepLinkActivated.
+        /// </summary>
+        static DPApplicationLinkerManager()
+        {
+            portalLinkArrived = !string.IsNullOrEmpty(Application.absoluteURL);
+            Application.deepLinkActivated += link => portalLinkArrived = true;
+        }
+
+        /// <summary>
+        /// True once for each time another game opened this one, or brought it back, with a link.
         /// </summary>
         public static bool HasPortal()
         {
-            string link = Application.absoluteURL;
-            if (string.IsNullOrEmpty(link) || link == handledPortalLink) {
-                return false;
-            }
-            handledPortalLink = link;
-            return true;
+            bool arrived = portalLinkArrived;
+            portalLinkArrived = false;
+            return arrived;
         }
 
         public static bool HasApplicationInstalled(string appURL)

@@ -103,6 +103,9 @@ namespace UnityEngine {
 
         public static event LogCallback logMessageReceived;
 
+        /// <summary>Raised each time the app is opened or brought back with a link, the same link again included; absoluteURL then holds it.</summary>
+        public static event Action<string> deepLinkActivated;
+
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "town-player");
         public static bool isPlaying => true;
         public static bool isEditor => false;
@@ -121,6 +124,8 @@ namespace UnityEngine {
         public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.registeredScenes.Exists(s => s.name == levelName);
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
+
+        internal static void RaiseDeepLink(string url) => deepLinkActivated?.Invoke(url);
     }
 
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
@@ -258,7 +263,17 @@ namespace UnityEngine {
         // The device.
         public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
-        public static string AbsoluteURL { get; set; } = string.Empty;
+        private static string absoluteURL = string.Empty;
+
+        /// <summary>The link the app is opened or brought back with: setting one is an arrival through it.</summary>
+        public static string AbsoluteURL {
+            get => absoluteURL;
+            set {
+                absoluteURL = value;
+                if (!string.IsNullOrEmpty(value)) Application.RaiseDeepLink(value);
+            }
+        }
+
         public static int SystemMemorySize { get; set; } = 4096;
         public static HashSet<string> InstalledApps { get; } = new HashSet<string>();
         public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();

@@ -32,7 +32,7 @@ namespace Town.Tests {
         }
 
         [Fact]
-        public void AGameOpenedThroughAPortalGoesStraightToTheMainScene() {
+        public void AGameOpenedThroughAPortalGoesStraightToTheMainSceneAndAgainAtEachArrival() {
             EngineHost.AbsoluteURL = "townmall://open";
 
             List<string> shown = Launch(3);
@@ -40,6 +40,18 @@ namespace Town.Tests {
             Assert.Equal(Mall, shown.Last());
             Assert.DoesNotContain(LocationTypeHelper.StartSceneName, shown);
             Assert.DoesNotContain("DPStarter", shown);
+
+            Enter(ClothesStore);
+            EngineHost.Pause(true);
+            EngineHost.Pause(false);
+            EngineHost.Run(1);
+            Assert.Equal("ClothesStore", SceneManager.GetActiveScene().name);
+
+            EngineHost.Pause(true);
+            EngineHost.AbsoluteURL = "townmall://open";
+            EngineHost.Pause(false);
+            EngineHost.Run(1);
+            Assert.Equal(Mall, SceneManager.GetActiveScene().name);
         }
 
         [Fact]
