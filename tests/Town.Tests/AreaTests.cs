@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Mall;
+using DRATEREX.Town.Street;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -151,6 +152,31 @@ namespace Town.Tests {
             Assert.DoesNotContain(bread, Object.FindObjectsOfType<ItemDraggable>());
             Assert.Empty(flush.PossessedObjects);
             Assert.Same(Floor.transform, hat.transform.parent);
+        }
+
+        [Fact]
+        public void TheTillReleasesEveryItemItHoldsWhenItsDrawerCloses() {
+            Enter(ShoppingMall);
+            // A till whose drawer opens for the first item and closes on the next, as a scene would hold it.
+            SaveableObjectStatic till = HostScenes.Static<SaveableObjectStatic>("Till", "S-Till", Floor, -2, -1.5f, 2, 2);
+            GameObject drawer = Kit.Go("Drawer", till.transform, 0, 0.5f), number = Kit.Go("Number", till.transform, 0, 1.5f);
+            WeighingNumber display = Kit.Add<WeighingNumber>(number, ("numberAssets", new[] { Kit.Svg("Digit0", 0.2f, 0.3f) }),
+                ("number1", Kit.VectorArt(Kit.Go("D1", number.transform), null)), ("number2", Kit.VectorArt(Kit.Go("D2", number.transform), null)),
+                ("number3", Kit.VectorArt(Kit.Go("D3", number.transform), null)));
+            CashRegisterArea register = Kit.Add<CashRegisterArea>(Kit.Box(Kit.Go("Register", drawer.transform), 1.5f, 1f).gameObject,
+                ("cashOpenPoint", Kit.Go("OpenPoint", till.transform, 0, -0.3f).transform), ("weighingNumber", display),
+                ("cloudParticlePlayer", Kit.Add<SimpleParticlePlayer>(number)), ("itemsByHoovering", new ItemDraggable[0]));
+            Set(till, ("ownedAreas", new List<ActionArea> { register }));
+            till.Initialize();
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-4.5f, -3.5f));
+            ItemDraggable cup = Spawn(Assets.SodaCupItemId, Floor, new Vector2(0, -3.5f));
+
+            Move(bread, register.transform.position);
+            Move(cup, register.transform.position);
+            EngineHost.Run(1);
+
+            Assert.Empty(register.PossessedObjects);
+            Assert.False(bread.gameObject.activeSelf || cup.gameObject.activeSelf);
         }
     }
 }

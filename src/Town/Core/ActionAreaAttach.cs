@@ -121,6 +121,8 @@ namespace DRATEREX.Town.Core
         protected override void OnActionInterrupted(ItemDraggable itemDraggable)
         {
             base.OnActionInterrupted(itemDraggable);
+            // Taken out of a new list, so a caller walking PossessedObjects may interrupt as it goes.
+            possessedObjects = new List<SaveableObject>(possessedObjects);
             possessedObjects.Remove(itemDraggable);
 
             KillSequence(itemDraggable);
