@@ -178,5 +178,32 @@ namespace Town.Tests {
             Assert.Empty(register.PossessedObjects);
             Assert.False(bread.gameObject.activeSelf || cup.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void AnUnwrappedCarrierTakesThePetAndKeepsItBehindItsShutDoor() {
+            Enter(ShoppingMall);
+            // A gift that carries a pet behind a small door, as a prefab would hold it.
+            ItemDraggable carrier = Spawn(Assets.ToyBoxItemId, Floor, new Vector2(-2, -3));
+            PetCarrierSlot slot = Kit.Add<PetCarrierSlot>(Kit.Box(Kit.Go("CarrierSlot", carrier.transform, 0, 0.5f), 1.2f, 1f).gameObject,
+                ("door", Kit.Add<PetShopSmallDoorAnimation>(Kit.Go("CarrierDoor", carrier.transform, 0.6f, 0.5f))));
+            Set(carrier, ("ownedAreas", new List<ActionArea> { slot }));
+            slot.SetOwner(carrier);
+            ItemDraggable pet = Spawn(Assets.PetItemId, Floor, new Vector2(2, -3.5f));
+            void WrapAndTapOpen() {
+                carrier.EffectManager.WrapItem(WrapEffectType.ShoppingMallGiftBlue, false);
+                EngineHost.Run(0.5f);
+                Tap(carrier.GetComponent<Collider2D>().bounds.center);
+                EngineHost.Run(0.5f);
+            }
+
+            WrapAndTapOpen();
+            Move(pet, slot.transform.position);
+            EngineHost.Run(0.5f);
+            Assert.Equal(new SaveableObject[] { pet }, slot.PossessedObjects);
+
+            WrapAndTapOpen();
+            Move(pet, new Vector2(3, -3.5f));
+            Assert.Equal(new SaveableObject[] { pet }, slot.PossessedObjects);
+        }
     }
 }

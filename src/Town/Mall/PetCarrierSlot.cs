@@ -67,9 +67,9 @@ namespace DRATEREX.Town.Mall
 		{
 			if (state != ObjectState.InActiveAndHiding)
 			{
-				// Every state except InActiveAndHiding is replaced: InActive when the door is open
-				// or the slot is empty, otherwise Idle.
-				state = door.IsOpen() || PossessedObjects.Count == 0 ? ObjectState.InActive : ObjectState.Active;
+				// Every state except InActiveAndHiding is replaced: Active when the door is open or
+				// the slot is empty, otherwise InActive, so a pet behind the shut door stays in.
+				state = door.IsOpen() || PossessedObjects.Count == 0 ? ObjectState.Active : ObjectState.InActive;
 			}
 			
 			base.ToggleArea(state, withChildren);
