@@ -221,5 +221,18 @@ namespace Town.Tests {
             Assert.Equal(0, lamp.frameIndex);
             Assert.True(bowl.GetComponentInChildren<ParticleSystem>().isPlaying);
         }
+
+        [Fact]
+        public void ASleepingPetsParticlesPlayUntilItWakes() {
+            Enter(ShoppingMall);
+            ActionAreaAttach bed = Add<ActionAreaAttach>(Box(Go("Bed", Floor.transform, -2, -1), 2, 0.5f).gameObject, ("animalPose", AnimalLimpManager.AnimalPose.Sleep));
+            ItemPet pet = (ItemPet)Spawn(Assets.PetItemId, bed, bed.transform.position);
+            ParticleSystem particles = pet.transform.Find("Head/SleepParticle").GetComponentInChildren<ParticleSystem>();
+
+            EngineHost.Run(2);
+            Assert.True(pet.PetVisual.IsSleeping && particles.isPlaying);
+            Drag(pet.GetComponent<Collider2D>().bounds.center, new Vector2(2, -3.5f));
+            Assert.False(pet.PetVisual.IsSleeping || particles.isPlaying);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using SVGImporter;
 using UnityEngine;
 
@@ -22,16 +23,12 @@ namespace DRATEREX.Town.Core
         /// </summary>
         private float stopTime = -1f;
 
-        public void Play()
-        {
-            Play(duration);
-        }
+        private IEnumerator delayedPlay;
 
         /// <summary>
-        /// Plays for that many seconds; zero or less plays until Stop. Playing again restarts the
-        /// time.
+        /// Plays for the duration; playing again restarts the time.
         /// </summary>
-        public void Play(float duration)
+        public void Play()
         {
             FindParts();
             foreach (ParticleSystem particle in particles) {
@@ -45,6 +42,15 @@ namespace DRATEREX.Town.Core
                 }
             }
             stopTime = duration > 0f ? Time.time + duration : -1f;
+        }
+
+        /// <summary>
+        /// Plays as Play() does after that many seconds; a Stop before then cancels it.
+        /// </summary>
+        public void Play(float delay)
+        {
+            this.StopIEnumerator(delayedPlay);
+            delayedPlay = this.Invoke(Play, delay);
         }
 
         /// <summary>
@@ -64,6 +70,7 @@ namespace DRATEREX.Town.Core
         public void Stop()
         {
             FindParts();
+            this.StopIEnumerator(delayedPlay);
             stopTime = -1f;
             foreach (ParticleSystem particle in particles) {
                 if (particle != null) {
