@@ -31,12 +31,11 @@ namespace DRATEREX.CrossPromotion
         }
 
         /// <summary>
-        /// This passes the flag straight to SetActive, so true shows the pop-up. That is the
-        /// opposite of CPNewsDataManager, which hides it on true.
+        /// True hides the pop-up, false shows it, as in CPNewsDataManager.
         /// </summary>
         public void ShowHidePopUp(bool isPopUpHide)
         {
-            popUpObjectToHide.SetActive(isPopUpHide);
+            popUpObjectToHide.SetActive(!isPopUpHide);
         }
 	}
 }

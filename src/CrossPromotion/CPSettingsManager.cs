@@ -96,9 +96,9 @@ namespace DRATEREX.CrossPromotion
                 string eventName = "SettingsPage_PromoTap";
                 Dictionary<string, string> articleParams = new Dictionary<string, string>();
 
-                // The logged status is the saved value from before the change is applied below, so
-                // it reports the old state. For example, switching ads on logs "0".
-                articleParams.Add("OnOffStatus", Convert.ToInt32(DPGameSettings.Instance.SavedSettings.adsEnabled).ToString());
+                // The logged status is the state chosen, applied below. For example, switching ads
+                // on logs "1".
+                articleParams.Add("OnOffStatus", Convert.ToInt32(newState).ToString());
                 DPAnalytics.LogEventFlurry(eventName, articleParams);
 
                 DPGameSettingsController.ChangeModuleState(type, newState);

@@ -66,6 +66,14 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void ThePromoPopUpIsHiddenWhenTheBackendSaysHide() {
+            Launch(9);
+
+            Assert.True(CPDataManager.Data.promoPage.popUpMsg.hide);
+            Assert.False(UnityEngine.Object.FindObjectOfType<CPPromoDataManager>().transform.Find("Banner/PopUp").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void CrossPromotionSwitchedOffInTheSettingsHidesTheBannersAndStaysOffInTheNextRun() {
             Launch(9);
             Assert.Equal("AnimateIn", Banner<CPNewsManager>());

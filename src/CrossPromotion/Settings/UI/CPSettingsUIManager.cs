@@ -77,9 +77,6 @@ namespace DRATEREX.CrossPromotion.Settings.UI
         {
             if (Instance != null)
             {
-                // Multi-touch is off while the window is open so that two fingers cannot toggle
-                // several options at once.
-                Input.multiTouchEnabled = false;
                 // Listeners accumulate across repeated ShowWindow calls until OnBackButtonPressed
                 // nulls them.
                 Instance.OnSettingChanged += listener;
