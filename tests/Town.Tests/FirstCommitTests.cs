@@ -18,6 +18,13 @@ namespace Town.Tests {
             Assert.Contains("\"$type\": \"DRATEREX.Town.Core.DockData\"", migrated);
             Assert.DoesNotContain("Core.DRATEREX", migrated);
         }
+
+        [Fact]
+        public void OldSaveTaggedVersionZeroGetsNamespacedTypes() {
+            string migrated = SaveDataParseManager.TryParseSaveData("{\"dataVersionNo\": \"000\", \"ItemData\": [{\"$type\": \"AnimalSaveData\"}]}");
+
+            Assert.Contains("\"$type\": \"DRATEREX.Town.Core.AnimalSaveData\"", migrated);
+        }
     }
 
     public class ToyStoreTests : EngineTest {

@@ -44,9 +44,8 @@ namespace DRATEREX.Town.Core {
 		}
 
 		/// <summary>
-		/// Reads the last two characters of a 20 char window starting at the tag. Convert.ToInt32
-		/// on a char yields its character code, not its digit. A tag too near the end of the string
-		/// makes ToCharArray throw.
+		/// Reads the last two characters of a 20 char window starting at the tag as digits. A tag
+		/// too near the end of the string makes ToCharArray throw.
 		/// </summary>
 		private static int GetDataVersion(string source) {
 			int dataVersion = 0;
@@ -58,7 +57,7 @@ namespace DRATEREX.Town.Core {
 				bool gotFirstChar = false;
 
 				try {
-					int firstNumber = Convert.ToInt32(chunk[versionTagLength-1]);
+					int firstNumber = Convert.ToInt32(chunk[versionTagLength-1].ToString());
 					dataVersion = firstNumber;
 					gotFirstChar = true;
 				} catch (Exception e) {
@@ -67,7 +66,7 @@ namespace DRATEREX.Town.Core {
 
 				try {
 				
-					int secondNumber = Convert.ToInt32(chunk[versionTagLength-2]);
+					int secondNumber = Convert.ToInt32(chunk[versionTagLength-2].ToString());
 					dataVersion = gotFirstChar ? dataVersion + (secondNumber * 10) : secondNumber;
 				} catch (Exception e) {
 					Debug.LogError("Problem reading savedata version : "+e);
