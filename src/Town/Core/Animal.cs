@@ -96,7 +96,7 @@ namespace DRATEREX.Town.Core
             AnimalSaveData ai = (AnimalSaveData)data;
             visual.SetAnimalType(ai.animalType);
             visual.SetHairType(ai.hairType);
-            visual.SetHairColor(ai.hairColorType);
+            visual.SetHairColor(ai.hairColorType, true);
             visual.SetCostumeType(ai.costumeType);
             sortedRendererController.SetSortingOrderShift(CalculateSortingOrderShift());
             heightBottom = Vector2.Distance(limpManager.TorsoTransform.position, this.transform.position);

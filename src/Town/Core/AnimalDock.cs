@@ -233,9 +233,8 @@ namespace DRATEREX.Town.Core {
 			List<ItemDraggable> animalList = animalDockArea.AnimalList;
 			int animalLength = animalList.Count;
 			// Animals rise in a stagger, taking 0.35 s plus 0.1 s per step from the centre. With 5
-			// animals the centre is 2.5, so i = 0 takes 0.55 s, i = 2 takes 0.35 s and i = 4 takes
-			// 0.45 s.
-			float animalCenterIndex = (float)animalLength / 2f;
+			// animals the centre is 2, so i = 0 and i = 4 take 0.55 s and i = 2 takes 0.35 s.
+			float animalCenterIndex = (float)(animalLength - 1) / 2f;
 			for (int i = 0; i < animalLength; i++) {
 				ItemDraggable item = animalList[i];
 				AnimalDockable dockable = item.GetComponent<AnimalDockable>();

@@ -91,7 +91,7 @@ namespace DRATEREX.Town.Core {
         /// </summary>
         public void Stop() {
             currentLoop = 0;
-            progress = direction ? 0 : 1;
+            progress = direction ? 0 : Duration;
 
             if (_isPlaying == true) {
                 FireStopEvent();

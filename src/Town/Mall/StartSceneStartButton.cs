@@ -126,13 +126,12 @@ namespace DRATEREX.Town.Mall
 				startButton.localScale = Vector3.one;
 				shadow.localScale = Vector3.one;
 
-				// Vector3.zero * 1.2f is still zero, so both parts shrink to nothing in 0.45 s.
-				buttonTouchTweener = startButton.DOScale( Vector3.zero * 1.2f, 0.45f ).OnComplete( ()=>
+				buttonTouchTweener = startButton.DOScale( Vector3.one * 1.2f, 0.45f ).OnComplete( ()=>
 					{
 						buttonTouchTweener = null;
 					} );
 
-				shadow.DOScale( Vector3.zero * 1.2f, 0.45f );
+				shadow.DOScale( Vector3.one * 1.2f, 0.45f );
 			}
 
 			SendButtonPressedEvent();

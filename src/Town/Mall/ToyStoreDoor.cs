@@ -90,9 +90,9 @@ namespace DRATEREX.Town.Mall
 			doors[0].OnComplete.AddListener(OnOpenFinish);
 			foreach (var door in doors)
 			{
-				// Opening plays from progress 1 backwards toward 0, the value OpenImmediately sets
+				// Opening plays from the end backwards toward 0, the value OpenImmediately sets
 				// for the open state.
-				door.progress = 1;
+				door.progress = door.Duration;
 				door.direction = false;
 				door.Play();
 			}
@@ -161,7 +161,7 @@ namespace DRATEREX.Town.Mall
 
 			foreach (var door in doors)
 			{
-				door.progress = 1;
+				door.progress = door.Duration;
 				door.UpdateMesh();
 			}
 
