@@ -1,6 +1,7 @@
 using DPCommon;
 using DRATEREX.Town.Core;
 using Example;
+using SVGImporter;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,26 @@ namespace Town.Tests {
 
             Tap(new Vector2(12, 0.5f));
             Assert.True(revolvingDoor.isPlaying);
+        }
+
+        [Fact]
+        public void ATappableWithOnlyADragEventRaisesItOnceTheFingerMovesPastTheThreshold() {
+            Enter(ShoppingMall);
+            GameObject lever = Kit.Go("Lever", null, 0, 2);
+            Kit.Box(lever, 1, 1);
+            lever.AddComponent<DPRaycastReceiver>();
+            SVGRenderer art = Kit.VectorArt(lever, Kit.Svg("Lever_Up", 1, 1), "FrontPlan");
+            SVGAsset pulled = Kit.Svg("Lever_Down", 1, 1);
+            StreetSVGAnimator frames = Kit.Add<StreetSVGAnimator>(lever, ("frames", new[] { art.vectorGraphics, pulled }), ("playOnAwake", false));
+            DPRaycastHitEvent drag = new DPRaycastHitEvent();
+            drag.AddPersistentListener(frames, nameof(StreetSVGAnimator.LastFrame));
+            Kit.Add<ObjectTappable>(lever, ("sortedRendererController", Kit.Sorted(lever, art.meshRenderer)),
+                ("sortedRendererControllerType", ObjectTappable.SortedRendererControllerType.Own),
+                ("TouchDragAction", drag), ("dragEventTriggerDistance", 0.5f)).Initialize();
+
+            Drag(new Vector2(0, 2), new Vector2(2, 2));
+
+            Assert.Same(pulled, art.vectorGraphics);
         }
 
         [Fact]

@@ -26,16 +26,16 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
-        /// Reports the bottom of the controller's range, while ObjectTappable reports the top.
+        /// Reports the top of the controller's range, as ObjectTappable does.
         /// </summary>
         public virtual int GetSortingLayerValue()
         {
-            return sortedRendererController.GetBottomSortingLayerValue();
+            return sortedRendererController.GetTopSortingLayerValue();
         }
 
         public virtual int GetOrderInLayer()
         {
-            return sortedRendererController.GetBottomOrderInLayer();
+            return sortedRendererController.GetTopOrderInLayer();
         }
     }
 }

@@ -227,7 +227,7 @@ namespace DRATEREX.Town.Core
 
         /// <summary>
         /// Hooks only the callbacks that have persistent listeners, so runtime AddListener calls
-        /// alone never receive input. OnTouch is needed for tap, touch-up and release alike,
+        /// alone never receive input. OnTouch is needed for tap, touch-up, release and drag alike,
         /// because it records the finger, the time and the touch-up hook.
         /// </summary>
         private void ListenToReceiver(DPRaycastReceiver receiver)
@@ -247,7 +247,7 @@ namespace DRATEREX.Town.Core
                 {
                     receiver.OnTouching += HandleOnTouching;
                 }
-                if (listenToTouches || listenToTouchUp || listenToReleases)
+                if (listenToTouches || listenToTouchUp || listenToReleases || listenToDrag)
                 {
                     receiver.OnTouch += HandleOnTouch;
                 }

@@ -25,7 +25,6 @@ namespace DRATEREX.Town.Core {
 		private static int sortingLayerRangeIndex;
 		private static string sortingLayerRangeSuffix;
 		private static string sortingLayerRangeName;
-		private const float sortingLayerRangeDimension = 0.2f;
 
 		
 		private static int sortingOrderLevel;
@@ -64,13 +63,14 @@ namespace DRATEREX.Town.Core {
 		}
 
 		/// <summary>
-		/// Position within a 0.2 band, inverted so the band bottom gets the most levels. Example:
-		/// 0.05 gives 0.05/0.2 = 0.25, level floor(0.75*466) = 349, order 349*70 = 24430.
+		/// Position within its band, from the same factor as the layer index, so the band bottom
+		/// gets the most levels. Example: 0.05 gives factor 4.75 in band 4, level
+		/// floor(0.75*466) = 349, order 349*70 = 24430.
 		/// </summary>
 		private static int GetSortingOrder(float position) {
-			position %= sortingLayerRangeDimension;
+			verticalFactor = (1f - position) * 5;
 			
-			sortingOrderLevel = (int)Mathf.Floor((1f - position/sortingLayerRangeDimension) * SortedRendererStaticValues.SortingOrderLevelCount);
+			sortingOrderLevel = (int)Mathf.Floor((verticalFactor - Mathf.Clamp(Mathf.FloorToInt(verticalFactor), 0, 4)) * SortedRendererStaticValues.SortingOrderLevelCount);
 			sortingOrderLevel = Mathf.Clamp(sortingOrderLevel, 0, SortedRendererStaticValues.SortingOrderLevelCount);
 			
 			sortingOrder = sortingOrderLevel * SortedRendererStaticValues.SortingOrderDistancePerLevel;
