@@ -31,6 +31,7 @@ namespace Town.Tests {
             train.StartDrive(false);
             EngineHost.Run(1f);
             float afterDriving = train.transform.position.x;
+            float turned = tyre.transform.localEulerAngles.z - 360f;
             train.StopDrive();
             float stopping = train.StoppingDistance();
             EngineHost.Run(1f);
@@ -38,7 +39,7 @@ namespace Town.Tests {
             Assert.InRange(afterDriving, 1.4f, 1.6f);
             Assert.Equal(0.5f, stopping, 2);
             Assert.InRange(train.transform.position.x, afterDriving + 0.45f, afterDriving + 0.55f);
-            Assert.True(tyre.transform.localEulerAngles.z > 180f, "the tyre turns clockwise when travelling right");
+            Assert.Equal(-afterDriving / 0.5f * Mathf.Rad2Deg, turned, 0.1f); // the tyre, 1 wide, rolls clockwise over the distance travelled right
 
             float rest = train.transform.position.x;
             EngineHost.Run(0.5f);

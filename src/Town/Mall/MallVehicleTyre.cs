@@ -32,8 +32,8 @@ namespace DRATEREX.Town.Mall
             Renderer rd = GetComponentInChildren<Renderer>();
             if (rd != null)
             {
-                // Uses the renderer's full world width, which is its extents doubled.
-                radius = rd.bounds.extents.x * 2f;
+                // Half the renderer's world width: its extents.
+                radius = rd.bounds.extents.x;
             }
             else
             {
