@@ -107,9 +107,9 @@ namespace DRATEREX.Town.Mall
         }
 
         /// <summary>
-        /// Returns up to amount items from the front of storage without removing them here. For
-        /// example, amount 5 with 3 stored gives 3, and zero gives an empty list. Entries that are
-        /// not ItemDraggable come back as null.
+        /// Returns up to amount items from the front of storage, released from it first so only one
+        /// area holds them. For example, amount 5 with 3 stored gives 3, and zero gives an empty
+        /// list. Entries that are not ItemDraggable come back as null.
         /// </summary>
         private List<ItemDraggable> GetPopcorns(int amount)
         {
@@ -118,6 +118,11 @@ namespace DRATEREX.Town.Mall
             for (var i = 0; i < amount && i < popcornStorageArea.PossessedObjects.Count; i++)
             {
                 list.Add(popcornStorageArea.PossessedObjects[i] as ItemDraggable);
+            }
+
+            foreach (var popcorn in list)
+            {
+                popcornStorageArea.InterruptAction(popcorn);
             }
 
             return list;
