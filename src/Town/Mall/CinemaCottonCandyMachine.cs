@@ -88,7 +88,7 @@ namespace DRATEREX.Town.Mall
 
         private void TurnOff()
         {
-            // Only the collider is disabled; createCandyArea itself stays active.
+            createCandyArea.ToggleArea(ObjectState.InActive, true);
             candyAreaCollider.enabled = false;
             animator.Stop();
             animatorRotor.Stop();
@@ -143,11 +143,9 @@ namespace DRATEREX.Town.Mall
 					else
 					{
 						ItemDraggable cotton = (ItemDraggable)clip.PossessedObjects[0];
-						// Vector3.one has a magnitude of about 1.73, so growth stops once each
-						// axis passes about 0.577. For example, at 0.6 per axis the magnitude is
-						// about 1.04, and the next hover snaps the scale to one. While growing,
-						// each axis rises by 1 per second of hovering.
-						if(cotton.transform.GetChild(0).localScale.magnitude < 1)
+						// Each axis rises by 1 per second of hovering until it reaches one, then
+						// the scale is set to exactly one.
+						if(cotton.transform.GetChild(0).localScale.x < 1)
 						{
 							cotton.transform.GetChild(0).localScale += Vector3.one * Time.deltaTime;
 						}

@@ -20,6 +20,7 @@ namespace DRATEREX.Town.Mall
 		protected override void ToggleDoorVisual(bool on)
 		{
 			anim.SetBool("open", on);
+			canInteract = false;
 			// canInteract turns back on one second after the door animation is toggled.
 			StartCoroutine("Toggle");
         }

@@ -80,8 +80,9 @@ namespace DRATEREX.Town.Mall
             tweenerMoney = money.transform.DOMove(moneyMoveEndPoint.position, moneyMoveDuration);
             tweenerMoney.OnComplete(OnTicketOutComplete);
 
-            // Only the direction flips here; the button animation is not played.
+            // Flipping the direction on each ticket makes the button move in and out.
             buttonAnimation.direction = !buttonAnimation.direction;
+            buttonAnimation.Play();
         }
         private void OnTicketOutComplete()
         {
