@@ -54,7 +54,7 @@ namespace DRATEREX.Town.Mall
                     {
                         poopCached[i].poopItem.DestroyPoop();
                     }
-                    poopCached.RemoveAt(i);
+                    poopCached.RemoveAt(i--);
                 }
             }
         }

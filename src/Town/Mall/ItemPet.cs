@@ -208,11 +208,12 @@ namespace DRATEREX.Town.Mall
         public void Brush()
         {
             petVisual.SetFace(ItemPetFaceType.Happy, 1f);
-            // Cats purr when brushed instead of meowing. Unlike dragging, brushing sets no pitch.
+            // Cats purr when brushed instead of meowing.
             string sound = IsCat() ? "Pet_Cat_Pur" : GetSoundName();
             if (!ItemSoundManager.Instance.IsSoundPlaying(soundID))
             {
                 soundID = ItemSoundManager.Instance.PlayCustomItemSound(sound, transform, true);
+                ItemSoundManager.Instance.SetPitch(soundID, GetSoundPitch());
             }
         }
 

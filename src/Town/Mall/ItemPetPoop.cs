@@ -75,9 +75,12 @@ namespace DRATEREX.Town.Mall
 
         protected override void OnItemTap()
         {
+            // Read before base.OnItemTap unwraps it, so the tap that unwraps a poop does not
+            // also remove it.
+            bool wrapped = IsWrapped();
             base.OnItemTap();
 
-            if (!IsWrapped())
+            if (!wrapped)
             {
                 DestroyPoop();
             }

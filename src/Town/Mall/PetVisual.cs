@@ -201,6 +201,7 @@ namespace DRATEREX.Town.Mall
 			if (sleepInvoke != null)
 			{
 				this.StopIEnumerator(sleepInvoke);
+				sleepInvoke = null;
 			}
 
 			// While asleep but showing another face, the Sleeping face comes back after 1.5 s.
