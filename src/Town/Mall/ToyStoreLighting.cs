@@ -61,7 +61,7 @@ namespace DRATEREX.Town.Mall
 			targetLightValue = Mathf.Lerp(0.3f, 1f, value);
 			if (immediately)
 			{
-				currentLightValue = value;
+				currentLightValue = targetLightValue;
 				UpdateLightValue();
 			}
 		}
