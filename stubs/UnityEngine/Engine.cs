@@ -696,7 +696,18 @@ namespace UnityEngine {
                 if (mb.isActiveAndEnabled && mb.started) Send(mb, "LateUpdate");
             }
             SendVisibility();
+            Render();
             EndOfFrame();
+        }
+
+        /// <summary>Each enabled camera renders into its target texture, the active one while OnPostRender goes to the camera's object.</summary>
+        private static void Render() {
+            foreach (Camera camera in Camera.allCameras) {
+                camera.Render();
+                RenderTexture.active = camera.targetTexture;
+                Send(camera.gameObject, "OnPostRender");
+            }
+            RenderTexture.active = null;
         }
 
         /// <summary>OnBecameVisible and OnBecameInvisible, when a renderer enters or leaves every camera's view.</summary>
