@@ -288,6 +288,7 @@ namespace UnityEngine {
             AbsoluteURL = string.Empty;
             SortingLayer.SetLayers("Default");
             Application.persistentDataPath = persistentDataPath;
+            Directory.CreateDirectory(persistentDataPath);
             Screen.width = screenWidth;
             Screen.height = screenHeight;
         }
