@@ -164,7 +164,7 @@ namespace Example {
         public static SceneDoorByTweener Door(Floor floor, string id, float x, int targetSceneId) {
             SceneDoorByTweener door = Static<SceneDoorByTweener>("Door to " + targetSceneId, id, floor.floorArea, x, 0.5f, 2.5f, 4);
             Transform leaf = Go("Leaf", door.transform).transform;
-            Art(leaf.gameObject, 2.5f, 4, "Range_02", 1);
+            SpriteRenderer leafArt = Art(leaf.gameObject, 2.5f, 4, "Range_02", 1);
             Transform closed = Go("Closed", door.transform).transform;
             Transform open = Go("Open", door.transform, 2.4f, 0).transform;
             Type helperType = typeof(SceneDoorByTweener).GetNestedType("DoorTweenerHelper", System.Reflection.BindingFlags.NonPublic);
@@ -173,9 +173,12 @@ namespace Example {
             Array doors = Array.CreateInstance(helperType, 1);
             doors.SetValue(helper, 0);
 
+            // Its touches sort as its leaf is drawn.
+            object byLeaf = Enum.Parse(typeof(ObjectSortingLink).GetNestedType("ObjectSortingLinkType", System.Reflection.BindingFlags.NonPublic), "SortingRenderer");
             DPRaycastReceiver Receiver(string name, float dx) {
                 GameObject go = Go(name, door.transform, dx, 0);
                 Box(go, 2.4f, 4);
+                Add<ObjectSortingLink>(go, ("sortingLinkType", byLeaf), ("linkedSortingRenderer", (Renderer)leafArt));
                 return go.AddComponent<DPRaycastReceiver>();
             }
             GameObject portalGo = Go("Doorway", door.transform, 0, -1.5f);
