@@ -6,6 +6,7 @@ using DPCommon;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Mall;
 using SVGImporter;
+using TypeReferences;
 using UnityEngine;
 
 namespace Example {
@@ -89,7 +90,8 @@ namespace Example {
 
             ActionAreaHat hat = Slot<ActionAreaHat>(hatPoint, "HatArea", pet, 0.9f, 0.5f, 0.2f);
             ActionAreaGlasses glasses = Slot<ActionAreaGlasses>(glassesPoint, "GlassesArea", pet, 0.8f, 0.35f);
-            ActionAreaPetNecklace necklace = Slot<ActionAreaPetNecklace>(neckPoint, "NecklaceArea", pet, 0.8f, 0.35f);
+            ActionAreaPetNecklace necklace = Kit.Set(Slot<ActionAreaPetNecklace>(neckPoint, "NecklaceArea", pet, 0.8f, 0.35f),
+                ("acceptedItemTypes", new List<ClassTypeReference> { typeof(ItemPetNecklace) }));
             ActionAreaPetMouth mouth = Slot<ActionAreaPetMouth>(mouthPoint, "MouthArea", pet, 0.5f, 0.35f);
             Kit.Set(mouth, ("drinkEffect", Effect(mouthPoint, "DrinkEffect", 0f)), ("happyFaceDuration", 1f));
 
