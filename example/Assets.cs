@@ -308,7 +308,12 @@ namespace Example {
                 VectorChild(window.transform, "Offer_" + offers[i], Vector("UI_Store_" + offers[i], 1.6f, 2.2f), 31, x, y, "FrontPlan");
             }
 
-            Kit.Add<IAPManager>(root, ("storeButton", button), ("storeWindow", window));
+            IAPManager manager = Kit.Add<IAPManager>(root, ("storeButton", button), ("storeWindow", window));
+            // The cinema's offer: a tap asks the store for it.
+            GameObject cinema = window.transform.Find("Offer_" + IAPItemType.MallCinema).gameObject;
+            Kit.Box(cinema, 1.6f, 2.2f);
+            Kit.Add<DPRaycastReceiver>(cinema);
+            Kit.Add<CPButton>(cinema).OnClick.AddPersistentListener(manager, nameof(IAPManager.Purchase), IAPItemType.MallCinema);
             return root;
         }
 

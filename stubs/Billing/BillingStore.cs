@@ -9,8 +9,11 @@ namespace Billing {
 
         public static bool IsPurchased(string productId) => boughtByTest.Contains(productId);
 
-        /// <summary>Answers the purchase: never paid.</summary>
-        public static void Purchase(string productId, Action<bool> onAnswered) => onAnswered?.Invoke(false);
+        /// <summary>Answers the purchase, in the log too: never paid.</summary>
+        public static void Purchase(string productId, Action<bool> onAnswered) {
+            UnityEngine.Debug.Log("Billing: " + productId + " answered unpaid");
+            onAnswered?.Invoke(false);
+        }
 
         /// <summary>For a test's own call only: the product counts as bought until Reset.</summary>
         public static void MarkBoughtForTest(string productId) => boughtByTest.Add(productId);

@@ -14,6 +14,7 @@ namespace UnityEngine.Events {
     internal sealed class PersistentCall {
         public Object target;
         public string methodName;
+        public object argument;
     }
 
     [Serializable]
@@ -22,17 +23,18 @@ namespace UnityEngine.Events {
 
         public int GetPersistentEventCount() => m_PersistentCalls.Count;
 
-        /// <summary>A call that the scene holds: the method of that name on target, run on every Invoke.</summary>
-        public void AddPersistentListener(Object target, string methodName) =>
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        /// <summary>A call that the scene holds: the method of that name on target, run on every Invoke with the event's arguments, or with the call's own argument when the scene sets one.</summary>
+        public void AddPersistentListener(Object target, string methodName, object argument = null) =>
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 
         protected void InvokePersistent(params object[] args) {
             foreach (PersistentCall call in m_PersistentCalls.ToList()) {
                 if (call.target == null) continue;
+                object[] callArgs = call.argument != null ? new[] { call.argument } : args;
                 MethodInfo method = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(m => m.Name == call.methodName && m.GetParameters().Length <= args.Length)
+                    .Where(m => m.Name == call.methodName && m.GetParameters().Length <= callArgs.Length)
                     .OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
-                method?.Invoke(call.target, args.Take(method.GetParameters().Length).ToArray());
+                method?.Invoke(call.target, callArgs.Take(method.GetParameters().Length).ToArray());
             }
         }
     }
