@@ -9,11 +9,6 @@ namespace DRATEREX.Town.Core
     /// </summary>
     public class ActionAreaAnimalMouth : ActionArea
     {
-        /// <summary>
-        /// Drinking stops when nothing has been drunk for this long.
-        /// </summary>
-        private const float DrinkPause = 0.2f;
-
         [SerializeField]
         private EffectController drinkEffect;
 
@@ -23,8 +18,7 @@ namespace DRATEREX.Town.Core
         [SerializeField]
         private float happyFaceDuration = 1f;
 
-        private bool isDrinking;
-        private float lastSipTime;
+        private readonly MouthDrinking drinking = new MouthDrinking();
 
         public override bool CanItemTriggerArea(ItemDraggable item, bool ignoreActiveStatus = false)
         {
@@ -43,19 +37,7 @@ namespace DRATEREX.Town.Core
         public override void OnItemHovering(ItemDraggable item)
         {
             base.OnItemHovering(item);
-            ItemDrinkable drink = item as ItemDrinkable;
-            if (drink == null || drink.IsWrapped() || drink.IsEmpty) {
-                return;
-            }
-            Color color = drink.LiquidColor;
-            if (drink.IsConsumable) {
-                if (drink.Consume()) {
-                    Drink(color);
-                }
-            } else {
-                drink.Rotate();
-                Drink(color);
-            }
+            MouthDrinking.DrinkFrom(item, Drink);
         }
 
         /// <summary>
@@ -64,13 +46,8 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public void Drink(Color color)
         {
-            lastSipTime = Time.time;
-            if (isDrinking) {
+            if (!drinking.Sip(drinkEffect, color)) {
                 return;
-            }
-            isDrinking = true;
-            if (drinkEffect != null) {
-                drinkEffect.Play(color);
             }
             AnimalVisual visual = GetVisual();
             if (visual != null) {
@@ -87,11 +64,7 @@ namespace DRATEREX.Town.Core
 
         private void Update()
         {
-            if (isDrinking && Time.time - lastSipTime > DrinkPause) {
-                isDrinking = false;
-                if (drinkEffect != null) {
-                    drinkEffect.Stop();
-                }
+            if (drinking.Stopped(drinkEffect)) {
                 ShowHappyFace();
             }
         }

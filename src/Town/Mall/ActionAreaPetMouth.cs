@@ -12,11 +12,6 @@ namespace DRATEREX.Town.Mall
     public class ActionAreaPetMouth : ActionAreaAttachSlot
     {
         /// <summary>
-        /// Drinking stops when nothing has been drunk for this long.
-        /// </summary>
-        private const float DrinkPause = 0.2f;
-
-        /// <summary>
         /// Raised each time the pet has eaten something.
         /// </summary>
         public event Action OnPetAte;
@@ -30,8 +25,7 @@ namespace DRATEREX.Town.Mall
         [SerializeField]
         private float happyFaceDuration = 1f;
 
-        private bool isDrinking;
-        private float lastSipTime;
+        private readonly MouthDrinking drinking = new MouthDrinking();
 
         public override bool CanItemTriggerArea(ItemDraggable item, bool ignoreActiveStatus = false)
         {
@@ -75,19 +69,7 @@ namespace DRATEREX.Town.Mall
         public override void OnItemHovering(ItemDraggable item)
         {
             base.OnItemHovering(item);
-            ItemDrinkable drink = item as ItemDrinkable;
-            if (drink == null || drink.IsWrapped() || drink.IsEmpty) {
-                return;
-            }
-            Color color = drink.LiquidColor;
-            if (drink.IsConsumable) {
-                if (drink.Consume()) {
-                    Drink(color);
-                }
-            } else {
-                drink.Rotate();
-                Drink(color);
-            }
+            MouthDrinking.DrinkFrom(item, Drink);
         }
 
         /// <summary>
@@ -96,13 +78,8 @@ namespace DRATEREX.Town.Mall
         /// </summary>
         public void Drink(Color color)
         {
-            lastSipTime = Time.time;
-            if (isDrinking) {
+            if (!drinking.Sip(drinkEffect, color)) {
                 return;
-            }
-            isDrinking = true;
-            if (drinkEffect != null) {
-                drinkEffect.Play(color);
             }
             PetVisual visual = GetVisual();
             if (visual != null) {
@@ -133,11 +110,7 @@ namespace DRATEREX.Town.Mall
 
         private void Update()
         {
-            if (isDrinking && Time.time - lastSipTime > DrinkPause) {
-                isDrinking = false;
-                if (drinkEffect != null) {
-                    drinkEffect.Stop();
-                }
+            if (drinking.Stopped(drinkEffect)) {
                 PetVisual visual = GetVisual();
                 if (visual != null) {
                     visual.SetFace(ItemPetFaceType.Happy, happyFaceDuration);
