@@ -186,7 +186,7 @@ namespace DRATEREX.Town.Core
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            foreach (SaveableObject possessed in possessedObjects.ToArray()) {
+            foreach (SaveableObject possessed in possessedObjects) {
                 ItemDraggable item = possessed as ItemDraggable;
                 if (item != null) {
                     InterruptAction(item);

@@ -34,7 +34,7 @@ namespace DRATEREX.Town.Core
         private List<ItemDraggable> TakeOutOtherItems(ItemDraggable newItem)
         {
             List<ItemDraggable> replaced = new List<ItemDraggable>();
-            foreach (SaveableObject possessed in possessedObjects.ToArray()) {
+            foreach (SaveableObject possessed in possessedObjects) {
                 ItemDraggable item = possessed as ItemDraggable;
                 if (item != null && item != newItem) {
                     InterruptAction(item);

@@ -105,8 +105,7 @@ namespace DRATEREX.Town.Core
             var sub = GetSaveableAreas();
             foreach (var area in sub)
             {
-                // A copy: interrupting takes the item out of the area's list.
-                foreach (var obj in area.PossessedObjects.ToArray())
+                foreach (var obj in area.PossessedObjects)
                 {
                     if (obj is ItemDraggable)
                     {
