@@ -165,6 +165,9 @@ namespace Example {
             SceneDoorByTweener door = Static<SceneDoorByTweener>("Door to " + targetSceneId, id, floor.floorArea, x, 0.5f, 2.5f, 4);
             Transform leaf = Go("Leaf", door.transform).transform;
             SpriteRenderer leafArt = Art(leaf.gameObject, 2.5f, 4, "Range_02", 1);
+            // The leaf is drawn as the door stands, just in front of its frame.
+            door.GetComponent<SortedRendererController>().Renderers.Add(leafArt);
+            Add<SortedRendererData>(leaf.gameObject).BaseSortingOrder = 1;
             Transform closed = Go("Closed", door.transform).transform;
             Transform open = Go("Open", door.transform, 2.4f, 0).transform;
             Type helperType = typeof(SceneDoorByTweener).GetNestedType("DoorTweenerHelper", System.Reflection.BindingFlags.NonPublic);

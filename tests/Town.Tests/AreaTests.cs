@@ -127,10 +127,19 @@ namespace Town.Tests {
             Animal arrived = Object.FindObjectsOfType<Animal>().Single(a => a.UniqueDataID == animalId);
             Assert.Same(Floor.transform, arrived.transform.parent);
             Assert.Equal(-8f, arrived.transform.position.x, 3);
+            Assert.True(arrived.transform.position.y < GameObject.Find("Leaf").transform.position.y, "it arrives in front of the door");
+            Tap((Vector2)arrived.transform.position + Vector2.up);
+            EngineHost.Run(2);
+            Assert.Equal("ClothesStore", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Drag((Vector2)arrived.transform.position + Vector2.up, new Vector2(0, -3));
+            Assert.True(arrived.transform.position.x > -6, "the arrived animal is dragged away from the door");
             Assert.Contains(arrived.HatArea.PossessedObjects, hat => hat.UniqueDataID == hatId);
 
             Enter(ShoppingMall);
             Assert.DoesNotContain(Object.FindObjectsOfType<Animal>(), a => a.UniqueDataID == animalId);
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-7.5f, -0.8f));
+            Drag(new Vector2(-7.5f, -0.6f), new Vector2(-3, -4));
+            Assert.True(bread.transform.position.x > -6, "an item in front of the door is taken");
         }
 
         [Fact]

@@ -167,7 +167,7 @@ namespace DRATEREX.Town.Core
 
         /// <summary>
         /// Moves each animal sent here through a door, with what it holds, from the scene it left
-        /// to the floor beside the door it arrives at.
+        /// to the floor in front of the doorway of the door it arrives at.
         /// </summary>
         private void BringInPortalAnimals(SaveDatabase database)
         {
@@ -196,7 +196,9 @@ namespace DRATEREX.Town.Core
                 if (floor == null) {
                     floor = AreaAt(LocalSceneManager.Instance, 0);
                 }
-                Vector2 arrival = door != null ? (Vector2)door.transform.position : (Vector2)animal.transform.position;
+                ActionAreaAttach doorway = door != null ? AreaAt(door, 0) : null;
+                // A doorway's depth in front of it, so that a touch on the animal does not send it back.
+                Vector2 arrival = doorway != null ? (Vector2)doorway.AreaCollider.bounds.center + Vector2.down * doorway.AreaCollider.bounds.size.y : (Vector2)animal.transform.position;
                 if (floor != null) {
                     floor.ForceTriggerAction(animal, arrival);
                 }
