@@ -11,6 +11,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DPCommon;
 using DRATEREX.Base.GameSettings;
 using DRATEREX.CrossPromotion;
@@ -176,6 +177,11 @@ namespace Example {
             return banner;
         }
 
+        /// <summary>A module's animation module: its animators, and its animation type, the member named as their controller.</summary>
+        private static void AnimationModule(GameObject root, string controller, params Animator[] animators) =>
+            Add<CPAnimationModule>(root, ("animatorsList", animators.ToList()),
+                ("animatorType", Enum.Parse(typeof(CPAnimationModule).GetNestedType("CPAnimationType", BindingFlags.NonPublic), controller)));
+
         #endregion
 
         #region About us
@@ -190,7 +196,7 @@ namespace Example {
             foreach (GameObject banner in new[] { landscapeBanner, portraitBanner }) {
                 Button(banner, BannerOrder).OnClick.AddPersistentListener(manager, nameof(CPAboutUsManager.OnOpenModule));
             }
-            Add<CPAnimationModule>(root, ("animatorsList", new List<Animator> { landscapeAnimator, portraitAnimator }));
+            AnimationModule(root, "CPAboutUs_AC", landscapeAnimator, portraitAnimator);
         }
 
         #endregion
@@ -232,7 +238,7 @@ namespace Example {
             Animator landscapeAnimator = NewsLayout(landscape, NewsBannerLandscape);
             Animator portraitAnimator = NewsLayout(portrait, NewsBannerPortrait);
             Set(manager, ("cpNewsDataManager", landscape.GetComponent<CPNewsDataManager>()));
-            Add<CPAnimationModule>(root, ("animatorsList", new List<Animator> { landscapeAnimator, portraitAnimator }));
+            AnimationModule(root, "CPNews_AC", landscapeAnimator, portraitAnimator);
         }
 
         #endregion
@@ -264,7 +270,7 @@ namespace Example {
 
             Animator landscapeAnimator = PromoLayout(landscape, PromoBannerLandscape);
             Animator portraitAnimator = PromoLayout(portrait, PromoBannerPortrait);
-            Add<CPAnimationModule>(root, ("animatorsList", new List<Animator> { landscapeAnimator, portraitAnimator }));
+            AnimationModule(root, "CPPromo_AC", landscapeAnimator, portraitAnimator);
         }
 
         #endregion

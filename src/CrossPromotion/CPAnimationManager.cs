@@ -55,9 +55,8 @@ namespace DRATEREX.CrossPromotion
             //after all play the animation for the rest from the current animationToPlay
             foreach (CPAnimationModule module in animationModules)
             {
-                // The second pass skips only about-us, so the promo module is given the animation
-                // again here.
-                if (module.GetComponent<CPAboutUsManager>() == null)
+                // About-us and promo already played theirs in the first pass.
+                if (module.GetComponent<CPAboutUsManager>() == null && module.GetComponent<CPPromoManager>() == null)
                 {
                     module.PlayAnimation(animationToPlay);
                 }

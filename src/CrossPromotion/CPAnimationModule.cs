@@ -27,8 +27,9 @@ namespace DRATEREX.CrossPromotion
         }
 
         /// <summary>
-        /// The animator type
+        /// The animator type, set in the module's scene
         /// </summary>
+        [SerializeField]
         private CPAnimationType animatorType;
 
         /// <summary>

@@ -23,8 +23,8 @@ namespace DRATEREX.CrossPromotion
             {
                 //we set our prefab as on the steps to show, so no other can been shown
                 CPLoader.SetIsModuleOnScreen = false;
-                // Only the latest task is kept. A new call does not stop the previous one, so
-                // Disposal stops just the last.
+                // Only the latest task is kept: a new call stops the previous one first.
+                Disposal();
                 CurrentTask =  new DPBaseTask(CPManager.CPAnimationManager().CheckIfAnimationCanBePlayed(CPAnimations.AnimateIn),true);
             }
         }
@@ -42,6 +42,7 @@ namespace DRATEREX.CrossPromotion
                 
                 // Animating out sets the flag true and animating in sets it false.
                 // IsModuleOnScreen returns this flag.
+                Disposal();
                 CurrentTask =  new DPBaseTask(CPManager.CPAnimationManager().CheckIfAnimationCanBePlayed(CPAnimations.AnimateOut),true);
                 
             }
@@ -60,6 +61,7 @@ namespace DRATEREX.CrossPromotion
                 CPLoader.SetIsModuleOnScreen = false;
                 // Show and Hide go through the same waiting coroutine as AnimateIn, so they still
                 // wait for modules and images.
+                Disposal();
                 CurrentTask =  new DPBaseTask(CPManager.CPAnimationManager().CheckIfAnimationCanBePlayed(CPAnimations.Show),true);
             }
         }
@@ -76,6 +78,7 @@ namespace DRATEREX.CrossPromotion
                 //we set our prefab as not on the steps to show, so the others can animate in
                 CPLoader.SetIsModuleOnScreen = true;
                 // This replaces CurrentTask just like the other three methods.
+                Disposal();
                 CurrentTask =  new DPBaseTask(CPManager.CPAnimationManager().CheckIfAnimationCanBePlayed(CPAnimations.Hide),true);
                 
             }

@@ -154,8 +154,8 @@ namespace DRATEREX.CrossPromotion
             //singleton
             instance = this;
 
-            // This stores whichever scene is active at Awake time.
-            cpMainScene = SceneManager.GetActiveScene();
+            // The scene this manager came with, which is loaded additively and not made active.
+            cpMainScene = gameObject.scene;
             //initially a module key is called for the language manager
             Initialize();
             

@@ -36,8 +36,7 @@ namespace DRATEREX.CrossPromotion
         public static void ShowSettings()
         {
             DPAnalytics.LogEventFlurry("SettingsPage_Enter");
-            // Each call adds both handlers to the UI's events again; closing with the back button
-            // clears them.
+            // The UI holds both handlers once; closing with the back button clears them.
             CPSettingsUIManager.ShowWindow(GetInstance().OnSettingModuleHasChanged, GetInstance().OnResetProgressConfirmed);
         }
 

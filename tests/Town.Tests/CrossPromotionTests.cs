@@ -76,6 +76,9 @@ namespace Town.Tests {
         [Fact]
         public void CrossPromotionSwitchedOffInTheSettingsHidesTheBannersAndStaysOffInTheNextRun() {
             Launch(9);
+            Assert.Equal("CPMain", CPManager.GetCPMainScene().name);
+            CPNewsManager news = UnityEngine.Object.FindObjectOfType<CPNewsManager>();
+            Assert.Contains(news.GetComponent<CPAnimationModule>().GetAnimator(), news.GetComponentsInChildren<Animator>(true));
             Assert.Equal("AnimateIn", Banner<CPNewsManager>());
             Assert.Equal("AnimateIn", Banner<CPPromoManager>());
 

@@ -45,12 +45,11 @@ namespace DRATEREX.CrossPromotion.Data
         /// <param name="serializedState">the json string to deserialize</param> 
                              public static object Deserialize(Type type, string serializedState)
         {
-            // Parse and TryDeserialize results are not checked, so a failed parse or type mismatch
-            // returns null or a partial object.
+            // A failed parse or a payload that doesn't fit the type throws.
             fsData data = fsJsonParser.Parse(serializedState);
 
             object deserialized = null;
-            _serializer.TryDeserialize(data, type, ref deserialized);
+            _serializer.TryDeserialize(data, type, ref deserialized).AssertSuccessWithoutWarnings();
 
             return deserialized;
         }

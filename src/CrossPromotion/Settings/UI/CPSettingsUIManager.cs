@@ -77,9 +77,11 @@ namespace DRATEREX.CrossPromotion.Settings.UI
         {
             if (Instance != null)
             {
-                // Listeners accumulate across repeated ShowWindow calls until OnBackButtonPressed
+                // A listener is held once however often the window opens; OnBackButtonPressed
                 // nulls them.
+                Instance.OnSettingChanged -= listener;
                 Instance.OnSettingChanged += listener;
+                Instance.OnSettingsResetConfirmed -= resetListener;
                 Instance.OnSettingsResetConfirmed += resetListener;
                 Instance.ChangeModuleState(CPSettingsUIWindowState.Open);
             }
