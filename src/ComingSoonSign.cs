@@ -58,10 +58,11 @@ public class ComingSoonSign : MonoBehaviour
     }
     private void ApplySign(DPBaseLanguage language)
     {
-        logoRenderer.vectorGraphics = GetSignData(language).SignSVG;
+        logoRenderer.vectorGraphics = GetSignData(language)?.SignSVG;
     }
     /// <summary>
-    /// Takes the first match. Returns null when neither the language nor English has an entry.
+    /// Takes the first match. Returns null when neither the language nor English has an entry, and
+    /// the sign then shows none.
     /// </summary>
     private LocalizedSignData GetSignData(DPBaseLanguage language)
     {

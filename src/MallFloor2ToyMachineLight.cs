@@ -22,7 +22,8 @@ public class MallFloor2ToyMachineLight : MonoBehaviour
 
     public void Play()
     {
-        // Play always starts from all lights off.
+        // Play always starts from all lights off, with one chain running.
+        KillInvoke();
         Reset(false);
         Lighting();
     }

@@ -43,7 +43,8 @@ namespace DRATEREX.Town.Street
         {
             if (PossessedObjects.Count > 0)
             {
-                // Items are passed on one second after they land.
+                // Items are passed on one second after they land, one chain at a time.
+                CancelInvoke(nameof(MoveToNextArea));
                 Invoke(nameof(MoveToNextArea), 1);
             }
         }

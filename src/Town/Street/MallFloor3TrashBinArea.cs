@@ -88,9 +88,10 @@ namespace DRATEREX.Town.Street
 
         private void OnItemOnDestroyPoint(ItemDraggable item, Vector2? desiredPosition = null)
         {
-            // Clearing jumpSequence makes TryKillTween ignore the finished jump.
+            // Clearing jumpSequence makes TryKillTween ignore the finished jump; a later jump still
+            // playing stays held.
             base.TriggerAction(item, true, desiredPosition);
-            jumpSequence = null;
+            if (!jumpSequence.IsPlaying()) jumpSequence = null;
             PlayAnimation();
         }
 
