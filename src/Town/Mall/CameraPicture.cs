@@ -53,6 +53,13 @@ namespace DRATEREX.Town.Mall
 
         private void SetSpriteFromBytes(byte[] bytes)
         {
+            // The texture and sprite of an earlier print are released before new ones replace
+            // them.
+            if (picture != null)
+            {
+                Destroy(pictureSprite.sprite.texture);
+                Destroy(pictureSprite.sprite);
+            }
             picture = bytes;
 
             // The 1x1 size is a placeholder. LoadImage resizes the texture to the decoded image,
@@ -67,6 +74,11 @@ namespace DRATEREX.Town.Mall
         {
             base.Reset();
             
+            if (picture != null)
+            {
+                Destroy(pictureSprite.sprite.texture);
+                Destroy(pictureSprite.sprite);
+            }
             picture = null;
             pictureSprite.sprite = null;
         }

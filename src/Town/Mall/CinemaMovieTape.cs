@@ -56,10 +56,11 @@ namespace DRATEREX.Town.Mall {
         }
 
         private void UpdateVisual() {
-            // The enum value indexes svgs. Values beyond the array leave tapeSvg unchanged.
+            // The enum value indexes svgs, whose graphic the shown tape takes. Values beyond the
+            // array leave tapeSvg unchanged.
             int index = (int)type;
             if (index < svgs.Length) {
-                tapeSvg = svgs[index];
+                tapeSvg.vectorGraphics = svgs[index].vectorGraphics;
             }
         }
     }

@@ -16,7 +16,6 @@ namespace DRATEREX.Town.Mall
         [SerializeField] private ActionAreaAttach pool = null;
 
         private const float moveDuration = 0.1f;
-        private ItemDraggable lastTicket;
         private Tweener tweenerMoney;
         private string TicketPrintSound = "Theater_TicketPrint";
         private string TriunphantSound = "Theater_Triumphant";
@@ -25,10 +24,10 @@ namespace DRATEREX.Town.Mall
         {
             base.OnActionTriggered(itemDraggable);
 
-            // Kept for the tween callback; a ticket arriving before the tween ends replaces it.
-            lastTicket = itemDraggable;
             LocalSceneManager.Instance.SoundPlayer.Play(TicketPrintSound);
-            tweenerMoney = itemDraggable.transform.DOMove(positionFinal.position, moveDuration).OnComplete(OnTweenFinish);
+            // Each tween hands its own ticket to the callback, so tickets dropped in quick
+            // succession are each released.
+            tweenerMoney = itemDraggable.transform.DOMove(positionFinal.position, moveDuration).OnComplete(() => OnTweenFinish(itemDraggable));
             // Flipping the direction on each ticket makes the animation alternate forward and
             // back.
             animator.direction = !animator.direction;
@@ -36,12 +35,12 @@ namespace DRATEREX.Town.Mall
             particle.Play();
             
         }
-        private void OnTweenFinish()
+        private void OnTweenFinish(ItemDraggable ticket)
         {
             LocalSceneManager.Instance.SoundPlayer.Play(TriunphantSound);
             // The ticket leaves this slot before the pool takes it.
-            InterruptAction(lastTicket);
-            pool.TriggerAction(lastTicket, false);
+            InterruptAction(ticket);
+            pool.TriggerAction(ticket, false);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace DRATEREX.Town.Mall
             Empty
         }
 
-        private void OnDestory(){
+        private void OnDestroy(){
             if (tweenerMoney != null)
                 tweenerMoney.Kill();
         }

@@ -119,6 +119,7 @@ namespace DRATEREX.Town.Mall
             {
                 doorMechanism.ToggleDoor();
             }
+            isAutoOpen = false;
         }
 
         void SetCheckingCollidersEnable(bool isEnable)

@@ -171,7 +171,7 @@ namespace DRATEREX.Town.Mall
 
             // Fills a glass already in the slot shortly after pouring starts. isFlowOut is already
             // true.
-            InvokeHelper.Invoke(TryToFillGlass, 0.3f);
+            currentInvoke = InvokeHelper.Invoke(TryToFillGlass, 0.3f);
             LocalSceneManager.Instance.SoundPlayer.Stop("Item_JuicerMachine");
             LocalSceneManager.Instance.SoundPlayer.Play("Item_Drink_Pour", transform);
         }

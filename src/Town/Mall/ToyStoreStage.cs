@@ -50,7 +50,7 @@ namespace DRATEREX.Town.Mall
 			}
 
 			// Music is only started here, never stopped, so a speaker that is already on stays on
-			// when the saved state says off.
+			// when the saved state says off, unless the curtain restored closed stopped it.
 			if (saveData.SpeakerOn)
 			{
 				speaker.PlayMusic();
@@ -88,6 +88,8 @@ namespace DRATEREX.Town.Mall
 
 			// Only allow speaker touching & sound playing while curtain is opened.
 			speaker.ToggleTouch(open);
+			if (!open && speaker.On)
+				speaker.StopMusic();
 		}
 	}
 }
