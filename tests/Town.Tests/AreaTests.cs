@@ -48,6 +48,21 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void AnItemThatLooksForAreasFromSeveralPointsIsTakenByTheTable() {
+            Enter(ShoppingMall);
+            ItemDraggable box = ItemDraggablePoolManager.Instance.GetItem(Assets.ToyBoxItemId);
+            Set(box, ("raycastMultipleTransforms", true), ("raycastTransform", null),
+                ("raycastTransforms", new List<Transform> { Go("Left", box.transform, -0.4f).transform, Go("Right", box.transform, 0.4f).transform }));
+            box.Initialize();
+            Floor.ForceTriggerAction(box, new Vector2(-1, -3));
+            EngineHost.Run(0.1f);
+
+            Move(box, new Vector2(4.5f, -0.8f));
+
+            Assert.Contains(box, TableTop.PossessedObjects);
+        }
+
+        [Fact]
         public void LetGoOverNoAreaAnItemLandsOnTheNearestAreaBelowElseAbove() {
             Enter(ShoppingMall);
             ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(4, -3));
@@ -109,6 +124,31 @@ namespace Town.Tests {
             Assert.Equal(new SaveableObject[] { second }, animal.HatArea.PossessedObjects);
             Assert.Same(TableTop.transform, first.transform.parent);
             Assert.Contains(first, TableTop.PossessedObjects);
+        }
+
+        [Fact]
+        public void AnAnimalTurnedIntoAnotherWearsItsHatOnTheNewOnesHair() {
+            Enter(ShoppingMall);
+            Animal animal = (Animal)Spawn(Assets.AnimalItemId, Floor, new Vector2(-4, -3));
+            AnimalSVGs cow = AnimalPartsManager.GetSVG(AnimalType.AdultCow);
+
+            animal.AnimalVisual.SetAnimalType(AnimalType.AdultCow);
+
+            float hair = AnimalPartsManager.Instance.GetHairData(cow.DefaultHairType).GetHatHeight(AnimalType.AdultCow);
+            Assert.Equal(cow.HatOffset + hair, animal.HatArea.transform.parent.localPosition.y, 3);
+        }
+
+        [Fact]
+        public void ClothWithoutAHangerPointStillFoldsAndUnfoldsItsPictureAndBox() {
+            Enter(ClothesStore);
+            ItemWearable cloth = (ItemWearable)ItemDraggablePoolManager.Instance.GetItem(Assets.ClothItemId);
+            Set(cloth, ("hangerAttachPoint", null));
+            cloth.Initialize();
+
+            cloth.SetClothState(ItemWearable.ClothState.Unfolded);
+
+            Assert.Equal(AnimalPartsManager.GetCostume(cloth.CostumeType).GetUnfoldedSVG().bounds.size, (Vector3)cloth.GetComponent<BoxCollider2D>().size);
+            Assert.Equal(Vector3.zero, cloth.HangerAttachOffset);
         }
 
         [Fact]

@@ -72,6 +72,18 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void ARandomPointOnAnUprightEdgeLiesOnThatEdge() {
+            EdgeCollider2D edge = new GameObject("edge").AddComponent<EdgeCollider2D>();
+            edge.points = new[] { new Vector2(2, -1), new Vector2(2, 3) };
+            edge.transform.position = new Vector3(1, 0, 0);
+
+            Vector2 point = StreetUtils.GetRandomPointFromEdgeCollider2d(edge);
+
+            Assert.Equal(3f, point.x, 3);
+            Assert.InRange(point.y, -1f, 3f);
+        }
+
+        [Fact]
         public void RocketFlyAreaHoldsPointsInsideItsColliderOnly() {
             ToyStoreRocketFlyArea area = new GameObject("fly area").AddComponent<ToyStoreRocketFlyArea>();
             area.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 2);

@@ -47,11 +47,18 @@ namespace Town.Tests {
             EngineHost.Run(1);
             Assert.Equal("ClothesStore", SceneManager.GetActiveScene().name);
 
+            string id = Spawn(Assets.ToyBoxItemId, Floor, new Vector2(1, -3)).UniqueDataID;
             EngineHost.Pause(true);
+            AsAnotherGame(() => {
+                SaveDatabase other = SaveDataManager.LoadData();
+                other.RemoveDataOfScene(ClothesStore);
+                SaveDataManager.SaveData(other);
+            });
             EngineHost.AbsoluteURL = "townmall://open";
             EngineHost.Pause(false);
             EngineHost.Run(1);
             Assert.Equal(Mall, SceneManager.GetActiveScene().name);
+            Assert.False(SaveDataManager.LoadData(true).ItemData.ContainsKey(id));
         }
 
         [Fact]
@@ -72,6 +79,20 @@ namespace Town.Tests {
 
             Assert.Equal(Mall, SceneManager.GetActiveScene().name);
             Assert.DoesNotContain(Object.FindObjectsOfType<ItemDraggable>(), i => i.UniqueDataID == id);
+        }
+
+        [Fact]
+        public void TheHomeButtonSlidesInToTheSameCornerAfterASecondInitialize() {
+            Enter(ShoppingMall);
+            EngineHost.Run(2.5f);
+            MainUIButton home = Object.FindObjectOfType<MainUIButton>();
+            Vector3 corner = home.transform.localPosition;
+
+            home.Initialize();
+            home.Toggle(true);
+            EngineHost.Run(2.5f);
+
+            Assert.Equal(corner, home.transform.localPosition);
         }
 
         [Fact]

@@ -55,6 +55,28 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void AnItemDeregisteredWhileDraggedNoLongerCountsAsDragged() {
+            Enter(ShoppingMall);
+            ItemDraggable first = Spawn(Box, Floor, new Vector2(-3, -3));
+            ItemDraggable second = Spawn(Box, Floor, new Vector2(3, -3));
+            int OrderWhileDragged(ItemDraggable item, System.Action meanwhile) {
+                Vector2 at = Kit.ToScreen(item.transform.position + new Vector3(0, 0.5f)), on = at + new Vector2(30, 0);
+                EngineHost.Frame(1f / 60f, new[] { Kit.Finger(at, TouchPhase.Began) });
+                EngineHost.Frame(1f / 60f, new[] { Kit.Finger(on, TouchPhase.Moved) });
+                int order = item.GetOrderInLayer();
+                meanwhile();
+                EngineHost.Frame(1f / 60f, new[] { Kit.Finger(on, TouchPhase.Ended) });
+                return order;
+            }
+            int alone = OrderWhileDragged(second, () => { });
+
+            OrderWhileDragged(first, () => ItemDraggableFrontPlan.GetInstance().DeregisterItemDraggable(first));
+
+            Assert.Equal(alone, OrderWhileDragged(second, () => { }));
+            LocalSceneManager.Instance.SaveSceneData();
+        }
+
+        [Fact]
         public void OnlyTheFrontItemOfTwoOverlappingOnesIsTaken() {
             Enter(ShoppingMall);
             ItemDraggable back = Spawn(Box, Floor, new Vector2(0, -1.8f));

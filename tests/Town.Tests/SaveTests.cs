@@ -67,6 +67,20 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void ADrinkSavedEmptyIsLoadedEmptyEvenOneThatIsNeverUsedUp() {
+            Enter(ShoppingMall);
+            ItemDrinkable bottle = (ItemDrinkable)Spawn(Assets.SodaCupItemId, Floor, new Vector2(1, -3));
+            Kit.Set(bottle, ("isConsumable", false)); // a drink that tips and pours rather than being emptied
+            DrinkableSaveData empty = (DrinkableSaveData)bottle.GetSaveData();
+            bottle.Fill(new Color(1, 0, 0, 1), false);
+
+            bottle.ApplySaveData(empty);
+
+            Assert.True(bottle.IsEmpty);
+            Assert.False(bottle.transform.Find("Liquid").GetComponent<MeshRenderer>().enabled);
+        }
+
+        [Fact]
         public void ASaveWrittenByAnotherGameOfTheTownIsNoticed() {
             Enter(ShoppingMall);
             SaveDataManager.SaveData(SaveDataManager.LoadData());

@@ -202,6 +202,8 @@ namespace DRATEREX.Town.Core {
 					// Closing drops the current drag and any pending auto-close.
 					isTouched = false;
 					touchFingerId = -1;
+					DPInput.Instance.OnTouching -= OnTouching;
+					DPInput.Instance.OnTouchUp -= OnTouchUp;
 					InvokeHelper.CancelInvoke(dockGoDownInvoke);
 				}
 				cameraController.CameraDownOrUp(isOpen, risingDuration, OnDockRiseAndFallOver);

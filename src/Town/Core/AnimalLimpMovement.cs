@@ -90,8 +90,11 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public void LockToHold()
         {
-            targetRotation = Quaternion.Euler( 0f, 0f, lockedReachItemRotation );
-            holdingItem = true;
+            if( lockedReachItemRotation != -1f )
+            {
+                targetRotation = Quaternion.Euler( 0f, 0f, lockedReachItemRotation );
+                holdingItem = true;
+            }
         }
 
         private void ReachItem()

@@ -98,6 +98,8 @@ namespace DRATEREX.Town.Core {
 		public void SetAnimalType(AnimalType newType) {
 			animalType = newType;
 			SetBodyParts();
+			// The default hair, its height and the hat point above it depend on the type too.
+			SetHairParts();
 		}
 
 		public AnimalType GetAnimalType() {
@@ -213,8 +215,8 @@ namespace DRATEREX.Town.Core {
 				mouthAttachPointTransform.localPosition = mouthAttachPointTransform.localPosition.CopyChangeY(svgs.MouthOffset);
 			}
 			limpManager.SetSize(svgs.IsChild);
-			// Reapplies the current face so the face graphic matches the new animal type.
-			SetFace(faceType);
+			// Reapplies the current face graphic for the new animal type, leaving its timer running.
+			face.vectorGraphics = svgs.GetFace(faceType);
 		}
 
 		private void SetHairParts() {

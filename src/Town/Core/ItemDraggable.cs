@@ -119,17 +119,15 @@ namespace DRATEREX.Town.Core
         private float dragStartTime;
 
         /// <summary>
-        /// When raycastMultipleTransforms is off and no raycast transform is set, the item's own
-        /// transform is used. Otherwise the origin buffer is sized once here, so raycastTransforms
-        /// must not change length after Initialize.
+        /// When no raycast transform is set, the item's own transform is used; with
+        /// raycastMultipleTransforms it is still the origin of the hover and the down and up casts.
+        /// The origin buffer is sized once here, so raycastTransforms must not change length after
+        /// Initialize.
         /// </summary>
         public override void Initialize()
         {
-            if (!raycastMultipleTransforms)
-            {
-                raycastTransform = raycastTransform == null ? transform : raycastTransform;
-            }
-            else
+            raycastTransform = raycastTransform == null ? transform : raycastTransform;
+            if (raycastMultipleTransforms)
             {
                 raycastOrigins = new Vector2[raycastTransforms.Count];
             }

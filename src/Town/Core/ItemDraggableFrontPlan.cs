@@ -65,6 +65,9 @@ namespace DRATEREX.Town.Core
             {
                 itemDraggables.Remove(itemDraggable);
             }
+
+            // Its drag end no longer reaches this plan, so it leaves the dragged list here.
+            itemDraggablesInUse.Remove(itemDraggable);
         }
 
         public void ReleaseAllDraggedItemDraggables()

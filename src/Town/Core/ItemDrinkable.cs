@@ -55,6 +55,10 @@ namespace DRATEREX.Town.Core
         public override void Reset()
         {
             base.Reset();
+            if (liquidSVG != null)
+            {
+                liquidSVG.enabled = false;
+            }
             isEmpty = true;
         }
         /// <summary>
@@ -119,8 +123,9 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
-        /// Base data is applied first. A full save is forced to empty so that Fill always applies
-        /// the saved colour.
+        /// Base data is applied first. An empty save hides the liquid, as Consume does, for a
+        /// drink that can't be consumed too. A full save is forced to empty so that Fill always
+        /// applies the saved colour.
         /// </summary>
         public override void ApplySaveData(SaveData data)
         {
@@ -129,7 +134,11 @@ namespace DRATEREX.Town.Core
             DrinkableSaveData d = (DrinkableSaveData)data;
             if (d.isEmpty)
             {
-                Consume();
+                if (liquidSVG != null)
+                {
+                    liquidSVG.enabled = false;
+                }
+                isEmpty = true;
             }
             else
             {

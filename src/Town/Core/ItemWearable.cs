@@ -100,10 +100,16 @@ namespace DRATEREX.Town.Core
             {
                 visual.vectorGraphics = costume.GetUnfoldedSVG();
             }
-            // The hanger point takes the costume's height. The picture is lifted by half its
-            // height so its bottom sits on the pivot, like the box.
-            hangerAttachPoint.localPosition = hangerAttachPoint.localPosition.CopyChangeY(costume.GetHangerHeight());
-            visual.transform.localPosition = new Vector3(0, visual.vectorGraphics.bounds.size.y / 2f, 0);
+            // The hanger point, if any, takes the costume's height. The picture is lifted by half
+            // its height so its bottom sits on the pivot, like the box.
+            if (hangerAttachPoint != null)
+            {
+                hangerAttachPoint.localPosition = hangerAttachPoint.localPosition.CopyChangeY(costume.GetHangerHeight());
+            }
+            if (visual.vectorGraphics != null)
+            {
+                visual.transform.localPosition = new Vector3(0, visual.vectorGraphics.bounds.size.y / 2f, 0);
+            }
             var collider = GetComponent<BoxCollider2D>();
             if (collider != null && visual.vectorGraphics != null)
             {

@@ -187,9 +187,9 @@ namespace DRATEREX.Town.Core {
         }
 
         /// <summary>
-        /// A reload started by HandleModifiedGameData sets the flag so this switch neither ends the
-        /// session nor saves. Saving the outdated scene here would overwrite the data just loaded.
-        /// The flag is reset, so only one switch is skipped.
+        /// A reload started by HandleModifiedGameData or HandleUsedPortal sets the flag so this
+        /// switch neither ends the session nor saves. Saving the outdated scene here would
+        /// overwrite the data just loaded. The flag is reset, so only one switch is skipped.
         /// </summary>
         public void HandleSwitchingScene(string oldScene, string newScene) {
             if (!isReloadingSaveData) {
@@ -236,9 +236,9 @@ namespace DRATEREX.Town.Core {
             IAPManager.Instance.ToggleStoreButton(false);
 
             // Data is reloaded before the main scene loads, so the scene is built from the current
-            // stored state.
+            // stored state; the switch must not save the old scene over it.
             SaveDataManager.LoadData(true);
-            
+            isReloadingSaveData = true;
 
             TownLoader.LoadSceneWithId(MainSceneId);
         }

@@ -52,6 +52,7 @@ namespace DRATEREX.Town.Core
 
         private Tweener moveTween;
         private bool inScreen;
+        private bool tweenPointsCalculated;
 
         public void Initialize()
         {
@@ -61,7 +62,7 @@ namespace DRATEREX.Town.Core
             this.GetComponent<DPRaycastReceiver>().OnTouch += OnButtonPressed;
 
             // Must run before the position is set, because the view-point mode overwrites both
-            // points in place; calling Initialize again would convert already-converted values.
+            // points in place, once; a second Initialize keeps the converted values.
             CalculateTweenPoints();
             this.transform.localPosition = moveOutPoint;
         }
@@ -110,8 +111,9 @@ namespace DRATEREX.Town.Core
 
         private void CalculateTweenPoints()
         {
-            if (moveType == CheckPositionType.ViewPoint)
+            if (moveType == CheckPositionType.ViewPoint && !tweenPointsCalculated)
             {
+                tweenPointsCalculated = true;
                 // In view-point mode the points are viewport coordinates, e.g. (0.5, 0.1) is
                 // bottom centre; they become world points and then the parent's local space, which
                 // is what DOLocalMove expects.

@@ -143,7 +143,7 @@ namespace DRATEREX.Town.Core
 
         /// <summary>
         /// Unhooks every handler this object added so the receivers and the DPInput singleton hold
-        /// no callbacks to a destroyed object. inputReceivers must not be null here.
+        /// no callbacks to a destroyed object: the external receivers, or else its own.
         /// </summary>
         protected virtual void OnDestroy()
         {
@@ -152,9 +152,10 @@ namespace DRATEREX.Town.Core
                 DPInput.Instance.OnTouchUp -= HandleOnTouchUp;
             }
 
-            for (int i = 0; i < inputReceivers.Length; i++)
+            DPRaycastReceiver[] receivers = GetInputReceivers();
+            for (int i = 0; i < receivers.Length; i++)
             {
-                UnListenToReceiver(inputReceivers[i]);
+                UnListenToReceiver(receivers[i]);
             }
             TouchAction = null;
             TouchAndReleaseAction = null;

@@ -128,6 +128,9 @@ namespace DRATEREX.Town.Core {
 
         public void UpdateMesh() {
             TryInitialize();
+            if (frames.Length < 1) {
+                return;
+            }
             // Frame index is rounded from the normalized progress. With 10 frames, 0.55 gives 5.5
             // - 0.5 = 5, so frame 5. At 1.0, 9.5 rounds to 10 and the clamp keeps 9.
             var frame = Mathf.Clamp(Mathf.RoundToInt(NormalizedProgress * frames.Length - 0.5f), 0, frames.Length - 1);

@@ -18,10 +18,11 @@ namespace DRATEREX.Town.Core {
 
         //Select a random point inside a 2D line
         public static Vector2 GetRandomPointFromLine(Vector2 start, Vector2 end) {
-            float randomX = Random.Range(start.x, end.x);
-            // Y is interpolated linearly from X, so a segment with start.x equal to end.x gives a
-            // zero divisor.
-            float newY = start.y + ((end.y - start.y) * (randomX - start.x)) / (end.x - start.x);
+            // X and y take the same random share of the segment, so a vertical segment (start.x
+            // equal to end.x) works too.
+            float share = Random.Range(0f, 1f);
+            float randomX = start.x + (end.x - start.x) * share;
+            float newY = start.y + (end.y - start.y) * share;
             return new Vector2(randomX, newY);
         }
 
