@@ -164,6 +164,47 @@ namespace Town.Tests {
         }
 
         [Fact]
+        public void TheHairSalonSeatLetsGoOfWhatItHoldsWhenItsSceneCloses() {
+            ItemDraggablePoolManager.Instance.Initialize();
+            Enter(ShoppingMall);
+            SaveableObjectStatic salon = HostScenes.Static<SaveableObjectStatic>("HairMachine", "S-HairMachine", Floor, -2, -1.5f, 2, 2);
+            // The hair machine's seat, as the salon holds it, with an item on it when the player leaves.
+            HairSalonChangeHairAreaSlot seat = Kit.Add<HairSalonChangeHairAreaSlot>(Kit.Box(Kit.Go("Seat", salon.transform, 0, 0.5f), 1.5f, 1f).gameObject);
+            Set(salon, ("ownedAreas", new List<ActionArea> { seat }));
+            seat.SetOwner(salon);
+            ItemDraggable bread = Spawn(Assets.BreadItemId, seat, seat.transform.position);
+            Assert.Same(salon, bread.Parent);
+
+            Enter(ClothesStore);
+
+            Assert.Empty(seat.PossessedObjects);
+            Assert.Same(seat, bread.LastArea);
+        }
+
+        [Fact]
+        public void AFullBeltSlotKeepsOneItemWaitingAndLetsItGoOncePlaced() {
+            Enter(ShoppingMall);
+            // A slot of the food belt, as the belt holds it; the belt shows it again each round. Of three items put in it, one waits and the third goes to the floor.
+            SaveableObjectStatic belt = HostScenes.Static<SaveableObjectStatic>("Belt", "S-Belt", Floor, -3, 1.5f, 2, 1);
+            MallFloor3ConveyorBeltSlot slot = Kit.Add<MallFloor3ConveyorBeltSlot>(Kit.Box(Kit.Go("BeltSlot", belt.transform, 0, 0.5f), 1.5f, 0.5f).gameObject, ("fallbackArea", Floor));
+            Set(belt, ("ownedAreas", new List<ActionArea> { slot }));
+            slot.SetOwner(belt);
+            slot.Initialize();
+            ItemDraggable[] breads = Enumerable.Range(0, 3).Select(i => Spawn(Assets.BreadItemId, slot, slot.transform.position)).ToArray();
+            Assert.Equal(new SaveableObject[] { breads[0] }, slot.PossessedObjects);
+            Assert.Contains(breads[2], Floor.PossessedObjects);
+
+            Move(breads[0], new Vector2(-5, -4));
+            slot.ToggleArea(ObjectState.Active);
+            EngineHost.Run(0.5f);
+            Assert.Equal(new SaveableObject[] { breads[1] }, slot.PossessedObjects);
+            slot.ToggleArea(ObjectState.Active);
+            Move(breads[1], new Vector2(-4, -4));
+            slot.ToggleArea(ObjectState.Active);
+            Assert.Empty(slot.PossessedObjects);
+        }
+
+        [Fact]
         public void TheTillReleasesEveryItemItHoldsWhenItsDrawerCloses() {
             Enter(ShoppingMall);
             // A till whose drawer opens for the first item and closes on the next, as a scene would hold it.

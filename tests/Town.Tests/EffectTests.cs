@@ -234,5 +234,87 @@ namespace Town.Tests {
             Drag(pet.GetComponent<Collider2D>().bounds.center, new Vector2(2, -3.5f));
             Assert.False(pet.PetVisual.IsSleeping || particles.isPlaying);
         }
+
+        [Fact]
+        public void APetPoopsAfterEatingAndATappedPoopIsTakenAwayOnceAndComesBackSeen() {
+            ItemDraggablePoolManager.Instance.Initialize();
+            Enter(ShoppingMall);
+            ItemPet pet = (ItemPet)Spawn(Assets.PetItemId, Floor, new Vector2(3, -3.5f));
+            ItemDraggable bread = Spawn(Assets.BreadItemId, Floor, new Vector2(-3, -3.5f));
+            Vector2 grip = bread.GetComponent<Collider2D>().bounds.center;
+            Drag(grip, grip + (Vector2)(pet.GetComponentInChildren<ActionAreaPetMouth>().transform.position - bread.transform.position));
+            ItemPetPoop Lying() => Object.FindObjectsOfType<ItemPetPoop>().SingleOrDefault(poop => poop.gameObject.activeInHierarchy);
+            void Walk(float dx) => Drag(pet.GetComponent<Collider2D>().bounds.center, (Vector2)pet.GetComponent<Collider2D>().bounds.center + new Vector2(dx, 0));
+
+            EngineHost.Run(2.5f);
+            ItemPetPoop poop = Lying();
+            Assert.NotNull(poop);
+            // Tapped away, and the app goes to the background while it fades; the pet's next poop is the same one from the pool.
+            Walk(2);
+            Tap(poop.GetComponent<Collider2D>().bounds.center);
+            EngineHost.Pause(true);
+            EngineHost.Pause(false);
+            pet.Poop();
+            EngineHost.Run(1.5f);
+            Assert.Same(poop, Lying());
+
+            // Faded away, it is seen again when the pet next lets it out.
+            Walk(-2);
+            Tap(poop.GetComponent<Collider2D>().bounds.center);
+            EngineHost.Run(1.5f);
+            pet.Poop();
+            Assert.Same(poop, Lying());
+            Assert.Equal(1f, ArtOf(poop, "Visual").color.a);
+        }
+
+        [Fact]
+        public void ScissorsTakenUpAgainMidSnipShutAndOpenFully() {
+            Enter(ShoppingMall);
+            // Scissors whose blades snip while they are dragged, as the hair salon holds them.
+            GameObject go = Go("Scissors");
+            Add<DPRaycastReceiver>(Box(go, 0.8f, 0.8f, 0.4f).gameObject);
+            Add<DPDrag2D>(go);
+            Transform left = Go("Left", go.transform).transform;
+            ShoppingMallHairSalonScissors scissors = Add<ShoppingMallHairSalonScissors>(go, ("leftSide", left), ("rightSide", Go("Right", go.transform).transform),
+                ("sortedRendererController", Sorted(go, Art(go, 0.8f, 0.8f))));
+            scissors.Initialize();
+            Floor.ForceTriggerAction(scissors, new Vector2(-3, -3.5f));
+            EngineHost.Run(0.5f);
+            List<float> angles = new List<float>();
+            void Finger(TouchPhase phase, int frames = 1) {
+                for (int i = 0; i < frames; i++) {
+                    EngineHost.Frame(1 / 30f, new[] { Kit.Finger(ToScreen(go.GetComponent<Collider2D>().bounds.center), phase) });
+                    angles.Add(left.localEulerAngles.z > 180 ? left.localEulerAngles.z - 360 : left.localEulerAngles.z);
+                }
+            }
+
+            Finger(TouchPhase.Began);
+            Finger(TouchPhase.Moved, 20);
+            Finger(TouchPhase.Ended);
+            angles.Clear();
+            Finger(TouchPhase.Began);
+            Finger(TouchPhase.Moved, 60);
+            Assert.Contains(angles, angle => Mathf.Abs(angle) < 0.01f);
+            Assert.Contains(angles, angle => Mathf.Abs(angle + 20) < 0.01f);
+        }
+
+        [Fact]
+        public void AHoseTakenUpWhileItGoesBackGoesBackFromWhereItIsLetGo() {
+            Enter(ShoppingMall);
+            // A washing hose that sprays while it is held and glides back to its hook when let go, as a scene holds it.
+            GameObject go = Go("Hose", GameObject.Find("Objects").transform, -3, 1);
+            DPDrag2D drag = Add<DPDrag2D>(Add<DPRaycastReceiver>(Box(go, 0.6f, 0.6f).gameObject).gameObject);
+            VectorArt(Go("Art", go.transform), Svg("Hose", 0.6f, 0.6f), "Range_02");
+            WashingHose hose = Add<WashingHose>(go, ("drag", drag), ("particle", Add<EffectController>(Go("Spray", go.transform))));
+            hose.Initialize();
+
+            Drag(new Vector2(-3, 1), new Vector2(0, 1));
+            EngineHost.Run(0.2f);
+            Drag(go.transform.position, new Vector2(2, 1));
+            EngineHost.Frame(1 / 30f);
+            Assert.True(go.transform.position.x > 0, "it glides back from x 2, at " + go.transform.position.x);
+            EngineHost.Run(1.5f);
+            Assert.Equal(-3, go.transform.position.x, 3);
+        }
     }
 }

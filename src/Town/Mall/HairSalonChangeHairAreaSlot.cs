@@ -98,8 +98,9 @@ namespace DRATEREX.Town.Mall
             }
         }
 
-        private void OnDestroy()
+        protected override void OnDestroy()
         {
+            base.OnDestroy();
             StopAllCoroutines();
             KillAllTweens();
         }
@@ -135,7 +136,7 @@ namespace DRATEREX.Town.Mall
             headMachineRoot.localScale = Vector3.one;
             chairRoot.localScale = Vector3.one;
 
-            LocalSceneManager.Instance.SoundPlayer.Play(HairMachineOn);
+            LocalSceneManager.Instance.SoundPlayer.Play(HairMachineBreak);
 
             chairTweens.Add(headMachineRoot.DOShakePosition(1.5f, 0.6f, 15, 90, false));
             yield return new WaitForSeconds(0.75f);
@@ -159,7 +160,7 @@ namespace DRATEREX.Town.Mall
 
             SteamParticles.Play();
             LightParticles.Play();
-            LocalSceneManager.Instance.SoundPlayer.Play(HairMachineBreak);
+            LocalSceneManager.Instance.SoundPlayer.Play(HairMachineOn);
 
             // With sucessAnimLength 3.5: lower over 0.58 s, wait 3.5 s, change hair, wait 0.5 s,
             // play the done sound, wait 1.17 s, raise, wait 1.17 s, unlock. That is about 6.3 s in

@@ -71,8 +71,7 @@ namespace DRATEREX.Town.Mall
             {
                 foreach (ItemPetPoop item in poopPool)
                 {
-                    // Pooled poop goes back to the manager. Poop needs poopPool, which only
-                    // ApplySaveData rebuilds.
+                    // Pooled poop goes back to the manager. ApplySaveData builds the pool again.
                     ItemDraggablePoolManager.Instance.ReturnItem(item);
                 }
             }
@@ -153,9 +152,9 @@ namespace DRATEREX.Town.Mall
         public void Poop()
         {
             ItemPetPoop poop;
-            // The pool is used first. When it is empty, a fresh poop is fetched and set up the
-            // same way, and it is not added to the pool.
-            if (poopPool.Count > 0)
+            // The pool is used first. When it is empty or not built yet, a fresh poop is fetched
+            // and set up the same way, and it is not added to the pool.
+            if (poopPool != null && poopPool.Count > 0)
             {
                 poop = poopPool[0];
                 poopPool.Remove(poop);

@@ -123,6 +123,12 @@ namespace DRATEREX.Town.Mall
             }
             else
             {
+                // A fade still running is killed, so its end does not take the poop away again.
+                if (fadeTween != null)
+                {
+                    fadeTween.Kill();
+                }
+
                 OnFadeComplete();
             }
         }
@@ -138,6 +144,10 @@ namespace DRATEREX.Town.Mall
             }
 
             gameObject.SetActive(false);
+            // Opaque again, so the pet that takes it from the pool next shows it.
+            Color color = poopSVG.color;
+            color.a = 1f;
+            poopSVG.color = color;
             ItemDraggablePoolManager.Instance.ReturnItem(this);
         }
     }

@@ -25,10 +25,11 @@ namespace DRATEREX.Town.Mall
                     PositionItem(item, false, desiredPosition);
                     result = true;
                 }
-                else if (IsSlotTaken())
+                else if (IsSlotTaken() && cacheItem == null)
                 {
-                    // When the slot is occupied, the item is hidden and parented here, and
-                    // ToggleArea retries it once the slot frees up.
+                    // When the slot is occupied, one item is hidden and parented here, and
+                    // ToggleArea retries it once the slot frees up. A further one is offered to
+                    // the fallback area.
                     cacheItem = item;
                     cacheItem.ToggleObject(ObjectState.InActiveAndHiding);
                     cacheItem.transform.SetParent(transform);
@@ -46,10 +47,14 @@ namespace DRATEREX.Town.Mall
         {
             base.ToggleArea(state, withChildren);
 
-            // Each ToggleArea call retries the cached item whenever the slot is empty.
+            // Each ToggleArea call retries the cached item whenever the slot is empty, and
+            // forgets it once it is placed.
             if (cacheItem != null && !IsSlotTaken())
             {
-                ForceTriggerAction(cacheItem);
+                if (ForceTriggerAction(cacheItem))
+                {
+                    cacheItem = null;
+                }
             }
         }
     }

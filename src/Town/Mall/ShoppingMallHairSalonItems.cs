@@ -91,12 +91,23 @@ namespace DRATEREX.Town.Mall
         }
 
         /// <summary>
-        /// animate is the only brake on the ping-pong: OpenScissors refuses to run once it is
-        /// false, so the loop ends after the next close.
+        /// animate is the brake on the ping-pong: OpenScissors refuses to run once it is false, so
+        /// the loop ends after the next close. The half-step still running is killed first, so its
+        /// completion does not start a second chain beside the new one.
         /// </summary>
         private void ToggleCuttingAnimation(bool enabled)
         {
             animate = enabled;
+
+            if (leftTween != null)
+            {
+                leftTween.Kill();
+            }
+
+            if (rightTween != null)
+            {
+                rightTween.Kill();
+            }
 
             if (animate)
             {

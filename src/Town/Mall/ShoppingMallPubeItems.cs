@@ -56,7 +56,8 @@ namespace DRATEREX.Town.Mall
         {
             base.OnItemAttachedToOwnedArea(area, item);
 
-            // Only the first configured custom sound is used, and it plays looped.
+            // Only the first configured custom sound is used. The true allows a second copy to
+            // start while one plays; whether it loops is the sound's own setting.
             if (customSounds.Count > 0)
             {
                 ItemSoundManager.Instance.PlayCustomItemSound(customSounds[0].name, this.transform, true);

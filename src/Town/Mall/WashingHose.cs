@@ -56,6 +56,9 @@ namespace DRATEREX.Town.Mall
 
 			dragStartTime = Time.time;
 
+			if (moveBackTween != null)
+				moveBackTween.Kill();
+
 			// Read only on the first drag, so every release restores this same base order rather
 			// than a raised one. -1 marks it as not read yet.
 			if (originalSortingOrder == -1)
@@ -124,7 +127,7 @@ namespace DRATEREX.Town.Mall
 		private void MoveBack()
 		{
 			// Returns over 1 s to the position recorded in Initialize. The reference is kept so
-			// OnDestroy can kill a running return.
+			// OnDestroy, or the next drag, can kill a running return.
 			moveBackTween = transform.DOMove(initPosition, 1f).OnComplete(OnMovedBack);
 		}
 
