@@ -61,7 +61,6 @@ namespace DRATEREX.Town.Mall
 
             if (on)
             {
-                LocalSceneManager.Instance.SoundPlayer.Play(machineSound);
                 TurnOn();
             }
             else
@@ -82,7 +81,7 @@ namespace DRATEREX.Town.Mall
             // handle.
             if (!soundId.HasValue)
             {
-                soundId = LocalSceneManager.Instance.SoundPlayer.Play(string.Empty, transform);
+                soundId = LocalSceneManager.Instance.SoundPlayer.Play(machineSound, transform);
             }
         }
 

@@ -285,8 +285,12 @@ namespace DRATEREX.Town.Mall
             // to the same animal again.
             parentAnimal.OnAttachToDock -= StopPlaying;
             parentAnimal.OnDettachFromDock -= TryStartPlaying;
+            parentAnimal.OnAnimalSleep -= StopPlaying;
+            parentAnimal.OnAnimalWeekUp -= TryStartPlaying;
             parentAnimal.OnAttachToDock += StopPlaying;
             parentAnimal.OnDettachFromDock += TryStartPlaying;
+            parentAnimal.OnAnimalSleep += StopPlaying;
+            parentAnimal.OnAnimalWeekUp += TryStartPlaying;
 
             if (!IsDocked())
             {
