@@ -65,7 +65,6 @@ namespace DRATEREX.Town.Mall
             }
             else
             {
-                LocalSceneManager.Instance.SoundPlayer.Stop(machineSound);
                 TurnOff();
             }
         }
