@@ -38,10 +38,9 @@ namespace SVGImporter.Utils
 		/// </summary>
 		public static void UpdateCameras()
 		{
-			Camera[] allCameras = Camera.allCameras;
-			foreach (Camera camera in allCameras)
+			foreach (Camera camera in Camera.allCameras)
 			{
-				if (!(camera == null) && !(camera.GetComponent<SVGCamera>() != null))
+				if (camera != null && camera.GetComponent<SVGCamera>() == null)
 				{
 					camera.gameObject.AddComponent<SVGCamera>();
 				}
