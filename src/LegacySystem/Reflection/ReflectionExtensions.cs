@@ -34,9 +34,9 @@ namespace LegacySystem.Reflection
             return GetMethod(type, name, BindingFlags.Default, types);
         }
 
-        public static System.Reflection.MethodInfo GetMethod(this Type t, string name, BindingFlags flags)
+        public static System.Reflection.MethodInfo GetMethod(this Type type, string name, BindingFlags flags)
         {
-            return GetMethod(t, name, flags, null);
+            return GetMethod(type, name, flags, null);
         }
 
         /// <summary>
