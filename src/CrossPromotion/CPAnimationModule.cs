@@ -54,8 +54,7 @@ namespace DRATEREX.CrossPromotion
                 // CPNews_AC.
                 if (anim.runtimeAnimatorController.name.ToLower() == animatorType.ToString().ToLower())
                 {
-                    animator = anim;
-                    return animator;
+                    return anim;
                 }
             }
 
