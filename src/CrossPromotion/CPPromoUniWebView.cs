@@ -104,10 +104,10 @@ namespace DRATEREX.CrossPromotion
                 object url;
                 customArguments.TryGetValue("url", out url);
 
-                string tempString = url as string;
+                string rawMessage = url as string;
                 // Splitting on "Url=" turns "x?Url=y" into ["x?", "y"], so index 1 is the link.
                 // The raw message must contain "Url=".
-                string[] UrlArray = tempString != null ? tempString.Split(new string[] {"Url="}, System.StringSplitOptions.None) : null;
+                string[] UrlArray = rawMessage != null ? rawMessage.Split(new string[] {"Url="}, System.StringSplitOptions.None) : null;
 
                 if (UrlArray != null)
                 {
