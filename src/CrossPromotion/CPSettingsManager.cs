@@ -93,12 +93,12 @@ namespace DRATEREX.CrossPromotion
             if (type == DPGameSettingsModuleType.ADS)
             {
                 string eventName = "SettingsPage_PromoTap";
-                Dictionary<string, string> articleParams = new Dictionary<string, string>();
+                Dictionary<string, string> eventParams = new Dictionary<string, string>();
 
                 // The logged status is the state chosen, applied below. For example, switching ads
                 // on logs "1".
-                articleParams.Add("OnOffStatus", Convert.ToInt32(newState).ToString());
-                DPAnalytics.LogEventFlurry(eventName, articleParams);
+                eventParams.Add("OnOffStatus", Convert.ToInt32(newState).ToString());
+                DPAnalytics.LogEventFlurry(eventName, eventParams);
 
                 DPGameSettingsController.ChangeModuleState(type, newState);
             }
