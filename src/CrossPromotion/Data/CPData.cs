@@ -43,7 +43,7 @@ namespace DRATEREX.CrossPromotion.Data
         /// </summary>
         /// <param name="type">the type of json string to deserialize (in this case is CPData type)</param>  
         /// <param name="serializedState">the json string to deserialize</param> 
-                             public static object Deserialize(Type type, string serializedState)
+        public static object Deserialize(Type type, string serializedState)
         {
             // A failed parse or a payload that doesn't fit the type throws.
             fsData data = fsJsonParser.Parse(serializedState);
