@@ -53,7 +53,7 @@ namespace DRATEREX.CrossPromotion
         //handler 
         private CPAnimationManager cpAnimationManager;
         /// <summary>
-        /// Not assigned or read anywhere shown.
+        /// Not assigned or read anywhere.
         /// </summary>
         private CPModule[] cpModuleFindList;
         
