@@ -1,4 +1,3 @@
-using DRATEREX.Town.Core;
 using SVGImporter;
 using UnityEngine;
 

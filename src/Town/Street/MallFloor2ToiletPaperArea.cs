@@ -1,4 +1,3 @@
-using DG.Tweening;
 using DRATEREX.Town.Core;
 using DPCommon;
 using UnityEngine;
