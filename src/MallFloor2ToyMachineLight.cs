@@ -46,7 +46,7 @@ public class MallFloor2ToyMachineLight : MonoBehaviour
 
         if (index > -1)
         {
-            lightList[index].gameObject.SetActive(true);
+            lightList[index].SetActive(true);
         }
 
         currentInvoke = InvokeHelper.Invoke(Lighting, delay);
@@ -56,7 +56,7 @@ public class MallFloor2ToyMachineLight : MonoBehaviour
     {
         for (int i = 0; i < lightList.Count; i++)
         {
-            lightList[i].gameObject.SetActive(isActive);
+            lightList[i].SetActive(isActive);
         }
         index = -1;
     }
