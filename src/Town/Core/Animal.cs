@@ -93,26 +93,26 @@ namespace DRATEREX.Town.Core
         public override void ApplySaveData(SaveData data)
         {
             base.ApplySaveData(data);
-            AnimalSaveData ai = (AnimalSaveData)data;
-            visual.SetAnimalType(ai.animalType);
-            visual.SetHairType(ai.hairType);
-            visual.SetHairColor(ai.hairColorType, true);
-            visual.SetCostumeType(ai.costumeType);
+            AnimalSaveData saveData = (AnimalSaveData)data;
+            visual.SetAnimalType(saveData.animalType);
+            visual.SetHairType(saveData.hairType);
+            visual.SetHairColor(saveData.hairColorType, true);
+            visual.SetCostumeType(saveData.costumeType);
             sortedRendererController.SetSortingOrderShift(CalculateSortingOrderShift());
             heightBottom = Vector2.Distance(limpManager.TorsoTransform.position, this.transform.position);
             heightHead = Vector2.Distance(limpManager.HeadTransform.position, this.transform.position);
-            lastDockPosition = ai.lastDockPosition;
+            lastDockPosition = saveData.lastDockPosition;
         }
 
         public override SaveData GetSaveData()
         {
-            AnimalSaveData ai = new AnimalSaveData((ItemSaveData)base.GetSaveData());
-            ai.animalType = visual.GetAnimalType();
-            ai.hairType = visual.GetHairType();
-            ai.hairColorType = visual.GetHairColor();
-            ai.costumeType = visual.GetAnimalCostumeType();
-            ai.lastDockPosition = lastDockPosition;
-            return ai;
+            AnimalSaveData saveData = new AnimalSaveData((ItemSaveData)base.GetSaveData());
+            saveData.animalType = visual.GetAnimalType();
+            saveData.hairType = visual.GetHairType();
+            saveData.hairColorType = visual.GetHairColor();
+            saveData.costumeType = visual.GetAnimalCostumeType();
+            saveData.lastDockPosition = lastDockPosition;
+            return saveData;
         }
 
         protected override void OnItemAttachedToOwnedArea(ActionAreaAttach area, ItemDraggable item)

@@ -80,9 +80,9 @@ namespace DRATEREX.Town.Core
         public override void ApplySaveData(SaveData data)
         {
             base.ApplySaveData(data);
-            ItemSaveData id = (ItemSaveData)data;
-            itemId = id.ItemId;
-            ApplyPositionData(id.Position);
+            ItemSaveData itemData = (ItemSaveData)data;
+            itemId = itemData.ItemId;
+            ApplyPositionData(itemData.Position);
         }
 
         /// <summary>

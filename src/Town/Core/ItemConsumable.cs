@@ -207,9 +207,9 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public override void ApplySaveData(SaveData data)
         {
-            ConsumeableSaveData cd = (ConsumeableSaveData)data;
-            foodType = cd.foodType;
-            foodSVGIndex = cd.foodSVGIndex;
+            ConsumeableSaveData saveData = (ConsumeableSaveData)data;
+            foodType = saveData.foodType;
+            foodSVGIndex = saveData.foodSVGIndex;
             UpdateVisual();
             base.ApplySaveData(data);
         }
@@ -217,10 +217,10 @@ namespace DRATEREX.Town.Core
         public override SaveData GetSaveData()
         {
             // Wraps the base item data so the position and ids are kept.
-            ConsumeableSaveData c = new ConsumeableSaveData((ItemSaveData)base.GetSaveData());
-            c.foodType = foodType;
-            c.foodSVGIndex = foodSVGIndex;
-            return c;
+            ConsumeableSaveData saveData = new ConsumeableSaveData((ItemSaveData)base.GetSaveData());
+            saveData.foodType = foodType;
+            saveData.foodSVGIndex = foodSVGIndex;
+            return saveData;
         }
     }
 }

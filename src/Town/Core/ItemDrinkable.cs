@@ -131,8 +131,8 @@ namespace DRATEREX.Town.Core
         {
             base.ApplySaveData(data);
 
-            DrinkableSaveData d = (DrinkableSaveData)data;
-            if (d.isEmpty)
+            DrinkableSaveData saveData = (DrinkableSaveData)data;
+            if (saveData.isEmpty)
             {
                 if (liquidSVG != null)
                 {
@@ -143,16 +143,16 @@ namespace DRATEREX.Town.Core
             else
             {
                 isEmpty = true;
-                Fill(d.liquidColor, false);
+                Fill(saveData.liquidColor, false);
             }
         }
 
         public override SaveData GetSaveData()
         {
-            DrinkableSaveData d = new DrinkableSaveData((ItemSaveData)base.GetSaveData());
-            d.isEmpty = isEmpty;
-            d.liquidColor = liquidColor;
-            return d;
+            DrinkableSaveData saveData = new DrinkableSaveData((ItemSaveData)base.GetSaveData());
+            saveData.isEmpty = isEmpty;
+            saveData.liquidColor = liquidColor;
+            return saveData;
         }
 
         /// <summary>

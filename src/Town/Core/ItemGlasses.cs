@@ -75,16 +75,16 @@ namespace DRATEREX.Town.Core
         {
             base.ApplySaveData(data);
             // Data must be AnimalGlassesSaveData, or the cast throws.
-            AnimalGlassesSaveData a = (AnimalGlassesSaveData)data;
-            glassType = a.glassType;
+            AnimalGlassesSaveData saveData = (AnimalGlassesSaveData)data;
+            glassType = saveData.glassType;
             UpdateVisual();
         }
 
         public override SaveData GetSaveData()
         {
-            AnimalGlassesSaveData es = new AnimalGlassesSaveData((ItemSaveData)base.GetSaveData());
-            es.glassType = glassType;
-            return es;
+            AnimalGlassesSaveData saveData = new AnimalGlassesSaveData((ItemSaveData)base.GetSaveData());
+            saveData.glassType = glassType;
+            return saveData;
         }
     }
 }

@@ -19,15 +19,15 @@ namespace DRATEREX.Town.Core
         public override void ApplySaveData(SaveData data)
         {
             base.ApplySaveData(data);
-            HairSpraySaveData rd = data as HairSpraySaveData;
-            color = rd.sprayColor;
+            HairSpraySaveData saveData = data as HairSpraySaveData;
+            color = saveData.sprayColor;
         }
 
         public override SaveData GetSaveData()
         {
-            HairSpraySaveData rs = new HairSpraySaveData((ItemSaveData)base.GetSaveData());
-            rs.sprayColor = color;
-            return rs;
+            HairSpraySaveData saveData = new HairSpraySaveData((ItemSaveData)base.GetSaveData());
+            saveData.sprayColor = color;
+            return saveData;
         }
 
     }

@@ -74,16 +74,16 @@ namespace DRATEREX.Town.Core
         {
             base.ApplySaveData(data);
             // Data must be AnimalHatSaveData, or the cast throws.
-            AnimalHatSaveData sa = (AnimalHatSaveData)data;
-            hatType = sa.hatType;
+            AnimalHatSaveData saveData = (AnimalHatSaveData)data;
+            hatType = saveData.hatType;
             UpdateVisual();
         }
 
         public override SaveData GetSaveData()
         {
-            AnimalHatSaveData s = new AnimalHatSaveData((ItemSaveData)base.GetSaveData());
-            s.hatType = hatType;
-            return s;
+            AnimalHatSaveData saveData = new AnimalHatSaveData((ItemSaveData)base.GetSaveData());
+            saveData.hatType = hatType;
+            return saveData;
         }
     }
 

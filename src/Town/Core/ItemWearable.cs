@@ -147,9 +147,9 @@ namespace DRATEREX.Town.Core
 
         public override SaveData GetSaveData()
         {
-            WearableSaveData ws = new WearableSaveData((ItemSaveData)base.GetSaveData());
-            ws.costumeType = costumeType;
-            return ws;
+            WearableSaveData saveData = new WearableSaveData((ItemSaveData)base.GetSaveData());
+            saveData.costumeType = costumeType;
+            return saveData;
         }
     }
 }
