@@ -143,9 +143,9 @@ namespace DRATEREX.Town.Core
         void  ToggleAttachAreas(bool enabled)
         {
             ObjectState state = enabled ? ObjectState.Active : ObjectState.InActive;
-            foreach (ActionArea item in ownedAreas)
+            foreach (ActionArea area in ownedAreas)
             {
-                item.ToggleArea(state);
+                area.ToggleArea(state);
             }
         }
 

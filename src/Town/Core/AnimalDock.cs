@@ -247,9 +247,9 @@ namespace DRATEREX.Town.Core {
 				// Finishes earlier tweens first so they cannot fight the new move.
 				item.transform.DOComplete(true);
 				item.ToggleObject(ObjectState.InActive, true);
-				int animalIndex = Mathf.FloorToInt(Mathf.Abs(i - animalCenterIndex));
+				int stepsFromCenter = Mathf.FloorToInt(Mathf.Abs(i - animalCenterIndex));
 				float childAnimalAdditionalOffset = ((item as Animal).AnimalVisual.IsChild) ? childAnimalOffset : 0f;
-				Tweener itemRisingTweener = item.transform.DOLocalMoveY(offsetY + childAnimalAdditionalOffset, (animalIndex * 0.1f) + 0.35f);
+				Tweener itemRisingTweener = item.transform.DOLocalMoveY(offsetY + childAnimalAdditionalOffset, (stepsFromCenter * 0.1f) + 0.35f);
 				animalTweenList.Add(itemRisingTweener);
 				if (isOpen) {
 					// Animals become interactive again only after an opening move. On closing they
@@ -291,8 +291,8 @@ namespace DRATEREX.Town.Core {
 
 		private void ClearTween() {
 			TryToKillTween(dockScrollBackTween);
-			foreach (Tweener item in animalTweenList) {
-				TryToKillTween(item);
+			foreach (Tweener tween in animalTweenList) {
+				TryToKillTween(tween);
 			}
 		}
 

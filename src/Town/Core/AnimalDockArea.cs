@@ -53,8 +53,8 @@ namespace DRATEREX.Town.Core {
 			// Blocks relayout while the base class releases the items. Animals are left active
 			// with their tweens killed.
 			isDestorying = true;
-			foreach (SaveableObject obj in PossessedObjects) {
-				Animal animal = obj as Animal;
+			foreach (SaveableObject possessed in PossessedObjects) {
+				Animal animal = possessed as Animal;
 				if (animal != null) {
 					animal.ToggleObject(ObjectState.Active, true);
 					animal.transform.DOKill();

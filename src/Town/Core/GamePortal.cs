@@ -178,10 +178,10 @@ namespace DRATEREX.Town.Core
             }
         }
 
-        private void ParentLockCallBack(bool yes)
+        private void ParentLockCallBack(bool passed)
         {
             // The store opens only when the gate is passed and a store link was received.
-            if (yes && !string.IsNullOrEmpty(appStoreLink))
+            if (passed && !string.IsNullOrEmpty(appStoreLink))
             {
                 DPApplicationLinkerManager.TryOpenAppstore(appStoreLink);
             }

@@ -120,9 +120,9 @@ namespace DRATEREX.Town.Core {
                     // being enumerated. Each child is re-added with its original area index.
                     List<HierarchyData> children = new List<HierarchyData>(hierarchy.children.Keys);
                     foreach (HierarchyData child in children) {
-                        int temp = hierarchy.children[child];
+                        int areaIndex = hierarchy.children[child];
                         hierarchy.children.Remove(child);
-                        hierarchy.children.Add(UpdateItemFromHierarchy(child, itemToUpdateID, newItemHierarchy), temp);
+                        hierarchy.children.Add(UpdateItemFromHierarchy(child, itemToUpdateID, newItemHierarchy), areaIndex);
                     }
                 }
             }
@@ -161,9 +161,9 @@ namespace DRATEREX.Town.Core {
                 } else {
                     List<HierarchyData> children = new List<HierarchyData>(hierarchy.children.Keys);
                     foreach (HierarchyData child in children) {
-                        int temp = hierarchy.children[child];
+                        int areaIndex = hierarchy.children[child];
                         hierarchy.children.Remove(child);
-                        hierarchy.children.Add(RemoveDuplicateItemFromHierarchy(child, itemToRemoveID, false), temp);
+                        hierarchy.children.Add(RemoveDuplicateItemFromHierarchy(child, itemToRemoveID, false), areaIndex);
                     }
 
                 }
@@ -207,9 +207,9 @@ namespace DRATEREX.Town.Core {
 
                     List<HierarchyData> children = new List<HierarchyData>(hierarchy.children.Keys);
                     foreach (HierarchyData child in children) {
-                        int temp = hierarchy.children[child];
+                        int areaIndex = hierarchy.children[child];
                         hierarchy.children.Remove(child);
-                        hierarchy.children.Add(RemoveItemFromHierarchy(child, itemToRemoveID, ref hierarchyItemData, removeChildren), temp);
+                        hierarchy.children.Add(RemoveItemFromHierarchy(child, itemToRemoveID, ref hierarchyItemData, removeChildren), areaIndex);
                     }
                 }
             }

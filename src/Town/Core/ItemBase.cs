@@ -47,14 +47,14 @@ namespace DRATEREX.Town.Core
             {
                 for (int i = 0; i < ownedAreas.Count; i++)
                 {
-                    ActionAreaAttach att = ownedAreas[i] as ActionAreaAttach;
-                    if (att != null && (att is ActionAreaCombineFood) == false)
+                    ActionAreaAttach attachArea = ownedAreas[i] as ActionAreaAttach;
+                    if (attachArea != null && (attachArea is ActionAreaCombineFood) == false)
                     {
-                        for (int j = 0; j < att.PossessedObjects.Count; j++)
+                        for (int j = 0; j < attachArea.PossessedObjects.Count; j++)
                         {
-                            if(maxSortingOrder < att.PossessedObjects[j].MaxSortingOrder)
+                            if(maxSortingOrder < attachArea.PossessedObjects[j].MaxSortingOrder)
                             {
-                                maxSortingOrder = att.PossessedObjects[j].MaxSortingOrder;
+                                maxSortingOrder = attachArea.PossessedObjects[j].MaxSortingOrder;
                             }
                         }
                     }
@@ -113,11 +113,11 @@ namespace DRATEREX.Town.Core
         }
 
         /// <summary>
-        /// Also true when obj is this transform itself.
+        /// Also true when child is this transform itself.
         /// </summary>
-        protected bool IsParentOf(Transform obj)
+        protected bool IsParentOf(Transform child)
         {
-            return obj.IsChildOf(transform);
+            return child.IsChildOf(transform);
         }
 
         #endregion Public Methods

@@ -65,11 +65,11 @@ namespace DRATEREX.Town.Core
         /// </summary>
         private void TryListenToCombineAction()
         {
-            foreach (var a in ownedAreas)
+            foreach (var area in ownedAreas)
             {
-                if (a is ActionAreaCombineFood)
+                if (area is ActionAreaCombineFood)
                 {
-                    combinationHolder = (ActionAreaCombineFood)a;
+                    combinationHolder = (ActionAreaCombineFood)area;
                     break;
                 }
             }
@@ -102,14 +102,14 @@ namespace DRATEREX.Town.Core
         /// </summary>
         private void OnConsumed()
         {
-            var sub = GetSaveableAreas();
-            foreach (var area in sub)
+            var areas = GetSaveableAreas();
+            foreach (var area in areas)
             {
-                foreach (var obj in area.PossessedObjects)
+                foreach (var possessed in area.PossessedObjects)
                 {
-                    if (obj is ItemDraggable)
+                    if (possessed is ItemDraggable)
                     {
-                        ItemDraggable item = obj as ItemDraggable;
+                        ItemDraggable item = possessed as ItemDraggable;
                         area.InterruptAction(item);
                         item.ToggleObject(ObjectState.InActiveAndHiding, true);
                         item.transform.parent = null;
@@ -184,19 +184,19 @@ namespace DRATEREX.Town.Core
         {
             foreach (var area in ownedAreas)
             {
-                var coll = area.GetComponent<BoxCollider2D>();
-                if (coll != null)
+                var areaCollider = area.GetComponent<BoxCollider2D>();
+                if (areaCollider != null)
                 {
-                    coll.size = svgSize;
-                    coll.offset = new Vector2(0, svgSize.y / 2f);
+                    areaCollider.size = svgSize;
+                    areaCollider.offset = new Vector2(0, svgSize.y / 2f);
                 }
             }
 
-            var coll2 = GetComponent<BoxCollider2D>();
-            if (coll2 != null)
+            var itemCollider = GetComponent<BoxCollider2D>();
+            if (itemCollider != null)
             {
-                coll2.size = svgSize;
-                coll2.offset = new Vector2(0, svgSize.y / 2f);
+                itemCollider.size = svgSize;
+                itemCollider.offset = new Vector2(0, svgSize.y / 2f);
             }
         }
         #endregion Private Methods

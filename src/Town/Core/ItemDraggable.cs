@@ -182,11 +182,11 @@ namespace DRATEREX.Town.Core
             if (effectManager == null)
             {
                 var effectManagerPrefab = ResourceManager.GetObject<ItemDraggableVisualEffects>(VISUAL_EFFECT_MANAGER_PATH);
-                var effectManagerGo = Instantiate(effectManagerPrefab);
-                effectManagerGo.transform.parent = transform;
-                effectManagerGo.transform.localPosition = Vector3.zero;
+                var effectManagerInstance = Instantiate(effectManagerPrefab);
+                effectManagerInstance.transform.parent = transform;
+                effectManagerInstance.transform.localPosition = Vector3.zero;
 
-                effectManager = effectManagerGo;
+                effectManager = effectManagerInstance;
             }
 
             // setting rendererController of vfx 
@@ -326,9 +326,9 @@ namespace DRATEREX.Town.Core
 
             foreach (var area in areas)
             {
-                foreach (var obj in area.PossessedObjects)
+                foreach (var possessed in area.PossessedObjects)
                 {
-                    var item = obj.GetComponent<ItemDraggable>();
+                    var item = possessed.GetComponent<ItemDraggable>();
                     int childDepth = item.GetStackingDepth();
 
                     if (childDepth > depth)
@@ -356,7 +356,7 @@ namespace DRATEREX.Town.Core
             // origin, to read the world position where the item would sit. Parents, local position
             // and scale are then restored. Scale is forced to 1 during this so the offset is not
             // scaled.
-            Transform thisParent = point.attachPoint.parent;
+            Transform attachPointParent = point.attachPoint.parent;
             Vector3 originalPos = transform.localPosition;
             Vector3 localScale = transform.localScale;
 
@@ -370,7 +370,7 @@ namespace DRATEREX.Town.Core
             Vector3 pos = transform.position;
 
             transform.parent = point.attachPoint.parent;
-            point.attachPoint.parent = thisParent;
+            point.attachPoint.parent = attachPointParent;
             transform.localPosition = originalPos;
             transform.localScale = localScale;
 
@@ -394,11 +394,11 @@ namespace DRATEREX.Town.Core
 
             if (!IsWrapped())
             {
-                foreach (var rotationConfig in rotationConfig)
+                foreach (var config in rotationConfig)
                 {
-                    if (rotationConfig.itemRotationType == itemRotationType)
+                    if (config.itemRotationType == itemRotationType)
                     {
-                        rotation = new Vector3(0f, 0f, rotationConfig.rotationY);
+                        rotation = new Vector3(0f, 0f, config.rotationY);
                         break;
                     }
                 }
@@ -905,9 +905,9 @@ namespace DRATEREX.Town.Core
 
             foreach (var area in areas)
             {
-                foreach (var obj in area.PossessedObjects)
+                foreach (var possessed in area.PossessedObjects)
                 {
-                    ToggleCookingOnItem((ItemDraggable)obj, canCook);
+                    ToggleCookingOnItem((ItemDraggable)possessed, canCook);
                 }
             }
         }

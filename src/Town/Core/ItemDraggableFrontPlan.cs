@@ -94,7 +94,7 @@ namespace DRATEREX.Town.Core
         {
             // Also removes destroyed entries. Items that are left are packed back into ranks
             // 0..n-1.
-            itemDraggablesInUse.RemoveAll(@remove => @remove == itemDraggable || @remove == null);
+            itemDraggablesInUse.RemoveAll(item => item == itemDraggable || item == null);
 
             if (itemDraggablesInUse.Count > 0)
             {

@@ -100,14 +100,14 @@ namespace DRATEREX.Town.Core
         /// Only an empty drink can be filled. A full one returns false and keeps its colour. While
         /// wrapped, the liquid stays hidden.
         /// </summary>
-        public bool Fill(Color c, bool playSound = true)
+        public bool Fill(Color color, bool playSound = true)
         {
             if (isEmpty == true)
             {
-                liquidColor = c;
+                liquidColor = color;
                 if (liquidSVG != null)
                 {
-                    liquidSVG.color = c;
+                    liquidSVG.color = color;
                     liquidSVG.enabled = !IsWrapped();
                     liquidSVG.meshRenderer.enabled = !IsWrapped();
                 }

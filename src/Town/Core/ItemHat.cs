@@ -44,8 +44,8 @@ namespace DRATEREX.Town.Core
             if (hatSVG != null)
             {
                 SVGAsset svg;
-                AnimalDecorationOverrideColldier overrideColdier;
-                if (AnimalPartsManager.TryGetHat(hatType, out svg, out overrideColdier))
+                AnimalDecorationOverrideColldier overrideCollider;
+                if (AnimalPartsManager.TryGetHat(hatType, out svg, out overrideCollider))
                 {
                     hatSVG.vectorGraphics = svg;
 
@@ -54,15 +54,15 @@ namespace DRATEREX.Town.Core
                     {
                         // The default box fits the picture with its bottom on the pivot. A per-hat
                         // override replaces both size and offset.
-                        if (overrideColdier == null)
+                        if (overrideCollider == null)
                         {
                             collider.size = svg.bounds.size;
                             collider.offset = new Vector2(0, svg.bounds.size.y / 2f);
                         }
                         else
                         {
-                            collider.size = overrideColdier.Size;
-                            collider.offset = overrideColdier.Offset;
+                            collider.size = overrideCollider.Size;
+                            collider.offset = overrideCollider.Offset;
                         }
                     }
                 }

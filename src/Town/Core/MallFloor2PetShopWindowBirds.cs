@@ -64,8 +64,8 @@ namespace DRATEREX.Town.Core
         private void DisplayBird()
         {
             // Get Random bird
-            int rnd = Random.Range(0, birdList.Count);
-            bird = birdList[rnd];
+            int birdIndex = Random.Range(0, birdList.Count);
+            bird = birdList[birdIndex];
 
             //Get Random start point
             int side = Random.Range(0, startPoints.Count);

@@ -95,10 +95,10 @@ namespace DRATEREX.Town.Core {
                     }
                 }
                 else {
-                    var pattialClosestPoint = ClosestPointToPolygon(worldPath, point);
-                    var partialDistance = Vector2.Distance(pattialClosestPoint, point);
+                    var partialClosestPoint = ClosestPointToPolygon(worldPath, point);
+                    var partialDistance = Vector2.Distance(partialClosestPoint, point);
                     if (partialDistance < distance) {
-                        closestPoint = pattialClosestPoint;
+                        closestPoint = partialClosestPoint;
                         distance = partialDistance;
                     }
                 }
