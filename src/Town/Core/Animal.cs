@@ -82,8 +82,7 @@ namespace DRATEREX.Town.Core
         /// </summary>
         int CalculateSortingOrderShift()
         {
-            int shift = (int)this.visual.GetAnimalType();
-            return shift;
+            return (int)this.visual.GetAnimalType();
         }
 
         /// <summary>

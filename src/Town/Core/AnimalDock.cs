@@ -236,7 +236,7 @@ namespace DRATEREX.Town.Core {
 			int animalLength = animalList.Count;
 			// Animals rise in a stagger, taking 0.35 s plus 0.1 s per step from the centre. With 5
 			// animals the centre is 2, so i = 0 and i = 4 take 0.55 s and i = 2 takes 0.35 s.
-			float animalCenterIndex = (float)(animalLength - 1) / 2f;
+			float animalCenterIndex = (animalLength - 1) / 2f;
 			for (int i = 0; i < animalLength; i++) {
 				ItemDraggable item = animalList[i];
 				AnimalDockable dockable = item.GetComponent<AnimalDockable>();

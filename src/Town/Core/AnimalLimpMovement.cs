@@ -171,7 +171,7 @@ namespace DRATEREX.Town.Core
             // Moves a fixed 20% of the remaining way each frame, so the swing speed depends on
             // frame rate.
             transform.localRotation = Quaternion.Lerp( transform.localRotation, targetRotation, sensitivity );
-            lastPos = (Vector2)referenceBody.transform.position;
+            lastPos = referenceBody.transform.position;
         }
 
         Quaternion CalculateTargetRotation( Vector2 deltaPos )

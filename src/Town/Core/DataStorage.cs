@@ -37,26 +37,20 @@ namespace DRATEREX.Town.Core
 
         public static bool LoadObjectFromFile(string storageLocation, Type objectType, out object objData)
         {
-            var success = true;
             objData = null;
 
             // A missing or unparsable file gives null data. That data goes on to
             // LoadObjectFromJSONData, whose catch turns any error into false.
             var data = LoadJSONDataFromFile(storageLocation);
-            success = LoadObjectFromJSONData(data, objectType, out objData);
-
-            return success;
+            return LoadObjectFromJSONData(data, objectType, out objData);
         }
 
         public static bool LoadObjectFromString(string json, Type objectType, out object objData)
         {
-            var success = true;
             objData = null;
    
             var data = LoadJSONDataFromString(json);
-            success = LoadObjectFromJSONData(data, objectType, out objData);
-   
-            return success;
+            return LoadObjectFromJSONData(data, objectType, out objData);
         }
 
         static fsData LoadJSONDataFromFile(string storageLocation)

@@ -6,7 +6,7 @@ namespace DRATEREX.Town.Core
 	public struct EffectSaveData
 	{
 		public bool IsWrapped;
-		public Core.WrapEffectType WrapType;
+		public WrapEffectType WrapType;
 		public int WrapSVGIndex;
 	}
 }

@@ -148,8 +148,7 @@ namespace DRATEREX.Town.Core {
 
         private void StartInstumentSound(string name)
         {
-            int soundId = 0;
-            soundId = soundPlayer.Play(name);
+            int soundId = soundPlayer.Play(name);
             // Dictionary.Add throws on a repeated name. This method is only reached while the
             // dictionary is empty.
             instrumentSoundDictionary.Add(name, soundId);

@@ -425,9 +425,7 @@ namespace DRATEREX.Town.Core
         public virtual bool IsWrapped()
         {
             // True only when an effect manager exists and reports that it is wrapped.
-            bool value = true;
-
-            return effectManager != null && effectManager.IsWrapped == value;
+            return effectManager != null && effectManager.IsWrapped;
         }
 
         #region Drag Methods

@@ -18,8 +18,7 @@ namespace DRATEREX.Town.Core {
 			if(parsers == null) {
 				SetUpParsers();
 			}
-			source = ParseToTargetVersion(source);
-			return source;
+			return ParseToTargetVersion(source);
 		}
 
 		/// <summary>

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace DRATEREX.Town.Core {
 	public class SaveDataParserV1 : SaveDataParser {
 		public override string Parse(string source) {
-			source = ImplementNameSpaces(source);
-			return source;
+			return ImplementNameSpaces(source);
 		}
 
 		/// <summary>

@@ -54,7 +54,7 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public virtual void RefreshStaticID(bool forceOverwrite = false)
         {
-            if ((forceOverwrite || string.IsNullOrEmpty(SaveData.UniqueId)))
+            if (forceOverwrite || string.IsNullOrEmpty(SaveData.UniqueId))
             {
 
                 staticDataID =  uidHelper.GetUid(LocationTypeHelper.GetCurrentLocationId());

@@ -89,9 +89,7 @@ namespace DRATEREX.Town.Core {
 			int minSortingOrder = GetSortingOrder(maxPosition);
 			int maxSortingOrder = GetSortingOrder(minPosition);
 			
-			int orderRange = Mathf.Abs(maxSortingOrder - minSortingOrder);
-			
-			return orderRange;
+			return Mathf.Abs(maxSortingOrder - minSortingOrder);
 		}
 
 	}

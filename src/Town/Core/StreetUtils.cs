@@ -8,7 +8,7 @@ namespace DRATEREX.Town.Core {
     public class StreetUtils {
         //Particle helper method for common structure
         public static ParticleSystem InstantiateParticle(ParticleSystem particlePrefab, Transform parent) {
-            GameObject particleObject = Object.Instantiate(particlePrefab.gameObject) as GameObject;
+            GameObject particleObject = Object.Instantiate(particlePrefab.gameObject);
             ParticleSystem particle = particleObject.GetComponent<ParticleSystem>();
             particle.transform.parent = parent;
             particle.transform.localPosition = Vector3.zero;
@@ -33,8 +33,7 @@ namespace DRATEREX.Town.Core {
             // and index + 1 is valid. The collider needs at least two points.
             int randomEdgeColliderLine = Random.Range(0, edgeColliderPoints.Length - 1);
             Vector2 pointInLocalContext = GetRandomPointFromLine(edgeColliderPoints[randomEdgeColliderLine], edgeColliderPoints[randomEdgeColliderLine + 1]);
-            Vector2 pointInWorldContext = edgeCollider2D.transform.TransformPoint(pointInLocalContext);
-            return pointInWorldContext;
+            return edgeCollider2D.transform.TransformPoint(pointInLocalContext);
         }
 
         //Taking a start and end position create 3 positions, with the middle position a certain height from the other two. used for arching motions
