@@ -94,7 +94,7 @@ namespace DRATEREX.Town.Core {
 				OnItemPositioned(itemDraggable);
 			}
 
-			itemDraggable.SetSortingLayerValueAndOrder(SortingLayer.GetLayerValueFromName("Dock"), 1);
+			itemDraggable.SetSortingLayerValueAndOrder(SortingLayer.GetLayerValueFromName(SortedRendererStaticValues.SortingLayerDock), 1);
 		}
 
 		protected override void OnActionInterrupted(ItemDraggable itemDraggable) {

@@ -37,7 +37,7 @@ namespace DRATEREX.Town.Core
 
         public void Initialize()
         {
-            frontPlanLayerValue = SortingLayer.GetLayerValueFromName("FrontPlan");
+            frontPlanLayerValue = SortingLayer.GetLayerValueFromName(SortedRendererStaticValues.SortingLayerFrontPlan);
             instance = this;
         }
 

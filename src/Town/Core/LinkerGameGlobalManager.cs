@@ -222,7 +222,7 @@ namespace DRATEREX.Town.Core {
             SaveDataManager.SaveDataModifier();
             // In "start" and "SharedStreet" only the data is refreshed, and the scene is not
             // reloaded.
-            if (TownLoader.CurrentSceneName != "start" && TownLoader.CurrentSceneName != "SharedStreet") {
+            if (TownLoader.CurrentSceneName != LocationTypeHelper.StartSceneName && TownLoader.CurrentSceneName != LocationTypeHelper.SharedStreetSceneName) {
                 Debug.Log("Data modified from other game, reloading scene.");
                 isReloadingSaveData = true;
                 TownLoader.ReloadCurrentScene();

@@ -57,7 +57,7 @@ namespace DRATEREX.Town.Core {
 			sortingLayerRangeSuffix = sortingLayerRangeIndex >= 10 ? "" : "0";
 			sortingLayerRangeSuffix += sortingLayerRangeIndex.ToString();
 			
-			sortingLayerRangeName = "Range_"+sortingLayerRangeSuffix;
+			sortingLayerRangeName = SortedRendererStaticValues.SortingLayerRangePrefix+sortingLayerRangeSuffix;
 			
 			return SortingLayer.GetLayerValueFromName(sortingLayerRangeName);
 		}
