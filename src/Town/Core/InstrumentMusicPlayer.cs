@@ -63,7 +63,7 @@ namespace DRATEREX.Town.Core {
             if(!activeInstruments.Contains(instrument.GetInstrumentType()))
             {
                 //start instrument
-                TryStartnstrumentSound();
+                TryStartInstrumentSound();
                 ToggleInstrument(GetMusicNameByInstrumentType(instrument.GetInstrumentType()), true);
             }
             activeInstruments.Add(instrument.GetInstrumentType());
@@ -96,20 +96,20 @@ namespace DRATEREX.Town.Core {
             return "BGM_" + type.ToString();
         }
 
-        private void TryStartnstrumentSound()
+        private void TryStartInstrumentSound()
         {
             // All eight tracks start together and muted. Adding or removing instruments only
             // changes which ones are heard, not where they are in playback.
             if(instrumentSoundDictionary.Count == 0) //dictionary = 0 mean no active sound atm
             {
-                StartInstumentSound(SOUND_INSTRUMENT_VIOLIN);
-                StartInstumentSound(SOUND_INSTRUMENT_PIANO);
-                StartInstumentSound(SOUND_INSTRUMENT_BONGO);
-                StartInstumentSound(SOUND_INSTRUMENT_CELLO);
-                StartInstumentSound(SOUND_INSTRUMENT_GLOCKENSPIEL);
-                StartInstumentSound(SOUND_INSTRUMENT_GUITAR);
-                StartInstumentSound(SOUND_INSTRUMENT_TRUMPT);
-                StartInstumentSound(SOUND_INSTRUMENT_GOLDENVIOLIN);
+                StartInstrumentSound(SOUND_INSTRUMENT_VIOLIN);
+                StartInstrumentSound(SOUND_INSTRUMENT_PIANO);
+                StartInstrumentSound(SOUND_INSTRUMENT_BONGO);
+                StartInstrumentSound(SOUND_INSTRUMENT_CELLO);
+                StartInstrumentSound(SOUND_INSTRUMENT_GLOCKENSPIEL);
+                StartInstrumentSound(SOUND_INSTRUMENT_GUITAR);
+                StartInstrumentSound(SOUND_INSTRUMENT_TRUMPT);
+                StartInstrumentSound(SOUND_INSTRUMENT_GOLDENVIOLIN);
 
                 OnInstrumentMusicStart?.Invoke();
             }
@@ -146,7 +146,7 @@ namespace DRATEREX.Town.Core {
             }
         }
 
-        private void StartInstumentSound(string name)
+        private void StartInstrumentSound(string name)
         {
             int soundId = soundPlayer.Play(name);
             // Dictionary.Add throws on a repeated name. This method is only reached while the
