@@ -20,6 +20,7 @@ namespace DRATEREX.Town.Core {
 		private const float animalHidePosY = -8f;
 		private const float risingDuration = 0.7f;
 		private const float maxScrollOffset = 10f;
+		private const float autoCloseDelay = 10f;
 		private const float childAnimalOffset = 0.7f;
 
 		private bool isOpen;
@@ -267,7 +268,7 @@ namespace DRATEREX.Town.Core {
 		private void ResetGoDownInvoke() {
 			InvokeHelper.CancelInvoke(dockGoDownInvoke);
 			// Closes the dock 10 seconds after it opens or after the last drag.
-			dockGoDownInvoke = InvokeHelper.Invoke(AnimalDockGoDown, maxScrollOffset);
+			dockGoDownInvoke = InvokeHelper.Invoke(AnimalDockGoDown, autoCloseDelay);
 		}
 
 		private void AnimalDockGoDown() {
