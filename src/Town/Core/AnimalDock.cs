@@ -20,6 +20,7 @@ namespace DRATEREX.Town.Core {
 		private const float animalHidePosY = -8f;
 		private const float risingDuration = 0.7f;
 		private const float maxScrollOffset = 10f;
+		private const float autoCloseDelay = 10f;
 		private const float childAnimalOffset = 0.7f;
 
 		private bool isOpen;
@@ -236,7 +237,7 @@ namespace DRATEREX.Town.Core {
 			int animalLength = animalList.Count;
 			// Animals rise in a stagger, taking 0.35 s plus 0.1 s per step from the centre. With 5
 			// animals the centre is 2, so i = 0 and i = 4 take 0.55 s and i = 2 takes 0.35 s.
-			float animalCenterIndex = (float)(animalLength - 1) / 2f;
+			float animalCenterIndex = (animalLength - 1) / 2f;
 			for (int i = 0; i < animalLength; i++) {
 				ItemDraggable item = animalList[i];
 				AnimalDockable dockable = item.GetComponent<AnimalDockable>();
@@ -247,9 +248,9 @@ namespace DRATEREX.Town.Core {
 				// Finishes earlier tweens first so they cannot fight the new move.
 				item.transform.DOComplete(true);
 				item.ToggleObject(ObjectState.InActive, true);
-				int animalIndex = Mathf.FloorToInt(Mathf.Abs(i - animalCenterIndex));
+				int stepsFromCenter = Mathf.FloorToInt(Mathf.Abs(i - animalCenterIndex));
 				float childAnimalAdditionalOffset = ((item as Animal).AnimalVisual.IsChild) ? childAnimalOffset : 0f;
-				Tweener itemRisingTweener = item.transform.DOLocalMoveY(offsetY + childAnimalAdditionalOffset, (animalIndex * 0.1f) + 0.35f);
+				Tweener itemRisingTweener = item.transform.DOLocalMoveY(offsetY + childAnimalAdditionalOffset, (stepsFromCenter * 0.1f) + 0.35f);
 				animalTweenList.Add(itemRisingTweener);
 				if (isOpen) {
 					// Animals become interactive again only after an opening move. On closing they
@@ -267,7 +268,7 @@ namespace DRATEREX.Town.Core {
 		private void ResetGoDownInvoke() {
 			InvokeHelper.CancelInvoke(dockGoDownInvoke);
 			// Closes the dock 10 seconds after it opens or after the last drag.
-			dockGoDownInvoke = InvokeHelper.Invoke(AnimalDockGoDown, maxScrollOffset);
+			dockGoDownInvoke = InvokeHelper.Invoke(AnimalDockGoDown, autoCloseDelay);
 		}
 
 		private void AnimalDockGoDown() {
@@ -291,8 +292,8 @@ namespace DRATEREX.Town.Core {
 
 		private void ClearTween() {
 			TryToKillTween(dockScrollBackTween);
-			foreach (Tweener item in animalTweenList) {
-				TryToKillTween(item);
+			foreach (Tweener tween in animalTweenList) {
+				TryToKillTween(tween);
 			}
 		}
 

@@ -53,8 +53,8 @@ namespace DRATEREX.Town.Core {
 			// Blocks relayout while the base class releases the items. Animals are left active
 			// with their tweens killed.
 			isDestorying = true;
-			foreach (SaveableObject obj in PossessedObjects) {
-				Animal animal = obj as Animal;
+			foreach (SaveableObject possessed in PossessedObjects) {
+				Animal animal = possessed as Animal;
 				if (animal != null) {
 					animal.ToggleObject(ObjectState.Active, true);
 					animal.transform.DOKill();
@@ -94,7 +94,7 @@ namespace DRATEREX.Town.Core {
 				OnItemPositioned(itemDraggable);
 			}
 
-			itemDraggable.SetSortingLayerValueAndOrder(SortingLayer.GetLayerValueFromName("Dock"), 1);
+			itemDraggable.SetSortingLayerValueAndOrder(SortingLayer.GetLayerValueFromName(SortedRendererStaticValues.SortingLayerDock), 1);
 		}
 
 		protected override void OnActionInterrupted(ItemDraggable itemDraggable) {

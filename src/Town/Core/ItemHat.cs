@@ -44,8 +44,8 @@ namespace DRATEREX.Town.Core
             if (hatSVG != null)
             {
                 SVGAsset svg;
-                AnimalDecorationOverrideColldier overrideColdier;
-                if (AnimalPartsManager.TryGetHat(hatType, out svg, out overrideColdier))
+                AnimalDecorationOverrideColldier overrideCollider;
+                if (AnimalPartsManager.TryGetHat(hatType, out svg, out overrideCollider))
                 {
                     hatSVG.vectorGraphics = svg;
 
@@ -54,15 +54,15 @@ namespace DRATEREX.Town.Core
                     {
                         // The default box fits the picture with its bottom on the pivot. A per-hat
                         // override replaces both size and offset.
-                        if (overrideColdier == null)
+                        if (overrideCollider == null)
                         {
                             collider.size = svg.bounds.size;
                             collider.offset = new Vector2(0, svg.bounds.size.y / 2f);
                         }
                         else
                         {
-                            collider.size = overrideColdier.Size;
-                            collider.offset = overrideColdier.Offset;
+                            collider.size = overrideCollider.Size;
+                            collider.offset = overrideCollider.Offset;
                         }
                     }
                 }
@@ -74,16 +74,16 @@ namespace DRATEREX.Town.Core
         {
             base.ApplySaveData(data);
             // Data must be AnimalHatSaveData, or the cast throws.
-            AnimalHatSaveData sa = (AnimalHatSaveData)data;
-            hatType = sa.hatType;
+            AnimalHatSaveData saveData = (AnimalHatSaveData)data;
+            hatType = saveData.hatType;
             UpdateVisual();
         }
 
         public override SaveData GetSaveData()
         {
-            AnimalHatSaveData s = new AnimalHatSaveData((ItemSaveData)base.GetSaveData());
-            s.hatType = hatType;
-            return s;
+            AnimalHatSaveData saveData = new AnimalHatSaveData((ItemSaveData)base.GetSaveData());
+            saveData.hatType = hatType;
+            return saveData;
         }
     }
 

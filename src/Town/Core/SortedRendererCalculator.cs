@@ -57,7 +57,7 @@ namespace DRATEREX.Town.Core {
 			sortingLayerRangeSuffix = sortingLayerRangeIndex >= 10 ? "" : "0";
 			sortingLayerRangeSuffix += sortingLayerRangeIndex.ToString();
 			
-			sortingLayerRangeName = "Range_"+sortingLayerRangeSuffix;
+			sortingLayerRangeName = SortedRendererStaticValues.SortingLayerRangePrefix+sortingLayerRangeSuffix;
 			
 			return SortingLayer.GetLayerValueFromName(sortingLayerRangeName);
 		}
@@ -89,9 +89,7 @@ namespace DRATEREX.Town.Core {
 			int minSortingOrder = GetSortingOrder(maxPosition);
 			int maxSortingOrder = GetSortingOrder(minPosition);
 			
-			int orderRange = Mathf.Abs(maxSortingOrder - minSortingOrder);
-			
-			return orderRange;
+			return Mathf.Abs(maxSortingOrder - minSortingOrder);
 		}
 
 	}
