@@ -136,7 +136,7 @@ namespace DRATEREX.Town.Core {
                     point2 = polygonPoints[index +1];
                 }
                 // Find the closest point on the segment.
-                Vector2 closest = PointToSegDist(point, point1, point2);
+                Vector2 closest = ClosestPointOnSegment(point, point1, point2);
                 float sqDist = (closest - point).sqrMagnitude;
                 if (sqDist < distance) {
                     distance = sqDist;
@@ -147,12 +147,12 @@ namespace DRATEREX.Town.Core {
         }
 
         /// <summary>
-        /// Returns the closest point on the segment, not a distance. dot &lt;= 0 means before
+        /// Returns the closest point on the segment. dot &lt;= 0 means before
         /// point1 and dot &gt;= l2 means past point2. For segment (0,0)-(4,0) and point (1,3): dot
         /// 4, l2 16, proj 0.25, giving (1,0). A zero-length segment returns point1 before any
         /// division.
         /// </summary>
-        public static Vector2 PointToSegDist(Vector2 point, Vector2 point1, Vector2 point2) {
+        public static Vector2 ClosestPointOnSegment(Vector2 point, Vector2 point1, Vector2 point2) {
             float dot = (point2.x - point1.x) * (point.x - point1.x) + (point2.y - point1.y) * (point.y - point1.y);
             if (dot <= 0) {
                 return point1;
