@@ -90,7 +90,7 @@ namespace DRATEREX.Town.Mall
 			// wrapped. Animals and the paper itself are passed over.
 			for (int i = 0; i < raycastObjetcs.Count; i++)
 			{
-				ItemDraggable item = raycastObjetcs [i] as ItemDraggable;
+				ItemDraggable item = raycastObjetcs [i];
 
                 if (item.Size == ItemDraggableSize.ItemSmall || item.Size == ItemDraggableSize.ItemBig)
                 {

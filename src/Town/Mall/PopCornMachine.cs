@@ -116,7 +116,7 @@ namespace DRATEREX.Town.Mall {
                 // One popcorn every 0.5 s, so a full cycle of 4 takes about 2 s.
                 yield return new WaitForSeconds(0.5f);
                 if (currentProduction < popCornPerCyle && PopCornPool.PossessedObjects.Count > 0) {
-                    var popcorn = (ItemDraggable)(object)PopCornPool.PossessedObjects[0];
+                    var popcorn = (ItemDraggable)PopCornPool.PossessedObjects[0];
                     activePrefab.Add(popcorn.gameObject);
                     // Interrupting the item in the pool before triggering it in the container
                     // moves it from one area to the other.

@@ -249,7 +249,7 @@ namespace DRATEREX.Town.Mall
             base.HandleOnDraggingSpecificActions();
 
             // Scooping stops picking up once the single slot is taken; further hits are skipped.
-            if (SortedRaycaster.RaycastForwardUnsorted<ItemPetPoop>((Vector2)this.raycastTransform.position, (int)this.raycastMask, out List<ItemPetPoop> hits))
+            if (SortedRaycaster.RaycastForwardUnsorted<ItemPetPoop>(this.raycastTransform.position, this.raycastMask, out List<ItemPetPoop> hits))
             {
                 foreach (ItemPetPoop item in hits)
                 {
