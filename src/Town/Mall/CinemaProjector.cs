@@ -74,8 +74,7 @@ namespace DRATEREX.Town.Mall
 		{
 			// Cancels a pending delayed start so it cannot reopen the screen.
 			CancelInvoke("ForceSetFilm");
-			int i;
-			for (i = 0; i < films.Length; i++)
+			for (int i = 0; i < films.Length; i++)
 			{
 				films[i].SetActive(false);
 			}

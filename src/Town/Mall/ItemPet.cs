@@ -265,9 +265,8 @@ namespace DRATEREX.Town.Mall
         private bool IsCat()
         {
             var petType = petVisual.GetPetType();
-            var isCat = petType == ItemPetType.Cat01 || petType == ItemPetType.Cat02 ||
-                         petType == ItemPetType.Cat03 || petType == ItemPetType.Cat04;
-            return isCat;
+            return petType == ItemPetType.Cat01 || petType == ItemPetType.Cat02 ||
+                   petType == ItemPetType.Cat03 || petType == ItemPetType.Cat04;
         }
     }
 }

@@ -202,10 +202,9 @@ namespace DRATEREX.Town.Mall
         {
             // Needs at least one fruit. Each later fruit is lerped halfway in, so later fruits
             // weigh more. With three fruits the weights are 1/4, 1/4 and 1/2.
-            Color color = new Color(0, 0, 0, 0);
             var fruits = squeezeArea.PossessedObjects;
 
-            color = (fruits[0] as ItemConsumable).FoodColor;
+            Color color = (fruits[0] as ItemConsumable).FoodColor;
             for (int i = 1; i < fruits.Count; i++)
             {
                 Color blendColor = (fruits[i] as ItemConsumable).FoodColor;

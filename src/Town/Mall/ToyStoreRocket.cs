@@ -268,8 +268,7 @@ namespace DRATEREX.Town.Mall
 
 		private bool ReachTargetPosition()
 		{
-			float dist = (transform.position - targetPosition).sqrMagnitude;
-			return dist < 1f;
+			return (transform.position - targetPosition).sqrMagnitude < 1f;
 		}
 
 
