@@ -91,10 +91,10 @@ namespace DRATEREX.Town.Mall
 			{
 				return;
 			}
-			Color a = darkArea.color;
-			a.a = 0f;
+			Color color = darkArea.color;
+			color.a = 0f;
 			darkArea.DOKill(false);
-			darkArea.DOColor(a, 0.5f).OnComplete(() => { darkArea.enabled = false; });
+			darkArea.DOColor(color, 0.5f).OnComplete(() => { darkArea.enabled = false; });
 		}
 
 		private void OnDestroy()

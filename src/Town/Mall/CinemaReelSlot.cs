@@ -95,12 +95,12 @@ namespace DRATEREX.Town.Mall
 			}
 		}
 
-		private void TweenRotationSpeed(float val)
+		private void TweenRotationSpeed(float targetSpeed)
 		{
 			// Killing the running tween first keeps two tweens from writing smooth at once.
 			TryKillTween();
 
-			tweener = DOTween.To(()=> smooth, (x)=> smooth = x, val, 1f);
+			tweener = DOTween.To(()=> smooth, (x)=> smooth = x, targetSpeed, 1f);
 		}
 
 		private void TryKillTween()

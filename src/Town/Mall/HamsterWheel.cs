@@ -106,12 +106,12 @@ namespace DRATEREX.Town.Mall
             animator.SetBool("Playing", false);
         }
 
-        private void TweenRotationSpeed(float val)
+        private void TweenRotationSpeed(float targetSpeed)
         {
             // Kills the previous speed tween so two don't drive smooth at once.
             TryKillTween();
 
-            rotateTweener = DOTween.To(() => smooth, (x) => smooth = x, val, 1f);
+            rotateTweener = DOTween.To(() => smooth, (x) => smooth = x, targetSpeed, 1f);
         }
 
         private void TryKillTween()

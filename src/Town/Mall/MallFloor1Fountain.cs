@@ -24,9 +24,9 @@ namespace DRATEREX.Town.Mall{
             int index = 0;
             float distance = 1000f;
             for (int i = 0; i < waters.Length; i++){
-                float tmpDist = Vector2.Distance(waters[i].transform.position, touch.worldPosition);
-                if (tmpDist < distance){
-                    distance = tmpDist;
+                float waterDistance = Vector2.Distance(waters[i].transform.position, touch.worldPosition);
+                if (waterDistance < distance){
+                    distance = waterDistance;
                     index = i;
                 }
             }

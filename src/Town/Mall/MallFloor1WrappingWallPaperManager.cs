@@ -58,7 +58,7 @@ namespace DRATEREX.Town.Mall
         {
             // Every paper type used needs an entry in wallPaperSvgList. Without one, Find returns
             // a default with a null animator.
-            Core.StreetSVGAnimator animator = wallPaperSvgList.Find (obj => obj.paperType == paperType).animator;
+            Core.StreetSVGAnimator animator = wallPaperSvgList.Find (wallPaper => wallPaper.paperType == paperType).animator;
 
             if (!animator.isPlaying)
             {

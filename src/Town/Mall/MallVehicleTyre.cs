@@ -29,11 +29,11 @@ namespace DRATEREX.Town.Mall
 
         private void GetRadius()
         {
-            Renderer rd = GetComponentInChildren<Renderer>();
-            if (rd != null)
+            Renderer tyreRenderer = GetComponentInChildren<Renderer>();
+            if (tyreRenderer != null)
             {
                 // Half the renderer's world width: its extents.
-                radius = rd.bounds.extents.x;
+                radius = tyreRenderer.bounds.extents.x;
             }
             else
             {

@@ -80,9 +80,9 @@ namespace DRATEREX.Town.Mall
 
 		private void UpdateLightValue()
 		{
-			Color cl = darkMask.color;
-			cl.a = 1f - currentLightValue;
-			darkMask.color = cl;
+			Color maskColor = darkMask.color;
+			maskColor.a = 1f - currentLightValue;
+			darkMask.color = maskColor;
 		}
 	}
 }
