@@ -17,7 +17,7 @@ namespace DRATEREX.Town.Mall
         private bool driving;
         private float currentSpeed;
         private float direction;
-        private Vector3 tempVector3;
+        private Vector3 velocity;
 
 
         public bool Driving
@@ -50,7 +50,7 @@ namespace DRATEREX.Town.Mall
                 // Speed never goes below zero, so braking stops once the vehicle is at rest.
                 if (currentSpeed > 0f)
                 {
-                    Break();
+                    Brake();
                 }
             }
         }
@@ -70,22 +70,22 @@ namespace DRATEREX.Town.Mall
             currentSpeed = Mathf.MoveTowards(currentSpeed, maxSpeed, acceleration * Time.deltaTime);
             // The sign of direction sets travel left or right, while currentSpeed stays
             // non-negative.
-            AppleMovement(direction * currentSpeed);
+            ApplyMovement(direction * currentSpeed);
         }
 
 
-        private void Break()
+        private void Brake()
         {
             currentSpeed = Mathf.MoveTowards(currentSpeed, 0f, acceleration * Time.deltaTime);
-            AppleMovement(direction * currentSpeed);
+            ApplyMovement(direction * currentSpeed);
         }
 
 
-        private void AppleMovement(float speed)
+        private void ApplyMovement(float speed)
         {
             // Only x is written, so y and z stay zero and the vehicle moves horizontally.
-            tempVector3.x = speed;
-            transform.position += tempVector3 * Time.deltaTime;
+            velocity.x = speed;
+            transform.position += velocity * Time.deltaTime;
 
             ApplySpeedForTyres(speed);
         }
