@@ -16,7 +16,7 @@ namespace DRATEREX.Town.Mall
 		private Transform GreyRotatedReel;
 
 		Quaternion targetRotation = new Quaternion();
-		Quaternion targetRotation2 = new Quaternion();
+		Quaternion rotateReelTargetRotation = new Quaternion();
 
 		public Transform tempRotateReel;
 
@@ -36,7 +36,7 @@ namespace DRATEREX.Town.Mall
 			// 1 s.
 			smooth = 0;
             targetRotation = GreyRotatedReel.rotation;
-            targetRotation2 = targetRotation;
+            rotateReelTargetRotation = targetRotation;
 		}
 
 		protected override void OnDestroy ()
@@ -88,10 +88,10 @@ namespace DRATEREX.Town.Mall
 			if(tempRotateReel != null)
 			{
 				targetRotation *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
-				targetRotation2 *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
+				rotateReelTargetRotation *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
 
 				GreyRotatedReel.Rotate(-targetRotation.eulerAngles * (10 * smooth * Time.deltaTime));
-				tempRotateReel.Rotate(-targetRotation2.eulerAngles * (10 * smooth * Time.deltaTime));
+				tempRotateReel.Rotate(-rotateReelTargetRotation.eulerAngles * (10 * smooth * Time.deltaTime));
 			}
 		}
 

@@ -60,8 +60,8 @@ namespace DRATEREX.Town.Mall
 
         private List<Tweener> chairTweens = new List<Tweener>();
 
-        private const float headMachinePos1 = 9.2f;
-        private const float headMachinePos2 = 7.66f;
+        private const float headMachineRaisedY = 9.2f;
+        private const float headMachineLoweredY = 7.66f;
 
         private const string HairMachineOn = "Item_HairMachine_On";
         private const string HairMachineOff = "Item_HairMachine_Off";
@@ -165,7 +165,7 @@ namespace DRATEREX.Town.Mall
             // With sucessAnimLength 3.5: lower over 0.58 s, wait 3.5 s, change hair, wait 0.5 s,
             // play the done sound, wait 1.17 s, raise, wait 1.17 s, unlock. That is about 6.3 s in
             // all.
-            chairTweens.Add(headMachineRoot.DOLocalMoveY(headMachinePos2, sucessAnimLength / 6f));
+            chairTweens.Add(headMachineRoot.DOLocalMoveY(headMachineLoweredY, sucessAnimLength / 6f));
             yield return new WaitForSeconds(sucessAnimLength);
 
             // The hair changes only after the full wait, while the head machine is down over the
@@ -175,7 +175,7 @@ namespace DRATEREX.Town.Mall
             LocalSceneManager.Instance.SoundPlayer.Play(HairMachineTimerDone, transform);
             yield return new WaitForSeconds(sucessAnimLength / 3f);
 
-            chairTweens.Add(headMachineRoot.DOLocalMoveY(headMachinePos1, 0.3f));
+            chairTweens.Add(headMachineRoot.DOLocalMoveY(headMachineRaisedY, 0.3f));
 
             SteamParticles.Stop();
             LightParticles.Stop();

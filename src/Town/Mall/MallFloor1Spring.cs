@@ -83,11 +83,11 @@ namespace DRATEREX.Town.Mall
 
             springSequence = DOTween.Sequence ();
 
-            Tweener springLowerTweener = seatTransform.DOLocalMoveY (seatPositionMinY, 0.344f).SetEase (Ease.InOutQuad);
-            Tweener springLowerTweener2 = springTransform.DOScaleY (springScaleMinY, 0.344f).SetEase (Ease.InOutQuad);
+            Tweener seatMoveTweener = seatTransform.DOLocalMoveY (seatPositionMinY, 0.344f).SetEase (Ease.InOutQuad);
+            Tweener springScaleTweener = springTransform.DOScaleY (springScaleMinY, 0.344f).SetEase (Ease.InOutQuad);
 
-            springSequence.Append (springLowerTweener);
-            springSequence.Join (springLowerTweener2);
+            springSequence.Append (seatMoveTweener);
+            springSequence.Join (springScaleTweener);
 
             // A loop count of -1 repeats forever. Yoyo plays down and then back up, 0.344 s each
             // way.
@@ -101,11 +101,11 @@ namespace DRATEREX.Town.Mall
             springSequence = DOTween.Sequence ();
 
             // Settles back to rest over 2 s with an elastic wobble, played once.
-            Tweener springLowerTweener = seatTransform.DOLocalMoveY (seatDefaultPosition.y, 2f).SetEase (Ease.OutElastic);
-            Tweener springLowerTweener2 = springTransform.DOScaleY (1, 2f).SetEase (Ease.OutElastic);
+            Tweener seatMoveTweener = seatTransform.DOLocalMoveY (seatDefaultPosition.y, 2f).SetEase (Ease.OutElastic);
+            Tweener springScaleTweener = springTransform.DOScaleY (1, 2f).SetEase (Ease.OutElastic);
            
-            springSequence.Append (springLowerTweener);
-            springSequence.Join (springLowerTweener2);
+            springSequence.Append (seatMoveTweener);
+            springSequence.Join (springScaleTweener);
         }
 
         /// <summary>

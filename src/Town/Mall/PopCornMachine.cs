@@ -60,8 +60,8 @@ namespace DRATEREX.Town.Mall {
 
         private List<GameObject> activePrefab = new List<GameObject>();
 
-        private string machineSound1 = "Theater_PopcornMachine";
-        private string machineSound2 = "Theater_PopcornPop";
+        private string machineSound = "Theater_PopcornMachine";
+        private string popSound = "Theater_PopcornPop";
 
         private void ToggleMachine(bool _isRunning) {
             isRunning = _isRunning;
@@ -84,8 +84,8 @@ namespace DRATEREX.Town.Mall {
                 // starting this coroutine.
                 StopCoroutine(SpawnPopcornCoroutine);
                 SpawnPopcornCoroutine = null;
-                LocalSceneManager.Instance.SoundPlayer.Stop(machineSound1, -1);
-                LocalSceneManager.Instance.SoundPlayer.Stop(machineSound2, -1);
+                LocalSceneManager.Instance.SoundPlayer.Stop(machineSound, -1);
+                LocalSceneManager.Instance.SoundPlayer.Stop(popSound, -1);
                 PlayLeverAnimation(false);
             }
         }
@@ -109,8 +109,8 @@ namespace DRATEREX.Town.Mall {
             int currentProduction = 0;
             if (PopCornPool.PossessedObjects.Count > 0) {
                 SetParticleState(true);
-                LocalSceneManager.Instance.SoundPlayer.Play(machineSound1);
-                LocalSceneManager.Instance.SoundPlayer.Play(machineSound2);
+                LocalSceneManager.Instance.SoundPlayer.Play(machineSound);
+                LocalSceneManager.Instance.SoundPlayer.Play(popSound);
             }
             while (true) {
                 // One popcorn every 0.5 s, so a full cycle of 4 takes about 2 s.
