@@ -42,10 +42,10 @@ namespace DRATEREX.Town.Mall
         {
             // Accepts items only when no equip is running and the animal inside has both hands
             // empty.
-            return !busy && YouCanDoIt() && base.CanItemTriggerArea(item, ignoreActiveStatus);
+            return !busy && AnimalInsideHasEmptyHands() && base.CanItemTriggerArea(item, ignoreActiveStatus);
         }
 
-        private bool YouCanDoIt()
+        private bool AnimalInsideHasEmptyHands()
         {
             Animal animal = fittingRoom.HasAnimalInside();
             if(animal == null)

@@ -7,13 +7,13 @@ namespace DRATEREX.Town.Mall
 		[SerializeField]
 		private GameObject[] backgrounds;
 	
-		private int currantIndex;
+		private int currentIndex;
 
-		public int CurrentIndex { get { return currantIndex; } }
+		public int CurrentIndex { get { return currentIndex; } }
 
 		public void ChangeBackgroundTo(int index)
 		{
-			currantIndex = index;
+			currentIndex = index;
 
 			for (int i = 0; i < backgrounds.Length; i++)
 			{
@@ -42,7 +42,7 @@ namespace DRATEREX.Town.Mall
 			do
 			{
 				newIndex = Random.Range(0, backgrounds.Length);
-			} while (backgrounds.Length > 1 && newIndex == currantIndex);
+			} while (backgrounds.Length > 1 && newIndex == currentIndex);
 
 			return newIndex;
 		}
