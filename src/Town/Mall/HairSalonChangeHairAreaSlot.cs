@@ -87,12 +87,12 @@ namespace DRATEREX.Town.Mall
                 initialized = true;
 
                 //first display should be StraightBob, but if it accidentally become Bald, reroll
-                currentHairStyle = Random.Range(1, hairTypeAmount);
+                currentHairStyle = Random.Range((int)AnimalHairType.Bald, hairTypeAmount);
                 // Integer Random.Range excludes its upper bound, so the roll is 1..count-1. A roll
-                // of 1 is bumped to 2, so the first preview is never style 1 or 0.
-                if (currentHairStyle == 1)
+                // of 1 (Bald) is bumped to 2, so the first preview is never Bald or Default.
+                if (currentHairStyle == (int)AnimalHairType.Bald)
                 {
-                    currentHairStyle = 2;
+                    currentHairStyle = (int)AnimalHairType.HairStyle1;
                 }
                 SetPreviewHair(currentHairStyle);
             }
@@ -195,10 +195,10 @@ namespace DRATEREX.Town.Mall
                 {
                     // Wraps from count-1 back to 1, and 1 is bumped to 2, so the cycle is
                     // 2..count-1. Example with count 5: 2, 3, 4, 2.
-                    currentHairStyle = (currentHairStyle + 1 == hairTypeAmount) ? 1 : currentHairStyle + 1;
-                    if (currentHairStyle == 1)
+                    currentHairStyle = (currentHairStyle + 1 == hairTypeAmount) ? (int)AnimalHairType.Bald : currentHairStyle + 1;
+                    if (currentHairStyle == (int)AnimalHairType.Bald)
                     {
-                        currentHairStyle = 2;
+                        currentHairStyle = (int)AnimalHairType.HairStyle1;
                     }
                     SetPreviewHair(currentHairStyle);
                     LocalSceneManager.Instance.SoundPlayer.Play(HairMachineNew, transform);

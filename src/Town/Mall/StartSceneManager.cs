@@ -236,7 +236,7 @@ namespace DRATEREX.Town.Mall
 		private void SetStartSceneActive()
 		{
 			// Requires a loaded scene named "start".
-			Scene activeScene = SceneManager.GetSceneByName( "start" );
+			Scene activeScene = SceneManager.GetSceneByName( LocationTypeHelper.StartSceneName );
 			SceneManager.SetActiveScene( activeScene );
 		}
 
