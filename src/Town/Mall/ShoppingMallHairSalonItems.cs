@@ -19,7 +19,7 @@ namespace DRATEREX.Town.Mall
         private Tween leftTween;
         private Tween rightTween;
         private bool animate;
-        [SerializeField] private const string itemUseSound = "Item_Scissors";
+        private const string itemUseSound = "Item_Scissors";
 
         private bool IsDraggingOverAnimals;
         private int soundID = -1;
