@@ -99,7 +99,7 @@ namespace DRATEREX.Town.Mall
 			}
 			if (isInit)
 			{
-				LocalSceneManager.Instance.SoundPlayer.Play((!on) ? "General_Light_Off" : "General_Light_On");
+				LocalSceneManager.Instance.SoundPlayer.Play(on ? "General_Light_On" : "General_Light_Off");
 			}
 		}
 	}

@@ -37,7 +37,7 @@ namespace DRATEREX.Town.Mall
 					totalWeight += info.Weight;
 					// Sums the weights of lit lamps. Weights 1, 1 and 2 with only the 2 lit give 2
 					// / 4 = 0.5.
-					lightValue += info.Weight * ((!info.On) ? 0f : 1f);
+					lightValue += info.Weight * (info.On ? 1f : 0f);
 				}
 				lightValue /= totalWeight;
 				darkMask.enabled = true;
@@ -49,7 +49,7 @@ namespace DRATEREX.Town.Mall
 		private void OnLightToggle(ToyStoreLightInfo info)
 		{
 			// Adjusts the share by ±weight/totalWeight instead of recounting all lamps.
-			lightValue += info.Weight * ((!info.On) ? -1f : 1f) / totalWeight;
+			lightValue += info.Weight * (info.On ? 1f : -1f) / totalWeight;
 			SetLightValue(lightValue, false);
 		}
 

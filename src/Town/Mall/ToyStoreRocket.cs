@@ -256,7 +256,7 @@ namespace DRATEREX.Town.Mall
 			random.z = 0f;
 			// 3 units along the rocket's up, 5 to its right or left at random, plus a random
 			// offset up to 5 in the x-y plane.
-			return transform.position + transform.up * 3f + transform.right * ((!(UnityEngine.Random.Range(0f, 1f) > 0.5f)) ? 1f : (-1f)) * 5f + random;
+			return transform.position + transform.up * 3f + transform.right * (UnityEngine.Random.Range(0f, 1f) > 0.5f ? -1f : 1f) * 5f + random;
 		}
 
 
