@@ -74,8 +74,7 @@ namespace DRATEREX.Town.Mall
 		{
 			// Cancels a pending delayed start so it cannot reopen the screen.
 			CancelInvoke("ForceSetFilm");
-			int i;
-			for (i = 0; i < films.Length; i++)
+			for (int i = 0; i < films.Length; i++)
 			{
 				films[i].SetActive(false);
 			}
@@ -92,10 +91,10 @@ namespace DRATEREX.Town.Mall
 			{
 				return;
 			}
-			Color a = darkArea.color;
-			a.a = 0f;
+			Color color = darkArea.color;
+			color.a = 0f;
 			darkArea.DOKill(false);
-			darkArea.DOColor(a, 0.5f).OnComplete(() => { darkArea.enabled = false; });
+			darkArea.DOColor(color, 0.5f).OnComplete(() => { darkArea.enabled = false; });
 		}
 
 		private void OnDestroy()

@@ -16,7 +16,7 @@ namespace DRATEREX.Town.Mall
 		private Transform GreyRotatedReel;
 
 		Quaternion targetRotation = new Quaternion();
-		Quaternion targetRotation2 = new Quaternion();
+		Quaternion rotateReelTargetRotation = new Quaternion();
 
 		public Transform tempRotateReel;
 
@@ -36,7 +36,7 @@ namespace DRATEREX.Town.Mall
 			// 1 s.
 			smooth = 0;
             targetRotation = GreyRotatedReel.rotation;
-            targetRotation2 = targetRotation;
+            rotateReelTargetRotation = targetRotation;
 		}
 
 		protected override void OnDestroy ()
@@ -88,19 +88,19 @@ namespace DRATEREX.Town.Mall
 			if(tempRotateReel != null)
 			{
 				targetRotation *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
-				targetRotation2 *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
+				rotateReelTargetRotation *= Quaternion.AngleAxis(60f, new Vector3(0, 0, 1));
 
 				GreyRotatedReel.Rotate(-targetRotation.eulerAngles * (10 * smooth * Time.deltaTime));
-				tempRotateReel.Rotate(-targetRotation2.eulerAngles * (10 * smooth * Time.deltaTime));
+				tempRotateReel.Rotate(-rotateReelTargetRotation.eulerAngles * (10 * smooth * Time.deltaTime));
 			}
 		}
 
-		private void TweenRotationSpeed(float val)
+		private void TweenRotationSpeed(float targetSpeed)
 		{
 			// Killing the running tween first keeps two tweens from writing smooth at once.
 			TryKillTween();
 
-			tweener = DOTween.To(()=> smooth, (x)=> smooth = x, val, 1f);
+			tweener = DOTween.To(()=> smooth, (x)=> smooth = x, targetSpeed, 1f);
 		}
 
 		private void TryKillTween()
