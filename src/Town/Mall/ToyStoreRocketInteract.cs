@@ -48,7 +48,7 @@ namespace DRATEREX.Town.Mall
 		{
 			// Detached so it flies in world space, drawn on the FrontPlan layer above the store.
 			rocket.transform.parent = null;
-			rocket.SetRendererLayerAndOrder(SortingLayer.GetLayerValueFromName("FrontPlan"), 0);
+			rocket.SetRendererLayerAndOrder(SortingLayer.GetLayerValueFromName(SortedRendererStaticValues.SortingLayerFrontPlan), 0);
 		}
 
 
